@@ -1,0 +1,28 @@
+using System;
+using System.Threading.Tasks;
+using System.Collections.Generic;
+using QualaFen.Portable.Infrastructure.Services.Entities.Accessories;
+using QualaFen.Portable.Infrastructure.Services.Entities.Search;
+using QualaFen.Portable.MvvmApp.Misc.Models;
+
+namespace QualaFen.Portable.Infrastructure.Services.Net
+{
+    /// <summary>
+    /// Fetches accessories and searches them for the shared search interface.
+    /// </summary>
+    public class AccessoriesRestService: RestService, ISearchRestService
+    {
+        public async Task<Accessory> GetAccessoryAsync(int id)
+        {
+            return await GetResultsAsync<Accessory>($"accessories/{id}");     
+        }
+
+        public async Task<List<SearchResultItem>> Search(string searchTerm)
+        {            
+            // The search term is appended as is, without URL encoding.
+            SearchResultItemCollection items = await GetResultsAsync<SearchResultItemCollection>("accessories/search?q=" + searchTerm);
+            // A null response makes this line throw rather than return an empty list.
+            return items.Items;
+        }
+    }
+}
