@@ -1,0 +1,177 @@
+// Stand-in for the phone platform (the host): it does the platform's part of Xamarin.Forms
+// (PlatformServices, Device.Info, the properties store, system resources, the device culture)
+// so that the shared app can run on this machine. No page is drawn.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net.Http;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Newtonsoft.Json;
+using QualaFen.Portable.MvvmApp.Localization;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace QualaFen.Host
+{
+    public static class Platform
+    {
+        /// <summary>The data folder (QUALAFEN_DATA): application properties and stored accounts live here.</summary>
+        public static string DataFolder =>
+            Environment.GetEnvironmentVariable("QUALAFEN_DATA") is string d && d.Length > 0
+                ? d
+                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QualaFen");
+
+        /// <summary>The backend's base address (QUALAFEN_API).</summary>
+        public static string ApiBase =>
+            Environment.GetEnvironmentVariable("QUALAFEN_API") is string a && a.Length > 0 ? a : "http://127.0.0.1:5080/";
+
+        /// <summary>Does the platform's part; call before the App is created.</summary>
+        public static void Init()
+        {
+            Directory.CreateDirectory(DataFolder);
+            Device.PlatformServices = new PlatformServices();
+            Device.Info = new HostDeviceInfo();
+            DependencyService.Register<IDeserializer, PropertiesStore>();
+            DependencyService.Register<ISystemResourcesProvider, SystemResources>();
+            DependencyService.Register<ILocalize, Localize>();
+        }
+    }
+
+    class PlatformServices : IPlatformServices
+    {
+        public bool IsInvokeRequired => false;
+        public string RuntimePlatform => Device.Android;
+        public OSAppTheme RequestedTheme => OSAppTheme.Light;
+
+        public void BeginInvokeOnMainThread(Action action) => action();
+
+        public Ticker CreateTicker() => new HostTicker();
+
+        public Assembly[] GetAssemblies() => AppDomain.CurrentDomain.GetAssemblies();
+
+        public string GetHash(string input) => GetMD5Hash(input);
+
+        public string GetMD5Hash(string input) =>
+            string.Concat(MD5.HashData(Encoding.UTF8.GetBytes(input)).Select(b => b.ToString("x2")));
+
+        public double GetNamedSize(NamedSize size, Type targetElementType, bool useOldSizes)
+        {
+            switch (size)
+            {
+                case NamedSize.Micro: return 10;
+                case NamedSize.Small: return 14;
+                case NamedSize.Medium: return 17;
+                case NamedSize.Large: return 22;
+                case NamedSize.Title: return 28;
+                case NamedSize.Subtitle: return 20;
+                case NamedSize.Header: return 19;
+                case NamedSize.Caption: return 12;
+                default: return 14;
+            }
+        }
+
+        public Color GetNamedColor(string name) => Color.Default;
+
+        public SizeRequest GetNativeSize(VisualElement view, double widthConstraint, double heightConstraint) =>
+            new SizeRequest(new Size(Math.Min(widthConstraint, 100), Math.Min(heightConstraint, 20)));
+
+        public async Task<Stream> GetStreamAsync(Uri uri, CancellationToken cancellationToken)
+        {
+            using (var client = new HttpClient())
+                return new MemoryStream(await client.GetByteArrayAsync(uri, cancellationToken));
+        }
+
+        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+
+        public void OpenUriAction(Uri uri) => Console.WriteLine("open " + uri);
+
+        public void QuitApplication() { }
+
+        public void StartTimer(TimeSpan interval, Func<bool> callback)
+        {
+            Timer timer = null;
+            timer = new Timer(_ =>
+            {
+                if (!callback())
+                    timer.Dispose();
+            }, null, interval, interval);
+        }
+    }
+
+    class HostTicker : Ticker
+    {
+        Timer timer;
+
+        protected override void EnableTimer() =>
+            timer = new Timer(_ => SendSignals(16), null, 16, 16);
+
+        protected override void DisableTimer()
+        {
+            timer?.Dispose();
+            timer = null;
+        }
+    }
+
+    class HostDeviceInfo : DeviceInfo
+    {
+        public override Size PixelScreenSize => new Size(1080, 1920);
+        public override Size ScaledScreenSize => new Size(360, 640);
+        public override double ScalingFactor => 3;
+    }
+
+    /// <summary>Application.Properties, kept as a JSON file in the data folder.</summary>
+    class PropertiesStore : IDeserializer
+    {
+        static string FilePath => Path.Combine(Platform.DataFolder, "properties.json");
+
+        public Task<IDictionary<string, object>> DeserializePropertiesAsync()
+        {
+            IDictionary<string, object> properties = File.Exists(FilePath)
+                ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath))
+                : new Dictionary<string, object>();
+            return Task.FromResult(properties);
+        }
+
+        public Task SerializePropertiesAsync(IDictionary<string, object> properties)
+        {
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(properties));
+            return Task.CompletedTask;
+        }
+    }
+
+    class SystemResources : ISystemResourcesProvider
+    {
+        public IResourceDictionary GetSystemResources() => new ResourceDictionary();
+    }
+
+    /// <summary>The culture of the environment (LANG, e.g. de_CH.UTF-8).</summary>
+    class Localize : ILocalize
+    {
+        public CultureInfo GetCurrentCultureInfo()
+        {
+            var lang = (Environment.GetEnvironmentVariable("LANG") ?? "").Split('.')[0].Replace('_', '-');
+            try
+            {
+                return lang.Length == 0 || lang == "C" || lang == "POSIX" ? new CultureInfo("en") : new CultureInfo(lang);
+            }
+            catch (CultureNotFoundException)
+            {
+                return new CultureInfo("en");
+            }
+        }
+
+        public void SetLocale(CultureInfo ci)
+        {
+            CultureInfo.DefaultThreadCurrentCulture = ci;
+            CultureInfo.DefaultThreadCurrentUICulture = ci;
+            Thread.CurrentThread.CurrentCulture = ci;
+            Thread.CurrentThread.CurrentUICulture = ci;
+        }
+    }
+}
