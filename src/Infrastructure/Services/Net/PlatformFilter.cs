@@ -24,9 +24,9 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
         public bool Newest { get; set; }
 
         /// <summary>
-        /// NONE means no education filter, and no parameter is added for it.
+        /// All means no education filter, and no parameter is added for it.
         /// </summary>
-        public EducationType EducationFilter { get; set; } = EducationType.NONE;
+        public EducationType EducationFilter { get; set; } = EducationType.All;
 
         /// <summary>
         /// Applies the filter to given query parameters.
@@ -34,13 +34,13 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
         /// <param name="queryParams"></param>
         public void ApplyToQueryParams(NameValueCollection queryParams)
         {
-            if (EducationFilter != EducationType.NONE)
+            if (EducationFilter != EducationType.All)
             {
                 // The enum member name is sent as the value, so renaming a member changes the
                 // request.
                 queryParams.Add("filter[education]", Enum.GetName(typeof(EducationType), EducationFilter));
             }
-            if (FamilyFilter != PlatformFamily.None)
+            if (FamilyFilter != PlatformFamily.All)
             {
                 queryParams.Add("filter[family]", Enum.GetName(typeof(PlatformFamily), FamilyFilter));
             }
