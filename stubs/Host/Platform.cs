@@ -40,6 +40,7 @@ namespace QualaFen.Host
             DependencyService.Register<IDeserializer, PropertiesStore>();
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.Register<ILocalize, Localize>();
+            QualaFen.Portable.Infrastructure.Services.Net.RestService.BaseAddress = ApiBase;
         }
     }
 
