@@ -7,7 +7,6 @@ using QualaFen.Portable.MvvmApp.Localization;
 using QualaFen.Portable.Infrastructure.Services.Auth;
 using QualaFen.Portable.Infrastructure.Services.Net;
 using QualaFen.Portable.MvvmApp.Misc.Models;
-using QualaFen.Portable.StaticData;
 using System.Collections.Generic;
 using QualaFen.Portable.MvvmApp.Misc.Views;
 using QualaFen.Portable.MvvmApp.Core;

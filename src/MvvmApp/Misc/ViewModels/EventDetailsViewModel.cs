@@ -1,5 +1,4 @@
 using QualaFen.Portable.Infrastructure.Services.Net;
-using QualaFen.Portable.MvvmApp.Catalog.ProductListsModule.ViewModels;
 using QualaFen.Portable.MvvmApp.Core;
 using QualaFen.Portable.MvvmApp.Core.ViewModels;
 using QualaFen.Portable.MvvmApp.Misc.Models;

@@ -6,7 +6,6 @@ using System.Threading.Tasks;
 using QualaFen.Portable.Infrastructure.Services;
 using QualaFen.Portable.Infrastructure.Services.Net;
 
-using QualaFen.Portable.Infrastructure.Helpers;
 
 using QualaFen.Portable.MvvmApp.Misc.Models;
 using QualaFen.Portable.MvvmApp.Misc.Models.PlatformDetails;

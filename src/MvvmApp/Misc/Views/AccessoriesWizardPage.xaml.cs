@@ -1,10 +1,8 @@
 using System;
 using System.Net.Http;
-using QualaFen.Portable.MvvmApp.BaseClasses;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories;
 using QualaFen.Portable.Infrastructure.Services;
 using QualaFen.Portable.Infrastructure.Services.Net;
-using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Microsoft.AppCenter.Analytics;

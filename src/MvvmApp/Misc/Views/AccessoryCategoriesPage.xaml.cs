@@ -7,7 +7,7 @@ using Xamarin.Forms.Xaml;
 
 namespace QualaFen.Portable.MvvmApp.Misc.Views
 {
-    [XamlCompilation(options: XamlCompilationOptions.Compile)]
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class AccessoryCategoriesPage
     {
         public AccessoryCategoriesPage(CategoriesViewModel viewModel)

@@ -143,7 +143,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
 
         async void OnButtonClicked_helpMeFind(object sender, EventArgs e)
         {
-            var firstPage = new PlatformWizard(useWares: true)
+            var firstPage = new PlatformWizard(startWithFirstQuestion: true)
             {
                 Title = ApplicationResources.PAGE_TAG_HELP_ME_FIND
             };

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 
 using QualaFen.Portable.MvvmApp.Misc.Models;
 using QualaFen.Portable.MvvmApp.Catalog.Education.Views;
-using QualaFen.Portable.MvvmApp.Catalog.Education.ViewModels;
 using QualaFen.Portable.MvvmApp.Localization;
 
 using Microsoft.AppCenter.Analytics;

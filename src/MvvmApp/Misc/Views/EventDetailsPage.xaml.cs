@@ -11,7 +11,6 @@ using Xamarin.Forms.Xaml;
 namespace QualaFen.Portable.MvvmApp.Misc.Views
 {
 	[XamlCompilation (XamlCompilationOptions.Compile)]
-	[XamlFilePath ("MvvmApp/Misc/Views/EventDetailsPage.xaml")]
 	public partial class EventDetailsPage : ContentPage
 	{
 		EventDetailsViewModel eventDetailsViewModel = new EventDetailsViewModel ();

@@ -10,7 +10,6 @@ using Xamarin.Forms.Xaml.Diagnostics;
 
 namespace QualaFen.Portable.MvvmApp.Misc.Views
 {
-	[XamlFilePath ("MvvmApp/Misc/Views/FilterGroupView.xaml")]
 	public partial class FilterGroupView : FlexLayout
 	{
 		FilterGroupViewModel ViewModel { get; set; }

@@ -1,6 +1,5 @@
 using QualaFen.Portable.Infrastructure.Services.Net;
 using Microsoft.AppCenter.Analytics;
-using Plugin.Settings;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;

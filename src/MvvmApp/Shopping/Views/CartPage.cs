@@ -1,5 +1,4 @@
 using QualaFen.Portable.Infrastructure.AppPropertiesDataAccess.Repositories;
-using QualaFen.Portable.Infrastructure.Services.Interfaces;
 using QualaFen.Portable.Infrastructure.Services.Net;
 using QualaFen.Portable.MvvmApp.Core.Views;
 using QualaFen.Portable.MvvmApp.Localization;
@@ -15,7 +14,6 @@ using Xamarin.Forms.Xaml;
 namespace QualaFen.Portable.MvvmApp.Shopping.Views
 {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
-	[XamlFilePath("MvvmApp/Shopping/Views/CartPage.xaml")]
 	public partial class CartPage : ContentPage
 	{
         private readonly CartViewModel _cartViewModel;
@@ -35,7 +33,7 @@ namespace QualaFen.Portable.MvvmApp.Shopping.Views
         private void InitializeSendCartToDistributorPopupPage()
         {
             var cartItemRepository = new CartItemRepository(new Context());
-            IDistributorRestService distributorRestService = new DistributorRestService();
+            ApplicationLogic.Gateway.IDistributorGateway distributorRestService = new DistributorRestService();
             var getDistributorsUseCase = new ApplicationLogic.UseCases.CartProcess.GetDistributor.GetDistributorsUseCase(distributorRestService);
             var sendCartToDistributorsUseCase = new ApplicationLogic.UseCases.CartProcess.SendCartToDistributors.SendCartToDistributorsUseCase(cartItemRepository, distributorRestService);
             var sendCartToDistributorViewModel = new SendCartToDistributorViewModel(getDistributorsUseCase, App.EmptyCartUseCase, sendCartToDistributorsUseCase);
@@ -47,7 +45,7 @@ namespace QualaFen.Portable.MvvmApp.Shopping.Views
             try
             {
                 var cartItemRepository = new CartItemRepository(new Context());
-                ISendCartRestService sendCartRestService = new SendCartRestService();
+                ApplicationLogic.Gateway.ICartGateway sendCartRestService = new SendCartRestService();
                 var emptyCartUseCase = App.EmptyCartUseCase;
                 var sendCartToMeUseCase = new ApplicationLogic.UseCases.CartProcess.SendCartToMe.SendCartToMeUseCase(cartItemRepository, sendCartRestService);
                 await sendCartToMeUseCase.ExecuteAsync();

@@ -57,7 +57,7 @@ namespace QualaFen.Portable.MvvmApp.Catalog.SearchForproductsAndOtherItems.ViewM
                     await Navigation.PushAsync(new PlatformDetailsPage(platformViewModel));
                     break;
                 case SearchResultType.Sku:
-                    await Navigation.PushAsync(new SkuDetailsPage(new SkuDetailsViewModel(ResultItem.RecordId) { PageTitle = ResultItem.Title }));
+                    await Navigation.PushAsync(new Views.SkuDetailsPage(new SkuDetailsViewModel(ResultItem.RecordId) { PageTitle = ResultItem.Title }));
                     break;
             }
         }
@@ -70,7 +70,7 @@ namespace QualaFen.Portable.MvvmApp.Catalog.SearchForproductsAndOtherItems.ViewM
         {
             if(ResultItem.Type == SearchResultType.Sku)
             {
-                await Navigation.PushAsync(new SkuDetailsPage(new SkuDetailsViewModel(ResultItem.RecordId, true, filterText) { PageTitle = ResultItem.Title }));
+                await Navigation.PushAsync(new Views.SkuDetailsPage(new SkuDetailsViewModel(ResultItem.RecordId, true, filterText) { PageTitle = ResultItem.Title }));
             } else
             {
                 await GoToResult();

@@ -52,7 +52,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories
                 {
                     // Only Id and Name of each compatible platform are carried into the list
                     // items.
-                    compatiblePlatformsViewModels.Add(new PlatformListItemViewModel(new PlatformDetails.PlatformListItem()
+                    compatiblePlatformsViewModels.Add(new PlatformListItemViewModel(new Models.PlatformDetails.PlatformListItem()
                     {
                         Id = item.Id,
                         Name = item.Name

@@ -31,7 +31,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories
         }
 
         /// <summary>
-        /// Accessories open their details page by RecordId. Platforms and products both open the
+        /// Accessories open their details page by RecordId. Platforms open the
         /// categories page with RecordId and Title. Any other type does nothing.
         /// </summary>
         public async Task GoToResult()
@@ -43,7 +43,6 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories
                     await this.Navigation.PushAsync(new AccessoryDetailsPage(viewModel));
                     break;
                 case SearchResultType.Platform:
-                case SearchResultType.Product:
                     await this.Navigation.PushAsync(new AccessoryCategoriesPage(this.ResultItem.RecordId, this.ResultItem.Title));
                     break;
                 default:
@@ -64,7 +63,6 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories
                     fileName = "ResultsListAccessories.png";
                     break;
                 case SearchResultType.Platform:
-                case SearchResultType.Product:
                 default:
                     fileName = "ResultsListProducts.png";
                     break;
