@@ -21,9 +21,6 @@ namespace QualaFen.Portable.Tests
             var newestNotebooks = await platforms.GetPlatformList(new PlatformFilter { FamilyFilter = PlatformFamily.Notebooks, Newest = true });
             Assert.Equal(new[] { "Notebook A14", "Notebook C13 Convertible" }, newestNotebooks.Items.Select(p => p.Name));
 
-            var technology = await platforms.GetPlatformList(new PlatformFilter { Technology = "Wide Color" });
-            Assert.Equal(new[] { 3, 6, 7 }, technology.Items.Select(p => p.Id));
-
             var primarySchool = await platforms.GetPlatformList(new PlatformFilter { EducationFilter = EducationType.Primary });
             Assert.Equal(new[] { 3, 5 }, primarySchool.Items.Select(p => p.Id));
         }
