@@ -88,7 +88,7 @@ namespace QualaFen.Host
                 return new MemoryStream(await client.GetByteArrayAsync(uri, cancellationToken));
         }
 
-        public IIsolatedStorageFile GetUserStoreForApplication() => throw new NotSupportedException();
+        public IIsolatedStorageFile GetUserStoreForApplication() => new UserStore();
 
         public void OpenUriAction(Uri uri) => Console.WriteLine("open " + uri);
 
@@ -103,6 +103,27 @@ namespace QualaFen.Host
                     timer.Dispose();
             }, null, interval, interval);
         }
+    }
+
+    /// <summary>The app's file store (Xamarin.Forms' image cache), a folder in the data folder.</summary>
+    class UserStore : IIsolatedStorageFile
+    {
+        static string Full(string path) => Path.Combine(Platform.DataFolder, "store", path);
+
+        public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
+
+        public Task<bool> GetDirectoryExistsAsync(string path) => Task.FromResult(Directory.Exists(Full(path)));
+
+        public Task<bool> GetFileExistsAsync(string path) => Task.FromResult(File.Exists(Full(path)));
+
+        public Task<DateTimeOffset> GetLastWriteTimeAsync(string path) =>
+            Task.FromResult(new DateTimeOffset(File.GetLastWriteTimeUtc(Full(path))));
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access) =>
+            OpenFileAsync(path, mode, access, FileShare.Read);
+
+        public Task<Stream> OpenFileAsync(string path, FileMode mode, FileAccess access, FileShare share) =>
+            Task.FromResult<Stream>(new FileStream(Full(path), mode, access, share));
     }
 
     class HostTicker : Ticker
