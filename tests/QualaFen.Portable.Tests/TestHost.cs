@@ -16,5 +16,18 @@ namespace QualaFen.Portable.Tests
             QualaFen.Host.Platform.Init();
             return data;
         }
+
+        /// <summary>Starts the app as the host's start does: Init, new App, start, Dashboard appearing.</summary>
+        public static App StartApp(bool freshData = true)
+        {
+            if (freshData)
+                Init();
+            else
+                QualaFen.Host.Platform.Init();
+            var app = new App();
+            app.SendStart();
+            ((Xamarin.Forms.IPageController)app.MainPage).SendAppearing();
+            return app;
+        }
     }
 }
