@@ -97,7 +97,7 @@ namespace QualaFen.Portable.Tests
             await AddToCart();
             var send = new SendCartToMeUseCase(cart, new SendCartRestService());
 
-            await send.ExecuteAsync();
+            await Assert.ThrowsAsync<HttpRequestException>(send.ExecuteAsync);
             Assert.Empty(NewPosts());
 
             AuthenticationState.Account = SignIn("anna@example.com");

@@ -18,8 +18,7 @@ namespace QualaFen.Portable.ApplicationLogic.UseCases.CartProcess.SendCartToMe
         }
 
         /// <summary>
-        /// A missing cart throws, but any failure while sending is only written to the console, so
-        /// callers cannot tell a failed send from a successful one.
+        /// A missing cart throws, and so does a failed send, so callers can keep the cart.
         /// </summary>
         public async Task ExecuteAsync()
         {
@@ -39,15 +38,7 @@ namespace QualaFen.Portable.ApplicationLogic.UseCases.CartProcess.SendCartToMe
                 cartItemOutputList.Add(cartItemOutput);
             }
 
-            try
-            {
-                await _sendCartToMeGateWay.SendToMeAsync(cartItemOutputList);
-            }
-            catch(Exception exception)
-            {
-                Console.WriteLine(exception.Message);
-            }
-            
+            await _sendCartToMeGateWay.SendToMeAsync(cartItemOutputList);
         }
     }
 }
