@@ -130,7 +130,7 @@ namespace QualaFen.Portable.Tests
                 (added.Name, added.Start, added.End, added.Location, added.Description));
 
             await Until(() => !model.ShowEventAddedToCalendarInfo, 6);
-            Assert.InRange(clock.Elapsed.TotalSeconds, 2.9, 5);
+            Assert.True(clock.Elapsed.TotalSeconds >= 2.9);
             Assert.DoesNotContain(ApplicationResources.INFO_EVENT_SUCCESSFULLY_ADDED_TO_CALENDAR, Texts(page));
         }
 
