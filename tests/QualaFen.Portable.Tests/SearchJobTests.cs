@@ -1,0 +1,347 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using QualaFen.Host;
+using QualaFen.Portable.Infrastructure.Services;
+using QualaFen.Portable.Infrastructure.Services.Auth;
+using QualaFen.Portable.Infrastructure.Services.Net;
+using QualaFen.Portable.MvvmApp.Catalog.SearchForproductsAndOtherItems.Views;
+using QualaFen.Portable.MvvmApp.Core.Views;
+using QualaFen.Portable.MvvmApp.Localization;
+using QualaFen.Portable.MvvmApp.Misc.Models.Accessories;
+using QualaFen.Portable.MvvmApp.Misc.ViewModels;
+using QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories;
+using QualaFen.Portable.MvvmApp.Misc.Views;
+using QualaFen.Portable.MvvmApp.Misc.Views.Components;
+using QualaFen.Server;
+using Xamarin.Auth;
+using Xamarin.Auth.Presenters;
+using Xamarin.Forms;
+using Xunit;
+using SkuDetails = QualaFen.Portable.MvvmApp.Catalog.SearchForproductsAndOtherItems.ViewModels.SkuDetailsViewModel;
+using SkuDetailsPage = QualaFen.Portable.MvvmApp.Catalog.SearchForproductsAndOtherItems.Views.SkuDetailsPage;
+
+namespace QualaFen.Portable.Tests
+{
+    /// <summary>Text and filter search, accessory finder, help me find and send files, reached from the started app.</summary>
+    [Collection("server")]
+    public class SearchJobTests : IDisposable
+    {
+        const string Down = "http://127.0.0.1:1/";
+        readonly NavigationPage nav;
+        readonly BottomNavigationBar bar;
+        readonly int postsBefore = ServerApp.Posts.Count;
+        readonly string api = RestService.BaseAddress;
+
+        public SearchJobTests()
+        {
+            nav = (NavigationPage)TestHost.StartApp().MainPage;
+            bar = Tree(nav.RootPage).OfType<BottomNavigationBar>().Single();
+        }
+
+        public void Dispose()
+        {
+            RestService.BaseAddress = api;
+            AuthenticationState.Account = null;
+            UserSettings.PreferedEmail = "";
+        }
+
+        static IEnumerable<Element> Tree(Element e) => new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Tree));
+
+        static async Task<T> Until<T>(Func<T> get) where T : class
+        {
+            for (var i = 0; i < 200 && get() == null; i++)
+                await Task.Delay(25);
+            return get() ?? throw new TimeoutException();
+        }
+
+        Task<T> Shown<T>(Page before = null) where T : Page => Until(() => nav.CurrentPage != before ? nav.CurrentPage as T : null);
+
+        /// <summary>Calls a handler the XAML wires, as the platform does on a tap; with an item, as a list row tap.</summary>
+        static void Call(object target, string handler, object item = null) =>
+            target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(target, new object[] { null, item == null ? EventArgs.Empty : new ItemTappedEventArgs(null, item, 0) });
+
+        static void Tap(Layout layout, string text) => ((IButtonController)Tree(layout).OfType<Button>().Single(b => b.Text == text)).SendClicked();
+
+        static object Row(ListView list, int i) => ((IList)list.ItemsSource)[i];
+
+        /// <summary>Each row's texts as the list's item template shows them.</summary>
+        static List<string> Rows(ListView list) => list.ItemsSource.Cast<object>().Select(item =>
+        {
+            var cell = (ViewCell)list.ItemTemplate.CreateContent();
+            cell.BindingContext = item;
+            return string.Join(" / ", Screen.Texts(cell.View));
+        }).ToList();
+
+        /// <summary>The result list once it holds count rows (it fills off the main thread).</summary>
+        static Task<ListView> Listed(Page page, int count, string search = null)
+        {
+            if (search != null)
+                page.FindByName<Entry>("SearchInput").Text = search;
+            var list = page.FindByName<ListView>("SearchResultList");
+            return Until(() => list.ItemsSource.Cast<object>().Count() == count ? list : null);
+        }
+
+        async Task<string> PlatformShown()
+        {
+            var page = await Shown<PlatformDetailsPage>();
+            var viewModel = (PlatformDetailsViewModel)page.BindingContext;
+            await Until(() => viewModel.Features != null && !viewModel.IsBusy ? viewModel : null);
+            return page.Title;
+        }
+
+        async Task<SkuDetailsPage> SkuShown(bool successor = false)
+        {
+            var page = await Shown<SkuDetailsPage>();
+            var viewModel = (SkuDetails)page.BindingContext;
+            await Until(() => successor ? viewModel.SkuListItemSuccessor : viewModel.SkuListItem);
+            return page;
+        }
+
+        async Task<SkuFilterPage> FilterPage()
+        {
+            Call(bar, "SearchSku_Clicked");
+            var page = await Shown<SkuFilterPage>();
+            await Until(() => Screen.Texts(page).Any(t => t.StartsWith("[Displays")) ? page : null);
+            return page;
+        }
+
+        async Task<PlatformWizard> Wizard(Page before = null)
+        {
+            var page = await Shown<PlatformWizard>(before);
+            await Until(() => page.FindByName<Grid>("wizardButtonArea").Children.Count > 0 || !page.FindByName<View>("questionGrid").IsVisible ? page : null);
+            return page;
+        }
+
+        [Fact]
+        public async Task TextSearchListsHitsAndOpensThem()
+        {
+            Call(bar, "Search_Button_Clicked");
+            Call(bar, "SearchText_Clicked");
+            var page = await Shown<SearchPage>();
+
+            var list = await Listed(page, 4, "a14");
+            Assert.Equal("Notebook A14 / Light and secure for every day", Rows(list)[0]);
+            Call(page, "ClearSearchInput_Clicked");
+            Assert.Empty(list.ItemsSource);
+
+            await Listed(page, 4, "a14");
+            Call(page, "SearchResultList_ItemTapped", Row(list, 0));
+            Assert.Equal("Notebook A14", await PlatformShown());
+        }
+
+        [Fact]
+        public async Task ShortTermsClearTheListAndSkuAndAccessoryHitsOpenTheirPages()
+        {
+            Call(bar, "SearchText_Clicked");
+            var page = await Shown<SearchPage>();
+            var list = await Listed(page, 4, "a14");
+            await Listed(page, 0, "a1");
+
+            await Listed(page, 4, "a14");
+            Call(page, "SearchResultList_ItemTapped", Row(list, 1));
+            var sku = await SkuShown();
+            Assert.Equal("A14-8-256", sku.Title);
+            Assert.False(Tree(sku).OfType<FlexLayout>().First().IsVisible);
+
+            await nav.PopAsync();
+            await Listed(page, 1, "sleeve");
+            Call(page, "SearchResultList_ItemTapped", Row(list, 0));
+            var accessory = await Shown<AccessoryDetailsPage>();
+            Assert.Equal("BAG-14", (await Until(() => accessory.ViewModel.SkuItem)).ProductNumber);
+        }
+
+        [Fact]
+        public async Task FilterSearchListsMatchingSkusAndOpensThemWithTheFilterBar()
+        {
+            var page = await FilterPage();
+            var families = page.FindByName<FlexLayout>("FamilyFilters");
+            Assert.Equal(new[] { "[Notebooks]", "[Desktops]", "[Displays]" }, Screen.Texts(families));
+
+            Tap(families, "Notebooks");
+            var groups = page.FindByName<StackLayout>("FilterContainer");
+            Assert.Equal(new[] { "Screen size", "[13\"]", "[14\"]", "[15.6\"]", "Memory", "[8 GB]", "[16 GB]" }, Screen.Texts(groups));
+            Tap(groups, "14\"");
+            Tap(groups, "16 GB");
+            Tree(page).OfType<Button>().Last().Command.Execute(null);
+
+            var results = await Shown<FilterResultsPage>();
+            var list = await Listed(results, 2);
+            Assert.Equal("Notebooks - 14\" - 16 GB", Screen.Texts(results).First());
+            Assert.Equal(new[] { "A14-16-512 / Notebook A14, 16 GB memory, 512 GB drive",
+                "A14G2-16-512 / Notebook A14 second edition, 16 GB memory, 512 GB drive" }, Rows(list));
+
+            Call(results, "SearchResultList_ItemTapped", Row(list, 0));
+            Assert.Equal("Notebooks - 14\" - 16 GB", Screen.Texts(await SkuShown(successor: true)).First());
+        }
+
+        [Fact]
+        public async Task FilterSearchMessagesAndWaysBack()
+        {
+            RestService.BaseAddress = Down;
+            Call(bar, "SearchSku_Clicked");
+            var failed = await Shown<SkuFilterPage>();
+            await Until(() => Screen.Texts(failed).Contains(ApplicationResources.SKU_FILTER_PAGE_LOAD_ERROR) ? failed : null);
+            RestService.BaseAddress = api;
+
+            var page = await FilterPage();
+            var apply = Tree(page).OfType<Button>().Last();
+            Assert.False(apply.IsEnabled);
+
+            // A family without a chosen filter keeps the hint and opens nothing.
+            Tap(page.FindByName<FlexLayout>("FamilyFilters"), "Desktops");
+            apply.Command.Execute(null);
+            Assert.Same(page, nav.CurrentPage);
+            Assert.Contains(ApplicationResources.SKU_FILTER_PAGE_MESSAGE, Screen.Texts(page));
+            Tap(page.FindByName<StackLayout>("FilterContainer"), "Mini");
+            Assert.DoesNotContain(ApplicationResources.SKU_FILTER_PAGE_MESSAGE, Screen.Texts(page));
+
+            // The filter bar of the SKU details leads back to the filters, as does that of the results.
+            apply.Command.Execute(null);
+            var results = await Shown<FilterResultsPage>();
+            Call(results, "SearchResultList_ItemTapped", Row(await Listed(results, 1), 0));
+            var sku = await SkuShown();
+            Tree(sku).OfType<FlexLayout>().First().GestureRecognizers.OfType<TapGestureRecognizer>().Single().Command.Execute(null);
+            Assert.Equal(new Page[] { nav.RootPage, page }, nav.Navigation.NavigationStack);
+
+            apply.Command.Execute(null);
+            Call(await Shown<FilterResultsPage>(), "TapGestureRecognizer_Tapped");
+            Assert.Same(page, nav.CurrentPage);
+        }
+
+        [Fact]
+        public async Task AccessoryFinderFromPlatformToAccessoryAndBack()
+        {
+            Call(bar, "SearchAccessory_Clicked");
+            var page = await Shown<AccessoriesWizardPage>();
+            var list = await Listed(page, 5, "notebook");
+            Assert.Equal("Notebook A14 / Light and secure for every day", Rows(list)[0]);
+            Assert.False(page.FindByName<View>("AccessoryWizardTopDescription").IsVisible);
+
+            Call(page, "SearchResultList_ItemTapped", Row(list, 0));
+            var categories = await Shown<AccessoryCategoriesPage>();
+            await categories.Initializing;
+            Assert.Equal("Accessories for Notebook A14", categories.ViewModel.AccessoriesForPlatformName);
+            Assert.Equal(new[] { "Bags", "Docks", "Mice and keyboards" }, Rows(categories.FindByName<ListView>("CategoriesList")));
+
+            Call(categories, "CategoriesList_ItemTapped", categories.ViewModel.Items[1]);
+            var accessories = await Shown<AccessoryListPage>();
+            await accessories.Initializing;
+            Assert.Equal("DOCK-C", Assert.Single(((AccessoryListViewModel)accessories.BindingContext).Items).ProductNumber);
+
+            await nav.PopAsync();
+            await nav.PopAsync();
+            Call(page, "SearchResultList_ItemTapped", Row(await Listed(page, 2, "bag"), 1));
+            var details = await Shown<AccessoryDetailsPage>();
+            Assert.Equal("BAG-15", (await Until(() => details.ViewModel.SkuItem)).ProductNumber);
+            Assert.Equal(new[] { "Notebook B15" }, Rows(details.FindByName<ListView>("CompatiblePlatformsList")));
+
+            Call(details, "CompatiblePlatformsList_ItemTapped", details.ViewModel.CompatiblePlatforms[0]);
+            Assert.Equal("Notebook B15", await PlatformShown());
+        }
+
+        [Fact]
+        public async Task AccessoriesListedByPriceAndTheIntroBackWhenCleared()
+        {
+            Call(bar, "SearchAccessory_Clicked");
+            var page = await Shown<AccessoriesWizardPage>();
+            await Listed(page, 2, "bag");
+            Call(page, "ClearSearchInput_Clicked");
+            Assert.Empty(page.FindByName<ListView>("SearchResultList").ItemsSource);
+            Assert.True(page.FindByName<View>("AccessoryWizardTopDescription").IsVisible);
+
+            // A category's accessories come dearest first.
+            var items = new[] { 49.0, 179.0, 39.0 }.Select(p => new AccessoryListItem { Pn = "A" + p, StreetPrice = p }).ToList();
+            var viewModel = new AccessoryListViewModel("Notebook A14", items);
+            await new AccessoryListPage(viewModel).Initializing;
+            Assert.Equal(new[] { "A179", "A49", "A39" }, viewModel.Items.Select(s => s.ProductNumber));
+        }
+
+        [Fact]
+        public async Task HelpMeFindAsksUndoesAndListsPlatforms()
+        {
+            Call(nav.RootPage, "OnButtonClicked_helpMeFind");
+            var first = await Wizard();
+            Assert.Equal(new[] { "Where will it be used?", "On the move or at a desk.", "[On the move]", "[At a desk]" }, Screen.Texts(first).Take(4));
+
+            Tap(first.FindByName<Grid>("wizardButtonArea"), "On the move");
+            var second = await Wizard(first);
+            Assert.Equal("How large?", Screen.Texts(second).First());
+            Call(second, "OnQuestionImageTapped");
+            var popup = await Until(() => nav.Navigation.ModalStack.LastOrDefault() as QuestionDetailsPopup);
+            Assert.Equal("How large?", popup.FindByName<Label>("title").Text);
+            Call(popup, "TapGestureRecognizer_TappedAsync");
+            Assert.Empty(nav.Navigation.ModalStack);
+
+            // Back undoes the answer: the first question again, now answered otherwise.
+            await nav.PopAsync();
+            Tap(first.FindByName<Grid>("wizardButtonArea"), "At a desk");
+            var third = await Wizard(first);
+            Tap(third.FindByName<Grid>("wizardButtonArea"), "Small");
+
+            var done = await Wizard(third);
+            var platforms = done.FindByName<PlatformListView>("platformResultsList");
+            Assert.Equal(new[] { "Desktop Mini M1", "Display D24" }, platforms.Platforms.Select(p => p.Name));
+            Call(platforms, "PlatformList_ItemTapped", platforms.Platforms.First());
+            Assert.Equal("Desktop Mini M1", await PlatformShown());
+
+            // The bottom bar starts the wizard afresh.
+            Call(bar, "HelpMeFind_Button_Clicked");
+            Assert.Equal("Where will it be used?", Screen.Texts(await Wizard()).First());
+        }
+
+        [Fact]
+        public async Task SendFilesPostsToAGoodAddressAndKeepsIt()
+        {
+            Call(bar, "SendFiles_Clicked");
+            var popup = Assert.IsType<SendFilesPopupPage>(nav.Navigation.ModalStack.Single());
+            var address = Tree(popup).OfType<Entry>().Single();
+            Assert.Equal("", address.Text);
+
+            address.Text = "bob@example.org";
+            Call(popup, "Ok_Clicked");
+            var alert = await Until(() => nav.Navigation.ModalStack.LastOrDefault() as AlertPopupPage);
+            Assert.Single(nav.Navigation.ModalStack);
+            Assert.Contains("\"bob@example.org\"", alert.FindByName<Label>("MessageLabel").Text);
+            var post = Assert.Single(ServerApp.Posts.Skip(postsBefore));
+            Assert.Equal(("files/send_to", "{\"recipient\":\"bob@example.org\"}"), (post.Path, post.Body));
+
+            Call(alert, "Ok_Clicked");
+            Call(bar, "SendFiles_Clicked");
+            Assert.Equal("bob@example.org", Tree(nav.Navigation.ModalStack.Single()).OfType<Entry>().Single().Text);
+        }
+
+        [Fact]
+        public async Task SendFilesPrefillsTheUserAndRefusesBadAddressesAndFailedSends()
+        {
+            UserSettings.PreferedEmail = "bob@example.org";
+            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", "anna@example.com");
+            var authenticator = new OAuth2Authenticator("client", null, "openid", new Uri("http://127.0.0.1/authorize"),
+                new Uri("app://redirect"), new Uri("http://127.0.0.1/token"), null, false);
+            authenticator.Completed += (s, e) => AuthenticationState.Account = e.Account;
+            new OAuthLoginPresenter().Login(authenticator);
+            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", null);
+
+            Call(bar, "SendFiles_Clicked");
+            var popup = nav.Navigation.ModalStack.Single();
+            var address = Tree(popup).OfType<Entry>().Single();
+            Assert.Equal("anna@example.com", address.Text);
+
+            address.Text = "anna@";
+            Call(popup, "Ok_Clicked");
+            Assert.Contains(ApplicationResources.SEND_FILE_EMAIL_VALIDATION_ERROR, Screen.Texts(popup));
+
+            RestService.BaseAddress = Down;
+            address.Text = "anna@example.com";
+            Call(popup, "Ok_Clicked");
+            await Until(() => Screen.Texts(popup).Contains(ApplicationResources.SEND_FILE_ERROR_MESSAGE) ? popup : null);
+            Assert.Same(popup, nav.Navigation.ModalStack.Single());
+            Assert.Empty(ServerApp.Posts.Skip(postsBefore));
+            Assert.Equal("anna@example.com", UserSettings.PreferedEmail);
+        }
+    }
+}
