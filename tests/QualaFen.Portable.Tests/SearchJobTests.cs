@@ -12,6 +12,7 @@ using QualaFen.Portable.MvvmApp.Catalog.SearchForproductsAndOtherItems.Views;
 using QualaFen.Portable.MvvmApp.Core.Views;
 using QualaFen.Portable.MvvmApp.Localization;
 using QualaFen.Portable.MvvmApp.Misc.Models.Accessories;
+using QualaFen.Portable.MvvmApp.Misc.Models.PlatformWizard;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories;
 using QualaFen.Portable.MvvmApp.Misc.Views;
@@ -113,7 +114,10 @@ namespace QualaFen.Portable.Tests
         async Task<PlatformWizard> Wizard(Page before = null)
         {
             var page = await Shown<PlatformWizard>(before);
-            await Until(() => page.FindByName<Grid>("wizardButtonArea").Children.Count > 0 || !page.FindByName<View>("questionGrid").IsVisible ? page : null);
+            // The answers are added one by one off the main thread: wait for all of them.
+            await Until(() => page.BindingContext is WizardResponse r && (r.Question == null
+                ? !page.FindByName<View>("questionGrid").IsVisible
+                : page.FindByName<Grid>("wizardButtonArea").Children.Count == r.Question.Answers.Length) ? page : null);
             return page;
         }
 
