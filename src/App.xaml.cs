@@ -34,7 +34,7 @@ namespace QualaFen.Portable
         /// Key for the stored sign-in account. OnStart reads it and logout deletes it, so it must
         /// match the service id the account was saved under.
         /// </summary>
-        private const string AccountServiceId = "XXXXXXXXXX.app.example";
+        private const string AccountServiceId = "TEAM_ID_PLACEHOLDER.example.mobileapp";
 
         public static IAddCartItemUseCase AddCartItemUseCase { get; private set; }
         public static IEmptyCartUseCase EmptyCartUseCase { get; private set; }

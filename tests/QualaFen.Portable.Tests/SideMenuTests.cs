@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AppCenter.Push;
+using QualaFen.Portable.Infrastructure.Services;
+using QualaFen.Portable.Infrastructure.Services.Auth;
+using QualaFen.Portable.Infrastructure.Services.Net;
+using QualaFen.Portable.MvvmApp.Localization;
+using QualaFen.Portable.MvvmApp.Misc.ViewModels;
+using QualaFen.Portable.MvvmApp.Misc.Views;
+using Telerik.XamarinForms.Primitives;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+using Xunit;
+
+namespace QualaFen.Portable.Tests
+{
+    [Collection("server")]
+    public class SideMenuTests : IDisposable
+    {
+        readonly App app;
+
+        public SideMenuTests()
+        {
+            AuthenticationState.Account = null;
+            app = TestHost.StartApp();
+        }
+
+        public void Dispose()
+        {
+            AuthenticationState.Account = null;
+            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", null);
+        }
+
+        static NavigationPage Nav(App app) => (NavigationPage)app.MainPage;
+
+        static RadSideDrawer Drawer(App app) =>
+            ((IPageController)Nav(app).RootPage).InternalChildren.OfType<RadSideDrawer>().Single();
+
+        /// <summary>The side-menu entries shown now (the drawer's visible buttons).</summary>
+        static List<Button> Menu(App app) =>
+            ((Layout<View>)Drawer(app).DrawerContent).Children.OfType<Button>().Where(b => b.IsVisible).ToList();
+
+        /// <summary>Taps the menu entry with that text, as a user would.</summary>
+        static void Tap(App app, string text) => Tap(Menu(app).Single(b => b.Text == text));
+
+        static void Tap(Button button) => ((IButtonController)button).SendClicked();
+
+        static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
+            root.Descendants().OfType<T>().First(e => match == null || match(e));
+
+        static void SignIn(App app, string user)
+        {
+            Tap(app, ApplicationResources.NAV_LOGIN);
+            var login = (LoginPage)Nav(app).CurrentPage;
+            // The platform draws the page it shows; a page not drawn keeps its alerts back.
+            login.IsPlatformEnabled = true;
+            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", user);
+            Tap(login.FindByName<Button>("loginButton"));
+        }
+
+        /// <summary>What the action writes to the console (the host writes "open <uri>" there).</summary>
+        static string Output(Action action)
+        {
+            var before = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { action(); }
+            finally { Console.SetOut(before); }
+            return output.ToString();
+        }
+
+        [Fact]
+        public void BurgerOpensAndClosesTheDrawer()
+        {
+            var dashboard = (Dashboard)Nav(app).RootPage;
+            var burger = (IMenuItemController)dashboard.ToolbarItems.Single();
+            var drawer = Drawer(app);
+
+            burger.Activate();
+            Assert.True(drawer.IsOpen);
+            Assert.True(drawer.AreGesturesEnabled);
+            burger.Activate();
+            Assert.False(drawer.IsOpen);
+            Assert.False(drawer.AreGesturesEnabled);
+
+            // Closed by a swipe or a tap beside it: DrawerClosing turns the gestures off.
+            burger.Activate();
+            drawer.IsOpen = false;
+            Assert.False(drawer.AreGesturesEnabled);
+
+            // Opening the login page closes the drawer.
+            burger.Activate();
+            Tap(app, ApplicationResources.NAV_LOGIN);
+            Assert.False(drawer.IsOpen);
+            Assert.False(drawer.AreGesturesEnabled);
+            Assert.IsType<LoginPage>(Nav(app).CurrentPage);
+        }
+
+        [Fact]
+        public void SignInFromTheMenuIsKeptForTheNextStart()
+        {
+            Assert.Equal(ApplicationResources.NAV_LOGIN, Menu(app)[0].Text);
+
+            SignIn(app, "anna@example.com");
+
+            Assert.True(app.LoginState.UserSignedIn);
+            Assert.Equal("anna@example.com", AuthenticationState.Identity.UserId);
+            Assert.Equal("anna@example.com", AuthenticationState.Identity.Email);
+            Assert.IsType<Dashboard>(Assert.Single(Nav(app).Navigation.NavigationStack));
+            Assert.Equal(ApplicationResources.NAV_LOGOUT, Menu(app)[0].Text);
+
+            AuthenticationState.Account = null;
+            var next = TestHost.StartApp(freshData: false);
+
+            Assert.True(next.LoginState.UserSignedIn);
+            Assert.Equal("anna@example.com", AuthenticationState.Identity.Email);
+            Assert.Equal(ApplicationResources.NAV_LOGOUT, Menu(next)[0].Text);
+        }
+
+        [Fact]
+        public void RefusedSignInShowsTheErrorAndBackLeavesTheUserSignedOut()
+        {
+            var alerts = new List<AlertArguments>();
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) =>
+            {
+                alerts.Add(a);
+                a.SetResult(false); // the user taps OK
+            });
+            try
+            {
+                SignIn(app, null);
+            }
+            finally
+            {
+                MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            }
+
+            Assert.Equal(ApplicationResources.ALERTS_LOGIN_ERROR, Assert.Single(alerts).Title);
+            Assert.False(app.LoginState.UserSignedIn);
+            Assert.Null(AuthenticationState.Account);
+
+            Tap(Nav(app).CurrentPage.FindByName<Button>("backToDashboardButton"));
+            Assert.IsType<Dashboard>(Assert.Single(Nav(app).Navigation.NavigationStack));
+            Assert.Equal(ApplicationResources.NAV_LOGIN, Menu(app)[0].Text);
+        }
+
+        [Fact]
+        public void SignOutForgetsTheAccountAndShowsTheLoginPage()
+        {
+            SignIn(app, "anna@example.com");
+
+            Tap(app, ApplicationResources.NAV_LOGOUT);
+
+            Assert.Null(AuthenticationState.Account);
+            Assert.False(app.LoginState.UserSignedIn);
+            Assert.IsType<LoginPage>(Nav(app).CurrentPage);
+            Assert.False(TestHost.StartApp(freshData: false).LoginState.UserSignedIn);
+        }
+
+        [Fact]
+        public async Task DistributorsListOpensModallyAndCloses()
+        {
+            Tap(app, ApplicationResources.NAV_DISTRIBUTORS);
+
+            var page = Assert.IsType<DistributorsListPage>(Assert.Single(Nav(app).Navigation.ModalStack));
+            var items = ((DistributorListViewModel)page.BindingContext).DistributorItems;
+            for (var i = 0; i < 100 && items.Count < 3; i++)
+                await Task.Delay(50);
+            Assert.Equal(new[] { "Vendor North Ltd", "Vendor South Ltd", "Vendor West Ltd" }, items.Select(d => d.Name));
+            Assert.Equal("Main Street 1", items[0].Address);
+            Assert.Equal("8000 Town A", items[0].ZipAndCity);
+            Assert.Equal("Tel. +41 00 000 00 01", items[0].Tel);
+            Assert.Equal("https://north.example", items[0].Website);
+
+            Tap(Find<Button>(page));
+            Assert.Empty(Nav(app).Navigation.ModalStack);
+        }
+
+        [Fact]
+        public void HelpMailAndTheLinksOpenThroughThePlatform()
+        {
+            Tap(app, ApplicationResources.NAV_HELP);
+            var help = Assert.IsType<HelpPage>(Assert.Single(Nav(app).Navigation.ModalStack));
+            var mail = Find<Grid>(help, g => g.GestureRecognizers.Count > 0);
+
+            Assert.Equal("open mailto:" + UrlResources.INFO_EMAIL_ADDRESS,
+                Output(() => ((TapGestureRecognizer)mail.GestureRecognizers[0]).SendTapped(mail)).Trim());
+            Tap(Find<Button>(help));
+            Assert.Empty(Nav(app).Navigation.ModalStack);
+
+            Assert.Contains("open " + UrlResources.PRIVACY_POLICY_URL, Output(() => Tap(app, ApplicationResources.NAV_PRIVACY_POLICY)));
+            Assert.Contains("open " + UrlResources.IMPRINT_URL, Output(() => Tap(app, ApplicationResources.NAV_IMPRINT)));
+        }
+
+        [Fact]
+        public void PushSwitchIsStoredAndTurnsPushOff()
+        {
+            var received = 0;
+            EventHandler<PushNotificationReceivedEventArgs> count = (s, e) => received++;
+            Push.PushNotificationReceived += count;
+            try
+            {
+                Tap(app, ApplicationResources.NAV_SETTINGS);
+                var settings = Assert.IsType<SettingsPage>(Nav(app).CurrentPage);
+                var box = settings.FindByName<RadCheckBox>("checkbox");
+                Assert.True(box.IsChecked);
+
+                box.IsChecked = false;
+                Assert.False(UserSettings.PushEnabled);
+                Push.Receive("t", "m", null);
+                Assert.Equal(0, received);
+                Assert.False(new SettingsPage().FindByName<RadCheckBox>("checkbox").IsChecked);
+
+                var row = settings.FindByName<StackLayout>("Pushnotifications");
+                ((TapGestureRecognizer)row.GestureRecognizers[0]).SendTapped(row);
+                Assert.True(box.IsChecked);
+                Assert.True(UserSettings.PushEnabled);
+                Push.Receive("t", "m", null);
+                Assert.Equal(1, received);
+            }
+            finally
+            {
+                Push.PushNotificationReceived -= count;
+                UserSettings.PushEnabled = true;
+                Push.SetEnabledAsync(true);
+            }
+        }
+    }
+}
