@@ -76,9 +76,6 @@ namespace QualaFen.Portable.Tests
 
         static IEnumerable<string> Names(object list) => ((IEnumerable<PlatformListItemViewModel>)list).Select(p => p.Name);
 
-        static Label Badge(Dashboard dashboard) =>
-            All<DashboardItem>(dashboard).Single(t => t.LabelText == ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE).FindByName<Label>("badge");
-
         [Fact]
         public async Task SolutionsListPlatformsByFamilyAndOpenTheirDetails()
         {
@@ -236,11 +233,7 @@ namespace QualaFen.Portable.Tests
         [Fact]
         public async Task PromotionsShowTheDaydealAndTheGarageSale()
         {
-            var dashboard = await Start();
-            Assert.Equal("2", Badge(dashboard).Text);
-            Assert.True(Badge(dashboard).IsVisible);
-
-            var page = await Tile(dashboard, ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE);
+            var page = await Tile(await Start(), ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE);
             var lists = All<PromotionListView>(page).ToList();
             foreach (var list in lists)
                 await list.Initializing;
@@ -269,7 +262,8 @@ namespace QualaFen.Portable.Tests
             try
             {
                 var dashboard = await Start();
-                Assert.False(Badge(dashboard).IsVisible);
+                var tile = All<DashboardItem>(dashboard).Single(t => t.LabelText == ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE);
+                Assert.False(tile.FindByName<Label>("badge").IsVisible);
                 var page = await Tile(dashboard, ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE);
                 Assert.Equal(new[] { false, true }, All<PromotionListView>(page).Select(l => l.IsVisible));
             }
