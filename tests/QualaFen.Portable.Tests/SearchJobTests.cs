@@ -268,7 +268,7 @@ namespace QualaFen.Portable.Tests
         [Fact]
         public async Task HelpMeFindAsksUndoesAndListsPlatforms()
         {
-            Call(nav.RootPage, "OnButtonClicked_helpMeFind");
+            ((IButtonController)bar.FindByName<Button>("buttonHelpMeFind")).SendClicked();
             var first = await Wizard();
             Assert.Equal(new[] { "Where will it be used?", "On the move or at a desk.", "[On the move]", "[At a desk]" }, Screen.Texts(first).Take(4));
 
@@ -293,8 +293,8 @@ namespace QualaFen.Portable.Tests
             Call(platforms, "PlatformList_ItemTapped", platforms.Platforms.First());
             Assert.Equal("Desktop Mini M1", await PlatformShown());
 
-            // The bottom bar starts the wizard afresh.
-            Call(bar, "HelpMeFind_Button_Clicked");
+            // Opened again, the wizard starts afresh.
+            ((IButtonController)bar.FindByName<Button>("buttonHelpMeFind")).SendClicked();
             Assert.Equal("Where will it be used?", Screen.Texts(await Wizard()).First());
         }
 
