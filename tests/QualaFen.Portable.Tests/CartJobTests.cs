@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using QualaFen.Portable.Infrastructure.Services.Auth;
 using QualaFen.Portable.Infrastructure.Services.Net;
@@ -34,47 +33,26 @@ namespace QualaFen.Portable.Tests
         INavigation Navigation => app.MainPage.Navigation;
         ServerApp.Post[] NewPosts => ServerApp.Posts.Skip(postsBefore).ToArray();
 
-        static async Task Until(Func<bool> done)
-        {
-            for (var i = 0; i < 200 && !done(); i++)
-                await Task.Delay(25);
-            Assert.True(done());
-        }
-
-        /// <summary>Calls a private XAML event handler.</summary>
-        static void Call(object target, string handler, EventArgs e = null) =>
-            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, e ?? EventArgs.Empty });
-
-        static T Find<T>(Element element) where T : Element =>
-            element as T ?? ((IElementController)element).LogicalChildren.Select(Find<T>).FirstOrDefault(found => found != null);
-
-        async Task<T> Popup<T>() where T : Page
-        {
-            await Until(() => Navigation.ModalStack.LastOrDefault() is T);
-            return (T)Navigation.ModalStack.Last();
-        }
-
         /// <summary>Opens a platform's SKU list as its details page does and taps the cart icon of the given rows.</summary>
         async Task AddFromSkuList(params int[] rows)
         {
             var list = new SkuListViewModel(1, "Notebook A14");
             var page = new SkuListPage(list);
             await Navigation.PushAsync(page);
-            await Until(() => list.Items.Count == 3);
+            await TestHost.Until(() => list.Items.Count == 3);
             foreach (var row in rows)
             {
-                var cell = (ViewCell)page.FindByName<ListView>("skuList").ItemTemplate.CreateContent();
-                cell.BindingContext = list.Items[row];
+                var view = Ui.TemplatedRow(page.FindByName<ListView>("skuList"), list.Items[row]);
                 var pages = Navigation.NavigationStack.Count;
-                Call(Find<SkuItemView>(cell), "TapGestureRecognizer_AddToShoppingCart");
-                await Until(() => Navigation.NavigationStack.Count > pages);
+                Ui.Call(Ui.Find<SkuItemView>(view), "TapGestureRecognizer_AddToShoppingCart");
+                await TestHost.Until(() => Navigation.NavigationStack.Count > pages);
             }
         }
 
         /// <summary>Taps the bottom bar's basket.</summary>
         CartPage OpenCart()
         {
-            Call(Find<BottomNavigationBar>(Navigation.NavigationStack.Last()), "BasketButton_Clicked");
+            Ui.Call(Ui.Find<BottomNavigationBar>(Navigation.NavigationStack.Last()), "BasketButton_Clicked");
             var page = (CartPage)Navigation.NavigationStack.Last();
             ((IPageController)page).SendAppearing();
             return page;
@@ -83,20 +61,20 @@ namespace QualaFen.Portable.Tests
         /// <summary>Taps a cart page button signed out, signs in on the LoginPage that opens, and taps it again.</summary>
         async Task TapSignedIn(CartPage page, string handler)
         {
-            Call(page, handler);
+            Ui.Call(page, handler);
             var login = Assert.IsType<LoginPage>(Navigation.NavigationStack.Last());
             Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", "anna@example.com");
-            Call(login, "loginButton_Clicked");
-            await Until(() => Navigation.NavigationStack.Last() == page);
-            Call(page, handler);
+            Ui.Call(login, "loginButton_Clicked");
+            await TestHost.Until(() => Navigation.NavigationStack.Last() == page);
+            Ui.Call(page, handler);
         }
 
         async Task<SendCartToDistributorViewModel> OpenDistributorPopup()
         {
             await AddFromSkuList(0, 1);
             await TapSignedIn(OpenCart(), "RequestDistributor_Clicked");
-            var choose = (SendCartToDistributorViewModel)(await Popup<SendCartToDistributorPopupPage>()).BindingContext;
-            await Until(() => choose.Distributors.Count == 3);
+            var choose = (SendCartToDistributorViewModel)(await Ui.ModalShown<SendCartToDistributorPopupPage>(Navigation)).BindingContext;
+            await TestHost.Until(() => choose.Distributors.Count == 3);
             return choose;
         }
 
@@ -106,7 +84,7 @@ namespace QualaFen.Portable.Tests
             await AddFromSkuList(0, 0, 1);
 
             Assert.IsType<CartPage>(Navigation.NavigationStack.Last());
-            await Until(() => Cart.GetCartContent.Count == 2);
+            await TestHost.Until(() => Cart.GetCartContent.Count == 2);
             Assert.Equal(new[] { ("A14-8-256", 2), ("A14-16-512", 1) }, Cart.GetCartContent.Select(i => (i.Sku.ProductNumber, i.Amount)).OrderByDescending(i => i.Amount));
         }
 
@@ -115,22 +93,22 @@ namespace QualaFen.Portable.Tests
         {
             await AddFromSkuList(0, 1);
             var cart = (CartViewModel)OpenCart().BindingContext;
-            await Until(() => cart.GetCartContent.Count == 2);
+            await TestHost.Until(() => cart.GetCartContent.Count == 2);
             var line = cart.GetCartContent.Single(i => i.Sku.ProductNumber == "A14-8-256");
 
             cart.IncreaseAmountCommand.Execute(line);
-            await Until(() => line.Amount == 2);
+            await TestHost.Until(() => line.Amount == 2);
             Assert.Equal(string.Format(ApplicationResources.CART_TOTAL, 3), cart.TotalCartItemsCount);
             Assert.Equal(("CHF 2’997.00", "CHF 1’798.00"), (cart.TotalCartCostFormatted, line.CostFormatted));
             cart.RemoveSkuToCartCommand.Execute(cart.GetCartContent.Single(i => i != line));
-            await Until(() => cart.GetCartContent.Count == 1);
+            await TestHost.Until(() => cart.GetCartContent.Count == 1);
 
             TestHost.StartApp(freshData: false);
-            await Until(() => Cart.GetCartContent.Count == 1);
+            await TestHost.Until(() => Cart.GetCartContent.Count == 1);
             Assert.Equal(2, Cart.GetCartContent[0].Amount);
             Assert.False(Cart.CartIsEmpty);
             Cart.EmptyCartCommand.Execute(null);
-            await Until(() => Cart.CartIsEmpty);
+            await TestHost.Until(() => Cart.CartIsEmpty);
             Assert.Equal("CHF -", Cart.TotalCartCostFormatted);
         }
 
@@ -138,12 +116,12 @@ namespace QualaFen.Portable.Tests
         public async Task DecreaseOnlyWhileAboveOne()
         {
             await AddFromSkuList(0, 0);
-            await Until(() => Cart.GetCartContent.Count == 1);
+            await TestHost.Until(() => Cart.GetCartContent.Count == 1);
             var line = Cart.GetCartContent[0];
 
             Assert.True(Cart.DecreaseAmountCommand.CanExecute(line));
             Cart.DecreaseAmountCommand.Execute(line);
-            await Until(() => line.Amount == 1);
+            await TestHost.Until(() => line.Amount == 1);
             Assert.False(Cart.DecreaseAmountCommand.CanExecute(line));
         }
 
@@ -154,7 +132,7 @@ namespace QualaFen.Portable.Tests
 
             await TapSignedIn(OpenCart(), "SendToMe_Clicked");
 
-            var alert = await Popup<AlertPopupPage>();
+            var alert = await Ui.ModalShown<AlertPopupPage>(Navigation);
             Assert.Equal((ApplicationResources.SEND_CART_TO_ME_HEADER, ApplicationResources.SEND_CART_TO_ME_BODY),
                 (alert.FindByName<Label>("TitleLabel").Text, alert.FindByName<Label>("MessageLabel").Text));
             var post = Assert.Single(NewPosts);
@@ -172,7 +150,7 @@ namespace QualaFen.Portable.Tests
             {
                 RestService.BaseAddress = "http://127.0.0.1:1/";
                 await TapSignedIn(page, "SendToMe_Clicked");
-                Assert.Equal(ApplicationResources.ALERTS_CONNECTION_ERROR, (await Popup<AlertPopupPage>()).FindByName<Label>("TitleLabel").Text);
+                Assert.Equal(ApplicationResources.ALERTS_CONNECTION_ERROR, (await Ui.ModalShown<AlertPopupPage>(Navigation)).FindByName<Label>("TitleLabel").Text);
             }
             finally
             {
@@ -188,10 +166,10 @@ namespace QualaFen.Portable.Tests
             var popup = Navigation.ModalStack.Last();
 
             foreach (var row in new[] { 0, 2, 1, 1 })
-                Call(popup, "ItemTapped", new ItemTappedEventArgs(null, choose.Distributors[row], row));
+                Ui.CallItemTapped(popup, "ItemTapped", choose.Distributors[row], row);
             choose.SendToDistributorCommand.Execute(null);
 
-            await Until(() => Navigation.ModalStack.Count == 0);
+            await TestHost.Until(() => Navigation.ModalStack.Count == 0);
             Assert.Equal(new[] { "distributors/1/offer_requests", "distributors/3/offer_requests" }, NewPosts.Select(p => p.Path));
             Assert.True(Cart.CartIsEmpty);
         }
@@ -205,7 +183,7 @@ namespace QualaFen.Portable.Tests
             Assert.IsType<SendCartToDistributorPopupPage>(Navigation.ModalStack.Single());
             choose.AbortCommand.Execute(null);
 
-            await Until(() => Navigation.ModalStack.Count == 0);
+            await TestHost.Until(() => Navigation.ModalStack.Count == 0);
             Assert.Equal(2, Cart.GetCartContent.Count);
             Assert.Empty(NewPosts);
         }

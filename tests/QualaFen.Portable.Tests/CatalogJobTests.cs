@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Collections.Specialized;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -43,7 +42,7 @@ namespace QualaFen.Portable.Tests
         /// <summary>Taps the Dashboard tile with that text; waits for the page it opens to load.</summary>
         async Task<Page> Tile(Dashboard dashboard, string text)
         {
-            Tap((View)All<DashboardItem>(dashboard).Single(t => t.LabelText == text).Content);
+            Ui.Tap((View)Ui.Tree(dashboard).OfType<DashboardItem>().Single(t => t.LabelText == text).Content);
             await Loaded(Top);
             return Top;
         }
@@ -59,18 +58,7 @@ namespace QualaFen.Portable.Tests
                 await Task.Delay(10);
         }
 
-        static IEnumerable<T> All<T>(Element element) =>
-            ((IElementController)element).LogicalChildren.SelectMany(c => (c is T t ? new[] { t } : new T[0]).Concat(All<T>(c)));
-
-        static List<StackLayout> Cards(Element element) => All<StackLayout>(element).Where(s => s.GestureRecognizers.Count > 0).ToList();
-
-        static void Tap(View view) => ((TapGestureRecognizer)view.GestureRecognizers[0]).SendTapped(view);
-
-        static void Click(Button button) => ((IButtonController)button).SendClicked();
-
-        static Button Button(Element page, string text) => All<Button>(page).Single(b => b.Text == text);
-
-        static View Row(ListView list, int index) => ((ViewCell)list.TemplatedItems[index]).View;
+        static List<StackLayout> Cards(Element element) => Ui.Tree(element).OfType<StackLayout>().Where(s => s.GestureRecognizers.Count > 0).ToList();
 
         static ListView PlatformRows(Page page, string name) => page.FindByName<PlatformListView>(name).FindByName<ListView>("PlatformList");
 
@@ -99,7 +87,7 @@ namespace QualaFen.Portable.Tests
             Assert.Equal(new[] { "Desktop Tower T2" }, Names(lists[1].Platforms));
             Assert.Equal(new[] { "Display D24" }, Names(lists[2].Platforms));
 
-            Tap(Cards(lists[0])[1]);
+            Ui.Tap(Cards(lists[0])[1]);
             await Loaded(Top);
             Assert.Equal("Notebook C13 Convertible", Assert.IsType<PlatformDetailsPage>(Top).Title);
         }
@@ -113,31 +101,27 @@ namespace QualaFen.Portable.Tests
             Assert.Equal("Notebook A14", page.Title);
             Assert.Contains("light notebook", ((PlatformDetailsViewModel)page.BindingContext).Description.Html);
             Assert.Equal(new[] { "Light and secure for every day", "14\" screen", "Up to 16 hours battery", "Fingerprint reader" },
-                All<Label>(page).Select(l => l.Text).Take(4));
+                Ui.Tree(page).OfType<Label>().Select(l => l.Text).Take(4));
 
             // Images before videos: an image opens full size (a tap closes it), a video goes to the player.
-            var media = All<MediaView>(page.FindByName<Telerik.XamarinForms.Primitives.RadSlideView>("slideView")).ToList();
+            var media = Ui.Tree(page.FindByName<Telerik.XamarinForms.Primitives.RadSlideView>("slideView")).OfType<MediaView>().ToList();
             Assert.Equal(new[] { "image", "video" }, media.Select(m => m.MediaFile.ContentType));
-            Tap(All<FFImageLoading.Forms.CachedImage>(media[0]).Single());
-            Tap(((Grid)Assert.IsType<ImageDetailPage>(Top).Content).Children[1]);
+            Ui.Tap(Ui.Tree(media[0]).OfType<FFImageLoading.Forms.CachedImage>().Single());
+            Ui.Tap(((Grid)Assert.IsType<ImageDetailPage>(Top).Content).Children[1]);
             Assert.Same(page, Top);
-            Assert.EndsWith("/media/notebook-a14.mp4", All<Octane.Xamarin.Forms.VideoPlayer.VideoPlayer>(media[1]).Single().Source.Uri);
-            Tap(media[1].FindByName<Image>("playVideoButton"));
+            Assert.EndsWith("/media/notebook-a14.mp4", Ui.Tree(media[1]).OfType<Octane.Xamarin.Forms.VideoPlayer.VideoPlayer>().Single().Source.Uri);
+            Ui.Tap(media[1].FindByName<Image>("playVideoButton"));
             Assert.False(media[1].FindByName<Image>("playVideoButton").IsVisible);
 
-            var console = Console.Out;
-            var written = new StringWriter();
-            Console.SetOut(written);
-            Click(Button(page, ApplicationResources.COMMAND_DOWNLOAD_QUICKSPECS));
-            Console.SetOut(console);
-            Assert.Matches(@"open http://127\.0\.0\.1:\d+/media/notebook-a14-specs\.pdf", written.ToString());
+            Assert.Matches(@"open http://127\.0\.0\.1:\d+/media/notebook-a14-specs\.pdf",
+                TestHost.ConsoleOutput(() => Ui.Click(page, ApplicationResources.COMMAND_DOWNLOAD_QUICKSPECS)));
 
-            Click(Button(page, ApplicationResources.COMMAND_OPEN_SKUS));
+            Ui.Click(page, ApplicationResources.COMMAND_OPEN_SKUS);
             await Loaded(Top);
             Assert.Equal(3, ((SkuListViewModel)Assert.IsType<SkuListPage>(Top).BindingContext).Items.Count);
             await nav.PopAsync();
 
-            Click(Button(page, ApplicationResources.COMMAND_RECOMMENDED_ACCESSORIES));
+            Ui.Click(page, ApplicationResources.COMMAND_RECOMMENDED_ACCESSORIES);
             await Loaded(Top);
             Assert.Equal(new[] { "Bags", "Docks", "Mice and keyboards" }, Assert.IsType<AccessoryCategoriesPage>(Top).ViewModel.Items.Select(c => c.Name));
         }
@@ -146,13 +130,13 @@ namespace QualaFen.Portable.Tests
         public async Task SkuListShowsPricesAndOpensTheSpecs()
         {
             var solutions = await Tile(await Start(), ApplicationResources.PAGE_TAG_HP_SOLUTIONS);
-            Click(All<Button>(Row(PlatformRows(solutions, "platformListViewMobile"), 0)).Last());
+            Ui.Click(Ui.Tree(Ui.Row(PlatformRows(solutions, "platformListViewMobile"), 0)).OfType<Button>().Last());
             var page = Assert.IsType<SkuListPage>(Top);
             await Loaded(page);
 
             Assert.Equal("Notebook A14", page.Title);
             var rows = page.FindByName<ListView>("skuList");
-            IEnumerable<string> Shown(int i) => All<Label>(Row(rows, i)).Where(l => l.IsVisible && !string.IsNullOrEmpty(l.Text)).Select(l => l.Text);
+            IEnumerable<string> Shown(int i) => Ui.Tree(Ui.Row(rows, i)).OfType<Label>().Where(l => l.IsVisible && !string.IsNullOrEmpty(l.Text)).Select(l => l.Text);
             Assert.Equal(new[] { "A14-8-256", "Notebook A14, 8 GB memory, 256 GB drive", "CHF 899.00" }, Shown(0));
             Assert.Equal(new[] { "CHF 1’199.00", "CHF 1’079.10", "10%", " " + ApplicationResources.UNTIL + ": 31. Dez.  " }, Shown(1).Skip(2));
 
@@ -163,7 +147,7 @@ namespace QualaFen.Portable.Tests
             var specs = ((SkuSpecs)details.BindingContext).Specs;
             Assert.Equal(new[] { ApplicationResources.PRODUCT_NUMBER, ApplicationResources.PRODUCT_PRICE, "Drive", "Memory", "Screen", "Weight" }, specs.Keys);
             Assert.Equal(new[] { "A14-16-512", "CHF 1’199.00", "512 GB" }, specs.Values.Take(3));
-            Tap(details.FindByName<Image>("Close"));
+            Ui.Tap(details.FindByName<Image>("Close"));
             Assert.Empty(nav.Navigation.ModalStack);
         }
 
@@ -173,9 +157,9 @@ namespace QualaFen.Portable.Tests
             var categories = (await Tile(await Start(), ApplicationResources.PAGE_TAG_TECHNOLOGY_EXPLAINED)).FindByName<StackLayout>("techCategoryListView");
             await Loaded(categories);
             var cards = Cards(categories);
-            Assert.Equal(new[] { "Security and power", "Display" }, cards.Select(c => All<Label>(c).First().Text));
+            Assert.Equal(new[] { "Security and power", "Display" }, cards.Select(c => Ui.Tree(c).OfType<Label>().First().Text));
 
-            Tap(cards[1]);
+            Ui.Tap(cards[1]);
             var page = Assert.IsType<TechnologyDetailsPage>(Top);
             var technologies = (TechDetailsListViewModel)page.BindingContext;
             await Loaded(page);
@@ -184,17 +168,17 @@ namespace QualaFen.Portable.Tests
 
             // Previous and next go round; a tapped technology is shown.
             var list = page.FindByName<ListView>("techListView");
-            var buttons = All<Button>(((IListViewController)list).HeaderElement).ToList();
-            Click(buttons[2]);
+            var buttons = Ui.Tree(((IListViewController)list).HeaderElement).OfType<Button>().ToList();
+            Ui.Click(buttons[2]);
             Assert.Equal("Wide Color", technologies.CurrentItem.Name);
-            Click(buttons[2]);
+            Ui.Click(buttons[2]);
             Assert.Equal("Low Blue Light", technologies.CurrentItem.Name);
-            Click(buttons[0]);
+            Ui.Click(buttons[0]);
             Assert.Equal("Wide Color", technologies.CurrentItem.Name);
             list.NotifyRowTapped(0, null);
             Assert.Equal("Low Blue Light", technologies.CurrentItem.Name);
 
-            Click(buttons[1]);
+            Ui.Click(buttons[1]);
             var products = Assert.IsType<PlatformListPage>(Top);
             await Loaded(products);
             Assert.Equal(ApplicationResources.PAGE_TAG_PRODUCTS_WITH + " Low Blue Light", products.Title);
@@ -216,16 +200,16 @@ namespace QualaFen.Portable.Tests
             {
                 if (i > 0)
                     await nav.PopAsync();
-                Tap(audiences[i]);
+                Ui.Tap(audiences[i]);
                 await Loaded(Top);
                 Assert.Equal(expected[i].Item1, Top.Title);
                 Assert.Equal(expected[i].Item2, Names(Top.FindByName<ProductsCardListView>("platformListView").Platforms));
             }
 
             // A teachers' platform lists the teachers' SKUs only.
-            Tap(Cards(Top)[0]);
+            Ui.Tap(Cards(Top)[0]);
             await Loaded(Top);
-            Click(Button(Top, ApplicationResources.COMMAND_OPEN_SKUS));
+            Ui.Click(Top, ApplicationResources.COMMAND_OPEN_SKUS);
             await Loaded(Top);
             Assert.Equal("A14-8-256", Assert.Single(((SkuListViewModel)Top.BindingContext).Items).ProductNumber);
         }
@@ -234,7 +218,7 @@ namespace QualaFen.Portable.Tests
         public async Task PromotionsShowTheDaydealAndTheGarageSale()
         {
             var page = await Tile(await Start(), ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE);
-            var lists = All<PromotionListView>(page).ToList();
+            var lists = Ui.Tree(page).OfType<PromotionListView>().ToList();
             foreach (var list in lists)
                 await list.Initializing;
             IEnumerable<string> Skus(PromotionListView list) => ((PromotionViewModel)list.BindingContext).PromotedSkuItems.Select(s => s.ProductNumber);
@@ -242,7 +226,7 @@ namespace QualaFen.Portable.Tests
             Assert.Equal(new[] { "B15-8-512", "D24-FHD" }, Skus(lists[1]));
             Assert.Equal(new[] { true, false }, lists.Select(l => l.IsVisible));
 
-            Click(Button(page, ApplicationResources.PAGE_TAG_GARAGE_SALE));
+            Ui.Click(page, ApplicationResources.PAGE_TAG_GARAGE_SALE);
             Assert.Equal(new[] { false, true }, lists.Select(l => l.IsVisible));
             lists[1].FindByName<ListView>("skuList").NotifyRowTapped(1, null);
             var details = Assert.IsType<MvvmApp.Misc.Views.SkuDetailsPage>(nav.Navigation.ModalStack.Single());
@@ -262,10 +246,10 @@ namespace QualaFen.Portable.Tests
             try
             {
                 var dashboard = await Start();
-                var tile = All<DashboardItem>(dashboard).Single(t => t.LabelText == ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE);
+                var tile = Ui.Tree(dashboard).OfType<DashboardItem>().Single(t => t.LabelText == ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE);
                 Assert.False(tile.FindByName<Label>("badge").IsVisible);
                 var page = await Tile(dashboard, ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE);
-                Assert.Equal(new[] { false, true }, All<PromotionListView>(page).Select(l => l.IsVisible));
+                Assert.Equal(new[] { false, true }, Ui.Tree(page).OfType<PromotionListView>().Select(l => l.IsVisible));
             }
             finally
             {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
@@ -33,58 +32,29 @@ namespace QualaFen.Portable.Tests
         IReadOnlyList<Page> Stack => app.MainPage.Navigation.NavigationStack;
         Page Top => Stack.Last();
 
-        static IEnumerable<Element> All(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(All));
-
-        static void Tap(Element element)
-        {
-            var view = All(element).OfType<View>().First(v => v.GestureRecognizers.Count > 0);
-            ((TapGestureRecognizer)view.GestureRecognizers[0]).SendTapped(view);
-        }
-
-        static void Press(Element root, Func<Button, bool> which) =>
-            ((IButtonController)All(root).OfType<Button>().First(which)).SendClicked();
-
-        static async Task Until(Func<bool> done, int seconds = 5)
-        {
-            for (var i = 0; i < seconds * 20 && !done(); i++)
-                await Task.Delay(50);
-            Assert.True(done());
-        }
-
-        static Cell Row(ListView list, int index) => ((ITemplatedItemsView<Cell>)list).TemplatedItems[index];
+        static void Press(Element root, Func<Button, bool> which) => Ui.Click(Ui.Tree(root).OfType<Button>().First(which));
 
         static string[] Texts(Element element) => Screen.Texts(element).ToArray();
 
         static Page PageOf(string link) => new DeepLink(new Uri(link)).GetPage();
 
-        static string Opened(Action action)
-        {
-            var console = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { action(); }
-            finally { Console.SetOut(console); }
-            return output.ToString();
-        }
-
         /// <summary>Waits until a news or event details page has its item.</summary>
-        static Task Loaded(Page page) => Until(() => page.BindingContext is NewsDetailsViewModel n ? n.DeepLink != null : ((EventDetailsViewModel)page.BindingContext).DeepLink != null);
+        static Task Loaded(Page page) => TestHost.Until(() => page.BindingContext is NewsDetailsViewModel n ? n.DeepLink != null : ((EventDetailsViewModel)page.BindingContext).DeepLink != null);
 
         [Fact]
         public async Task NewsTileListsNewsEventsAndNotificationsThatOpenTheirPages()
         {
-            Tap(All(Top).OfType<DashboardItem>().First(t => t.LabelText == ApplicationResources.PAGE_TAG_NEWS_AND_EVENTS));
-            var tabs = All(Assert.IsType<NewsPage>(Top)).OfType<ListView>().ToArray();
-            await Until(() => tabs.All(l => !((BaseViewModel)l.BindingContext).IsBusy));
+            Ui.Tap(Ui.Tree(Top).OfType<DashboardItem>().First(t => t.LabelText == ApplicationResources.PAGE_TAG_NEWS_AND_EVENTS));
+            var tabs = Ui.Tree(Assert.IsType<NewsPage>(Top)).OfType<ListView>().ToArray();
+            await TestHost.Until(() => tabs.All(l => !((BaseViewModel)l.BindingContext).IsBusy));
             var (news, events, notifications) = (tabs[0], tabs[1], tabs[2]);
 
-            Assert.Equal(new[] { "Notebook A14 is here", "Garage sale started" }, new[] { 0, 1 }.Select(i => Texts(Row(news, i))[0]));
-            Assert.Equal(new[] { "Partner day", "12. März. 2027", "Conference Hall, Town A", "15.10.2026" }, Texts(Row(events, 0)));
-            Assert.Equal(new[] { "02.11.2026 08:05", "New: Notebook A14", "Read all about it." }, Texts(Row(notifications, 0)));
+            Assert.Equal(new[] { "Notebook A14 is here", "Garage sale started" }, new[] { 0, 1 }.Select(i => Texts(Ui.Row(news, i))[0]));
+            Assert.Equal(new[] { "Partner day", "12. März. 2027", "Conference Hall, Town A", "15.10.2026" }, Texts(Ui.Row(events, 0)));
+            Assert.Equal(new[] { "02.11.2026 08:05", "New: Notebook A14", "Read all about it." }, Texts(Ui.Row(notifications, 0)));
             Assert.Equal(3, notifications.TemplatedItems.Count);
 
-            Tap(((ViewCell)Row(news, 0)).View);
+            Ui.Tap(Ui.Row(news, 0));
             var details = Assert.IsType<NewsDetailsPage>(Top);
             await Loaded(details);
             Assert.Equal(new[] { "Notebook A14 is here", "02.11.2026", "Our lightest notebook yet.", "Light", "It weighs 1.3 kg.", "Secure" }, Texts(details).Take(6));
@@ -93,7 +63,7 @@ namespace QualaFen.Portable.Tests
             await app.MainPage.Navigation.PopAsync();
             await app.MainPage.Navigation.PopAsync();
 
-            Tap(((ViewCell)Row(events, 0)).View);
+            Ui.Tap(Ui.Row(events, 0));
             var eventPage = Assert.IsType<EventDetailsPage>(Top);
             await Loaded(eventPage);
             Assert.Contains("Agenda | 12. März. 2027 | Conference Hall, Town A", Texts(eventPage));
@@ -117,7 +87,7 @@ namespace QualaFen.Portable.Tests
 
             var clock = Stopwatch.StartNew();
             Press(page, b => b.Command == model.AddEventToCalendar);
-            await Until(() => model.ShowEventAddedToCalendarInfo);
+            await TestHost.Until(() => model.ShowEventAddedToCalendarInfo);
             Assert.Contains(ApplicationResources.INFO_EVENT_SUCCESSFULLY_ADDED_TO_CALENDAR, Texts(page));
             Press(page, b => b.Command == model.AddEventToCalendar);   // finds the calendar made by the first
 
@@ -129,7 +99,7 @@ namespace QualaFen.Portable.Tests
             Assert.Equal(("Partner day 2027", new DateTime(2027, 3, 12, 9, 0, 0), new DateTime(2027, 3, 12, 17, 0, 0), "Conference Hall, Town A", "Lunch included."),
                 (added.Name, added.Start, added.End, added.Location, added.Description));
 
-            await Until(() => !model.ShowEventAddedToCalendarInfo, 6);
+            await TestHost.Until(() => !model.ShowEventAddedToCalendarInfo, 6);
             Assert.True(clock.Elapsed.TotalSeconds >= 2.9);
             Assert.DoesNotContain(ApplicationResources.INFO_EVENT_SUCCESSFULLY_ADDED_TO_CALENDAR, Texts(page));
         }
@@ -147,9 +117,9 @@ namespace QualaFen.Portable.Tests
             await app.MainPage.Navigation.PopAsync();
 
             model.DeepLink = new DeepLink(new Uri("https://shop.example/offers"));
-            Assert.Contains("open https://shop.example/offers", Opened(() => Press(page, b => b.Text == "To the garage sale")));
+            Assert.Contains("open https://shop.example/offers", TestHost.ConsoleOutput(() => Press(page, b => b.Text == "To the garage sale")));
             model.DeepLink = new DeepLink(new Uri(Base + "stores/1"));
-            Assert.DoesNotContain("open https", Opened(() => Press(page, b => b.Text == "To the garage sale")));
+            Assert.DoesNotContain("open https", TestHost.ConsoleOutput(() => Press(page, b => b.Text == "To the garage sale")));
             Assert.Same(page, Top);
         }
 
@@ -183,14 +153,14 @@ namespace QualaFen.Portable.Tests
         {
             ZXingScannerPage Scanner()
             {
-                var bar = All(Top).OfType<BottomNavigationBar>().Single();
+                var bar = Ui.Tree(Top).OfType<BottomNavigationBar>().Single();
                 Press(bar, b => b == bar.FindByName<Button>("buttonSearch"));
                 Press(bar, b => b.ImageSource is FileImageSource f && f.File == "SearchBarQRSearchBlue.png");
                 return Assert.IsType<ZXingScannerPage>(Top);
             }
 
             Scanner().Scan(Base + "news/1");
-            await Until(() => Stack.Count == 2);
+            await TestHost.Until(() => Stack.Count == 2);
             Assert.IsType<NewsDetailsPage>(Top);
 
             var alerts = new List<AlertArguments>();
@@ -202,7 +172,7 @@ namespace QualaFen.Portable.Tests
                     var scanner = Scanner();
                     scanner.IsPlatformEnabled = true;   // a page the platform draws shows its alerts
                     scanner.Scan(text);
-                    await Until(() => Stack.Count == 2);
+                    await TestHost.Until(() => Stack.Count == 2);
                     Assert.IsType<NewsDetailsPage>(Top);
                 }
             }
@@ -224,7 +194,7 @@ namespace QualaFen.Portable.Tests
             var technology = (TechDetailsListViewModel)Assert.IsType<TechnologyDetailsPage>(PageOf(Base + "technology_categories/2/technologies/4")).BindingContext;
             var eventModel = (EventDetailsViewModel)Assert.IsType<EventDetailsPage>(PageOf(Base + "events/2?from=qr")).BindingContext;
             var newsModel = (NewsDetailsViewModel)Assert.IsType<NewsDetailsPage>(PageOf(Base + "news/2#top")).BindingContext;
-            await Until(() => technology.CurrentItem != null && eventModel.Id == 2 && newsModel.Id == 2);
+            await TestHost.Until(() => technology.CurrentItem != null && eventModel.Id == 2 && newsModel.Id == 2);
             Assert.Equal("Wide Color", technology.CurrentItem.Name);
 
             foreach (var path in new[] { "", "stores/1", "events", "events/x", "events/1/", "Events/1", "promotions/Other", "platforms/3/skus" })

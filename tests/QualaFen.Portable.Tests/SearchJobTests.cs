@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Threading.Tasks;
 using QualaFen.Host;
 using QualaFen.Portable.Infrastructure.Services;
@@ -18,8 +17,6 @@ using QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories;
 using QualaFen.Portable.MvvmApp.Misc.Views;
 using QualaFen.Portable.MvvmApp.Misc.Views.Components;
 using QualaFen.Server;
-using Xamarin.Auth;
-using Xamarin.Auth.Presenters;
 using Xamarin.Forms;
 using Xunit;
 using SkuDetails = QualaFen.Portable.MvvmApp.Catalog.SearchForproductsAndOtherItems.ViewModels.SkuDetailsViewModel;
@@ -40,7 +37,7 @@ namespace QualaFen.Portable.Tests
         public SearchJobTests()
         {
             nav = (NavigationPage)TestHost.StartApp().MainPage;
-            bar = Tree(nav.RootPage).OfType<BottomNavigationBar>().Single();
+            bar = Ui.Tree(nav.RootPage).OfType<BottomNavigationBar>().Single();
         }
 
         public void Dispose()
@@ -50,33 +47,13 @@ namespace QualaFen.Portable.Tests
             UserSettings.PreferedEmail = "";
         }
 
-        static IEnumerable<Element> Tree(Element e) => new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Tree));
-
-        static async Task<T> Until<T>(Func<T> get) where T : class
-        {
-            for (var i = 0; i < 200 && get() == null; i++)
-                await Task.Delay(25);
-            return get() ?? throw new TimeoutException();
-        }
-
-        Task<T> Shown<T>(Page before = null) where T : Page => Until(() => nav.CurrentPage != before ? nav.CurrentPage as T : null);
-
-        /// <summary>Calls a handler the XAML wires, as the platform does on a tap; with an item, as a list row tap.</summary>
-        static void Call(object target, string handler, object item = null) =>
-            target.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
-                .Invoke(target, new object[] { null, item == null ? EventArgs.Empty : new ItemTappedEventArgs(null, item, 0) });
-
-        static void Tap(Layout layout, string text) => ((IButtonController)Tree(layout).OfType<Button>().Single(b => b.Text == text)).SendClicked();
+        Task<T> Shown<T>(Page before = null) where T : Page => TestHost.Until(() => nav.CurrentPage != before ? nav.CurrentPage as T : null);
 
         static object Row(ListView list, int i) => ((IList)list.ItemsSource)[i];
 
         /// <summary>Each row's texts as the list's item template shows them.</summary>
-        static List<string> Rows(ListView list) => list.ItemsSource.Cast<object>().Select(item =>
-        {
-            var cell = (ViewCell)list.ItemTemplate.CreateContent();
-            cell.BindingContext = item;
-            return string.Join(" / ", Screen.Texts(cell.View));
-        }).ToList();
+        static List<string> Rows(ListView list) =>
+            list.ItemsSource.Cast<object>().Select(item => string.Join(" / ", Screen.Texts(Ui.TemplatedRow(list, item)))).ToList();
 
         /// <summary>The result list once it holds count rows (it fills off the main thread).</summary>
         static Task<ListView> Listed(Page page, int count, string search = null)
@@ -84,14 +61,14 @@ namespace QualaFen.Portable.Tests
             if (search != null)
                 page.FindByName<Entry>("SearchInput").Text = search;
             var list = page.FindByName<ListView>("SearchResultList");
-            return Until(() => list.ItemsSource.Cast<object>().Count() == count ? list : null);
+            return TestHost.Until(() => list.ItemsSource.Cast<object>().Count() == count ? list : null);
         }
 
         async Task<string> PlatformShown()
         {
             var page = await Shown<PlatformDetailsPage>();
             var viewModel = (PlatformDetailsViewModel)page.BindingContext;
-            await Until(() => viewModel.Features != null && !viewModel.IsBusy ? viewModel : null);
+            await TestHost.Until(() => viewModel.Features != null && !viewModel.IsBusy ? viewModel : null);
             return page.Title;
         }
 
@@ -99,15 +76,15 @@ namespace QualaFen.Portable.Tests
         {
             var page = await Shown<SkuDetailsPage>();
             var viewModel = (SkuDetails)page.BindingContext;
-            await Until(() => successor ? viewModel.SkuListItemSuccessor : viewModel.SkuListItem);
+            await TestHost.Until(() => successor ? viewModel.SkuListItemSuccessor : viewModel.SkuListItem);
             return page;
         }
 
         async Task<SkuFilterPage> FilterPage()
         {
-            Call(bar, "SearchSku_Clicked");
+            Ui.Call(bar, "SearchSku_Clicked");
             var page = await Shown<SkuFilterPage>();
-            await Until(() => Screen.Texts(page).Any(t => t.StartsWith("[Displays")) ? page : null);
+            await TestHost.Until(() => Screen.Texts(page).Any(t => t.StartsWith("[Displays")) ? page : null);
             return page;
         }
 
@@ -115,7 +92,7 @@ namespace QualaFen.Portable.Tests
         {
             var page = await Shown<PlatformWizard>(before);
             // The answers are added one by one off the main thread: wait for all of them.
-            await Until(() => page.BindingContext is WizardResponse r && (r.Question == null
+            await TestHost.Until(() => page.BindingContext is WizardResponse r && (r.Question == null
                 ? !page.FindByName<View>("questionGrid").IsVisible
                 : page.FindByName<Grid>("wizardButtonArea").Children.Count == r.Question.Answers.Length) ? page : null);
             return page;
@@ -124,39 +101,39 @@ namespace QualaFen.Portable.Tests
         [Fact]
         public async Task TextSearchListsHitsAndOpensThem()
         {
-            Call(bar, "Search_Button_Clicked");
-            Call(bar, "SearchText_Clicked");
+            Ui.Call(bar, "Search_Button_Clicked");
+            Ui.Call(bar, "SearchText_Clicked");
             var page = await Shown<SearchPage>();
 
             var list = await Listed(page, 4, "a14");
             Assert.Equal("Notebook A14 / Light and secure for every day", Rows(list)[0]);
-            Call(page, "ClearSearchInput_Clicked");
+            Ui.Call(page, "ClearSearchInput_Clicked");
             Assert.Empty(list.ItemsSource);
 
             await Listed(page, 4, "a14");
-            Call(page, "SearchResultList_ItemTapped", Row(list, 0));
+            Ui.CallItemTapped(page, "SearchResultList_ItemTapped", Row(list, 0));
             Assert.Equal("Notebook A14", await PlatformShown());
         }
 
         [Fact]
         public async Task ShortTermsClearTheListAndSkuAndAccessoryHitsOpenTheirPages()
         {
-            Call(bar, "SearchText_Clicked");
+            Ui.Call(bar, "SearchText_Clicked");
             var page = await Shown<SearchPage>();
             var list = await Listed(page, 4, "a14");
             await Listed(page, 0, "a1");
 
             await Listed(page, 4, "a14");
-            Call(page, "SearchResultList_ItemTapped", Row(list, 1));
+            Ui.CallItemTapped(page, "SearchResultList_ItemTapped", Row(list, 1));
             var sku = await SkuShown();
             Assert.Equal("A14-8-256", sku.Title);
-            Assert.False(Tree(sku).OfType<FlexLayout>().First().IsVisible);
+            Assert.False(Ui.Tree(sku).OfType<FlexLayout>().First().IsVisible);
 
             await nav.PopAsync();
             await Listed(page, 1, "sleeve");
-            Call(page, "SearchResultList_ItemTapped", Row(list, 0));
+            Ui.CallItemTapped(page, "SearchResultList_ItemTapped", Row(list, 0));
             var accessory = await Shown<AccessoryDetailsPage>();
-            Assert.Equal("BAG-14", (await Until(() => accessory.ViewModel.SkuItem)).ProductNumber);
+            Assert.Equal("BAG-14", (await TestHost.Until(() => accessory.ViewModel.SkuItem)).ProductNumber);
         }
 
         [Fact]
@@ -166,12 +143,12 @@ namespace QualaFen.Portable.Tests
             var families = page.FindByName<FlexLayout>("FamilyFilters");
             Assert.Equal(new[] { "[Notebooks]", "[Desktops]", "[Displays]" }, Screen.Texts(families));
 
-            Tap(families, "Notebooks");
+            Ui.Click(families, "Notebooks");
             var groups = page.FindByName<StackLayout>("FilterContainer");
             Assert.Equal(new[] { "Screen size", "[13\"]", "[14\"]", "[15.6\"]", "Memory", "[8 GB]", "[16 GB]" }, Screen.Texts(groups));
-            Tap(groups, "14\"");
-            Tap(groups, "16 GB");
-            Tree(page).OfType<Button>().Last().Command.Execute(null);
+            Ui.Click(groups, "14\"");
+            Ui.Click(groups, "16 GB");
+            Ui.Tree(page).OfType<Button>().Last().Command.Execute(null);
 
             var results = await Shown<FilterResultsPage>();
             var list = await Listed(results, 2);
@@ -179,7 +156,7 @@ namespace QualaFen.Portable.Tests
             Assert.Equal(new[] { "A14-16-512 / Notebook A14, 16 GB memory, 512 GB drive",
                 "A14G2-16-512 / Notebook A14 second edition, 16 GB memory, 512 GB drive" }, Rows(list));
 
-            Call(results, "SearchResultList_ItemTapped", Row(list, 0));
+            Ui.CallItemTapped(results, "SearchResultList_ItemTapped", Row(list, 0));
             Assert.Equal("Notebooks - 14\" - 16 GB", Screen.Texts(await SkuShown(successor: true)).First());
         }
 
@@ -187,74 +164,74 @@ namespace QualaFen.Portable.Tests
         public async Task FilterSearchMessagesAndWaysBack()
         {
             RestService.BaseAddress = Down;
-            Call(bar, "SearchSku_Clicked");
+            Ui.Call(bar, "SearchSku_Clicked");
             var failed = await Shown<SkuFilterPage>();
-            await Until(() => Screen.Texts(failed).Contains(ApplicationResources.SKU_FILTER_PAGE_LOAD_ERROR) ? failed : null);
+            await TestHost.Until(() => Screen.Texts(failed).Contains(ApplicationResources.SKU_FILTER_PAGE_LOAD_ERROR) ? failed : null);
             RestService.BaseAddress = api;
 
             var page = await FilterPage();
-            var apply = Tree(page).OfType<Button>().Last();
+            var apply = Ui.Tree(page).OfType<Button>().Last();
             Assert.False(apply.IsEnabled);
 
             // A family without a chosen filter keeps the hint and opens nothing.
-            Tap(page.FindByName<FlexLayout>("FamilyFilters"), "Desktops");
+            Ui.Click(page.FindByName<FlexLayout>("FamilyFilters"), "Desktops");
             apply.Command.Execute(null);
             Assert.Same(page, nav.CurrentPage);
             Assert.Contains(ApplicationResources.SKU_FILTER_PAGE_MESSAGE, Screen.Texts(page));
-            Tap(page.FindByName<StackLayout>("FilterContainer"), "Mini");
+            Ui.Click(page.FindByName<StackLayout>("FilterContainer"), "Mini");
             Assert.DoesNotContain(ApplicationResources.SKU_FILTER_PAGE_MESSAGE, Screen.Texts(page));
 
             // The filter bar of the SKU details leads back to the filters, as does that of the results.
             apply.Command.Execute(null);
             var results = await Shown<FilterResultsPage>();
-            Call(results, "SearchResultList_ItemTapped", Row(await Listed(results, 1), 0));
+            Ui.CallItemTapped(results, "SearchResultList_ItemTapped", Row(await Listed(results, 1), 0));
             var sku = await SkuShown();
-            Tree(sku).OfType<FlexLayout>().First().GestureRecognizers.OfType<TapGestureRecognizer>().Single().Command.Execute(null);
+            Ui.Tree(sku).OfType<FlexLayout>().First().GestureRecognizers.OfType<TapGestureRecognizer>().Single().Command.Execute(null);
             Assert.Equal(new Page[] { nav.RootPage, page }, nav.Navigation.NavigationStack);
 
             apply.Command.Execute(null);
-            Call(await Shown<FilterResultsPage>(), "TapGestureRecognizer_Tapped");
+            Ui.Call(await Shown<FilterResultsPage>(), "TapGestureRecognizer_Tapped");
             Assert.Same(page, nav.CurrentPage);
         }
 
         [Fact]
         public async Task AccessoryFinderFromPlatformToAccessoryAndBack()
         {
-            Call(bar, "SearchAccessory_Clicked");
+            Ui.Call(bar, "SearchAccessory_Clicked");
             var page = await Shown<AccessoriesWizardPage>();
             var list = await Listed(page, 5, "notebook");
             Assert.Equal("Notebook A14 / Light and secure for every day", Rows(list)[0]);
             Assert.False(page.FindByName<View>("AccessoryWizardTopDescription").IsVisible);
 
-            Call(page, "SearchResultList_ItemTapped", Row(list, 0));
+            Ui.CallItemTapped(page, "SearchResultList_ItemTapped", Row(list, 0));
             var categories = await Shown<AccessoryCategoriesPage>();
             await categories.Initializing;
             Assert.Equal("Accessories for Notebook A14", categories.ViewModel.AccessoriesForPlatformName);
             Assert.Equal(new[] { "Bags", "Docks", "Mice and keyboards" }, Rows(categories.FindByName<ListView>("CategoriesList")));
 
-            Call(categories, "CategoriesList_ItemTapped", categories.ViewModel.Items[1]);
+            Ui.CallItemTapped(categories, "CategoriesList_ItemTapped", categories.ViewModel.Items[1]);
             var accessories = await Shown<AccessoryListPage>();
             await accessories.Initializing;
             Assert.Equal("DOCK-C", Assert.Single(((AccessoryListViewModel)accessories.BindingContext).Items).ProductNumber);
 
             await nav.PopAsync();
             await nav.PopAsync();
-            Call(page, "SearchResultList_ItemTapped", Row(await Listed(page, 2, "bag"), 1));
+            Ui.CallItemTapped(page, "SearchResultList_ItemTapped", Row(await Listed(page, 2, "bag"), 1));
             var details = await Shown<AccessoryDetailsPage>();
-            Assert.Equal("BAG-15", (await Until(() => details.ViewModel.SkuItem)).ProductNumber);
+            Assert.Equal("BAG-15", (await TestHost.Until(() => details.ViewModel.SkuItem)).ProductNumber);
             Assert.Equal(new[] { "Notebook B15" }, Rows(details.FindByName<ListView>("CompatiblePlatformsList")));
 
-            Call(details, "CompatiblePlatformsList_ItemTapped", details.ViewModel.CompatiblePlatforms[0]);
+            Ui.CallItemTapped(details, "CompatiblePlatformsList_ItemTapped", details.ViewModel.CompatiblePlatforms[0]);
             Assert.Equal("Notebook B15", await PlatformShown());
         }
 
         [Fact]
         public async Task AccessoriesListedByPriceAndTheIntroBackWhenCleared()
         {
-            Call(bar, "SearchAccessory_Clicked");
+            Ui.Call(bar, "SearchAccessory_Clicked");
             var page = await Shown<AccessoriesWizardPage>();
             await Listed(page, 2, "bag");
-            Call(page, "ClearSearchInput_Clicked");
+            Ui.Call(page, "ClearSearchInput_Clicked");
             Assert.Empty(page.FindByName<ListView>("SearchResultList").ItemsSource);
             Assert.True(page.FindByName<View>("AccessoryWizardTopDescription").IsVisible);
 
@@ -268,81 +245,76 @@ namespace QualaFen.Portable.Tests
         [Fact]
         public async Task HelpMeFindAsksUndoesAndListsPlatforms()
         {
-            ((IButtonController)bar.FindByName<Button>("buttonHelpMeFind")).SendClicked();
+            Ui.Click(bar.FindByName<Button>("buttonHelpMeFind"));
             var first = await Wizard();
             Assert.Equal(new[] { "Where will it be used?", "On the move or at a desk.", "[On the move]", "[At a desk]" }, Screen.Texts(first).Take(4));
 
-            Tap(first.FindByName<Grid>("wizardButtonArea"), "On the move");
+            Ui.Click(first.FindByName<Grid>("wizardButtonArea"), "On the move");
             var second = await Wizard(first);
             Assert.Equal("How large?", Screen.Texts(second).First());
-            Call(second, "OnQuestionImageTapped");
-            var popup = await Until(() => nav.Navigation.ModalStack.LastOrDefault() as QuestionDetailsPopup);
+            Ui.Call(second, "OnQuestionImageTapped");
+            var popup = await Ui.ModalShown<QuestionDetailsPopup>(nav.Navigation);
             Assert.Equal("How large?", popup.FindByName<Label>("title").Text);
-            Call(popup, "TapGestureRecognizer_TappedAsync");
+            Ui.Call(popup, "TapGestureRecognizer_TappedAsync");
             Assert.Empty(nav.Navigation.ModalStack);
 
             // Back undoes the answer: the first question again, now answered otherwise.
             await nav.PopAsync();
-            Tap(first.FindByName<Grid>("wizardButtonArea"), "At a desk");
+            Ui.Click(first.FindByName<Grid>("wizardButtonArea"), "At a desk");
             var third = await Wizard(first);
-            Tap(third.FindByName<Grid>("wizardButtonArea"), "Small");
+            Ui.Click(third.FindByName<Grid>("wizardButtonArea"), "Small");
 
             var done = await Wizard(third);
             var platforms = done.FindByName<PlatformListView>("platformResultsList");
             Assert.Equal(new[] { "Desktop Mini M1", "Display D24" }, platforms.Platforms.Select(p => p.Name));
-            Call(platforms, "PlatformList_ItemTapped", platforms.Platforms.First());
+            Ui.CallItemTapped(platforms, "PlatformList_ItemTapped", platforms.Platforms.First());
             Assert.Equal("Desktop Mini M1", await PlatformShown());
 
             // Opened again, the wizard starts afresh.
-            ((IButtonController)bar.FindByName<Button>("buttonHelpMeFind")).SendClicked();
+            Ui.Click(bar.FindByName<Button>("buttonHelpMeFind"));
             Assert.Equal("Where will it be used?", Screen.Texts(await Wizard()).First());
         }
 
         [Fact]
         public async Task SendFilesPostsToAGoodAddressAndKeepsIt()
         {
-            Call(bar, "SendFiles_Clicked");
+            Ui.Call(bar, "SendFiles_Clicked");
             var popup = Assert.IsType<SendFilesPopupPage>(nav.Navigation.ModalStack.Single());
-            var address = Tree(popup).OfType<Entry>().Single();
+            var address = Ui.Tree(popup).OfType<Entry>().Single();
             Assert.Equal("", address.Text);
 
             address.Text = "bob@example.org";
-            Call(popup, "Ok_Clicked");
-            var alert = await Until(() => nav.Navigation.ModalStack.LastOrDefault() as AlertPopupPage);
+            Ui.Call(popup, "Ok_Clicked");
+            var alert = await Ui.ModalShown<AlertPopupPage>(nav.Navigation);
             Assert.Single(nav.Navigation.ModalStack);
             Assert.Contains("\"bob@example.org\"", alert.FindByName<Label>("MessageLabel").Text);
             var post = Assert.Single(ServerApp.Posts.Skip(postsBefore));
             Assert.Equal(("files/send_to", "{\"recipient\":\"bob@example.org\"}"), (post.Path, post.Body));
 
-            Call(alert, "Ok_Clicked");
-            Call(bar, "SendFiles_Clicked");
-            Assert.Equal("bob@example.org", Tree(nav.Navigation.ModalStack.Single()).OfType<Entry>().Single().Text);
+            Ui.Call(alert, "Ok_Clicked");
+            Ui.Call(bar, "SendFiles_Clicked");
+            Assert.Equal("bob@example.org", Ui.Tree(nav.Navigation.ModalStack.Single()).OfType<Entry>().Single().Text);
         }
 
         [Fact]
         public async Task SendFilesPrefillsTheUserAndRefusesBadAddressesAndFailedSends()
         {
             UserSettings.PreferedEmail = "bob@example.org";
-            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", "anna@example.com");
-            var authenticator = new OAuth2Authenticator("client", null, "openid", new Uri("http://127.0.0.1/authorize"),
-                new Uri("app://redirect"), new Uri("http://127.0.0.1/token"), null, false);
-            authenticator.Completed += (s, e) => AuthenticationState.Account = e.Account;
-            new OAuthLoginPresenter().Login(authenticator);
-            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", null);
+            AuthenticationState.Account = TestHost.SignIn("anna@example.com");
 
-            Call(bar, "SendFiles_Clicked");
+            Ui.Call(bar, "SendFiles_Clicked");
             var popup = nav.Navigation.ModalStack.Single();
-            var address = Tree(popup).OfType<Entry>().Single();
+            var address = Ui.Tree(popup).OfType<Entry>().Single();
             Assert.Equal("anna@example.com", address.Text);
 
             address.Text = "anna@";
-            Call(popup, "Ok_Clicked");
+            Ui.Call(popup, "Ok_Clicked");
             Assert.Contains(ApplicationResources.SEND_FILE_EMAIL_VALIDATION_ERROR, Screen.Texts(popup));
 
             RestService.BaseAddress = Down;
             address.Text = "anna@example.com";
-            Call(popup, "Ok_Clicked");
-            await Until(() => Screen.Texts(popup).Contains(ApplicationResources.SEND_FILE_ERROR_MESSAGE) ? popup : null);
+            Ui.Call(popup, "Ok_Clicked");
+            await TestHost.Until(() => Screen.Texts(popup).Contains(ApplicationResources.SEND_FILE_ERROR_MESSAGE) ? popup : null);
             Assert.Same(popup, nav.Navigation.ModalStack.Single());
             Assert.Empty(ServerApp.Posts.Skip(postsBefore));
             Assert.Equal("anna@example.com", UserSettings.PreferedEmail);

@@ -13,8 +13,6 @@ using QualaFen.Portable.Infrastructure.AppPropertiesDataAccess.Repositories;
 using QualaFen.Portable.Infrastructure.Services.Auth;
 using QualaFen.Portable.Infrastructure.Services.Net;
 using QualaFen.Server;
-using Xamarin.Auth;
-using Xamarin.Auth.Presenters;
 using Xamarin.Forms;
 using Xunit;
 
@@ -40,19 +38,6 @@ namespace QualaFen.Portable.Tests
 
         Task AddToCart() => new AddCartItemUseCase(cart, cart).Execute(
             new Sku { Id = 101, ProductNumber = "A14-8-256", Price = 899, LongDescription = "Notebook A14", PlatformName = "Notebook A14" });
-
-        /// <summary>Signs in through the sign-in stand-in, as LoginPage does.</summary>
-        static Account SignIn(string user)
-        {
-            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", user);
-            var authenticator = new OAuth2Authenticator("client", null, "openid", new Uri("http://127.0.0.1/authorize"),
-                new Uri("app://redirect"), new Uri("http://127.0.0.1/token"), null, false);
-            Account account = null;
-            authenticator.Completed += (s, e) => account = e.Account;
-            new OAuthLoginPresenter().Login(authenticator);
-            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", null);
-            return account;
-        }
 
         static DistributorCollection Chosen(params int[] ids)
         {
@@ -100,7 +85,7 @@ namespace QualaFen.Portable.Tests
             await Assert.ThrowsAsync<HttpRequestException>(send.ExecuteAsync);
             Assert.Empty(NewPosts());
 
-            AuthenticationState.Account = SignIn("anna@example.com");
+            AuthenticationState.Account = TestHost.SignIn("anna@example.com");
             await send.ExecuteAsync();
             var post = Assert.Single(NewPosts());
             Assert.Equal("cart/send_to_me", post.Path);
@@ -116,7 +101,7 @@ namespace QualaFen.Portable.Tests
             Assert.False(await files.SendFileToMe());
             Assert.False(await files.SendFileTo("bob@"));
             Assert.True(await files.SendFileTo("bob@example.org"));
-            AuthenticationState.Account = SignIn("anna@example.com");
+            AuthenticationState.Account = TestHost.SignIn("anna@example.com");
             Assert.True(await files.SendFileToMe());
 
             Assert.Equal(new[] { "files/send_to", "files/send_to_me" }, NewPosts().Select(p => p.Path));

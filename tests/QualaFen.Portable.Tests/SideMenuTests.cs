@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AppCenter.Push;
@@ -44,12 +43,7 @@ namespace QualaFen.Portable.Tests
             ((Layout<View>)Drawer(app).DrawerContent).Children.OfType<Button>().Where(b => b.IsVisible).ToList();
 
         /// <summary>Taps the menu entry with that text, as a user would.</summary>
-        static void Tap(App app, string text) => Tap(Menu(app).Single(b => b.Text == text));
-
-        static void Tap(Button button) => ((IButtonController)button).SendClicked();
-
-        static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
-            root.Descendants().OfType<T>().First(e => match == null || match(e));
+        static void Tap(App app, string text) => Ui.Click(Menu(app).Single(b => b.Text == text));
 
         static void SignIn(App app, string user)
         {
@@ -58,18 +52,7 @@ namespace QualaFen.Portable.Tests
             // The platform draws the page it shows; a page not drawn keeps its alerts back.
             login.IsPlatformEnabled = true;
             Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", user);
-            Tap(login.FindByName<Button>("loginButton"));
-        }
-
-        /// <summary>What the action writes to the console (the host writes "open <uri>" there).</summary>
-        static string Output(Action action)
-        {
-            var before = Console.Out;
-            var output = new StringWriter();
-            Console.SetOut(output);
-            try { action(); }
-            finally { Console.SetOut(before); }
-            return output.ToString();
+            Ui.Click(login.FindByName<Button>("loginButton"));
         }
 
         [Fact]
@@ -142,7 +125,7 @@ namespace QualaFen.Portable.Tests
             Assert.False(app.LoginState.UserSignedIn);
             Assert.Null(AuthenticationState.Account);
 
-            Tap(Nav(app).CurrentPage.FindByName<Button>("backToDashboardButton"));
+            Ui.Click(Nav(app).CurrentPage.FindByName<Button>("backToDashboardButton"));
             Assert.IsType<Dashboard>(Assert.Single(Nav(app).Navigation.NavigationStack));
             Assert.Equal(ApplicationResources.NAV_LOGIN, Menu(app)[0].Text);
         }
@@ -167,15 +150,14 @@ namespace QualaFen.Portable.Tests
 
             var page = Assert.IsType<DistributorsListPage>(Assert.Single(Nav(app).Navigation.ModalStack));
             var items = ((DistributorListViewModel)page.BindingContext).DistributorItems;
-            for (var i = 0; i < 100 && items.Count < 3; i++)
-                await Task.Delay(50);
+            await TestHost.Until(() => items.Count >= 3);
             Assert.Equal(new[] { "Vendor North Ltd", "Vendor South Ltd", "Vendor West Ltd" }, items.Select(d => d.Name));
             Assert.Equal("Main Street 1", items[0].Address);
             Assert.Equal("8000 Town A", items[0].ZipAndCity);
             Assert.Equal("Tel. +41 00 000 00 01", items[0].Tel);
             Assert.Equal("https://north.example", items[0].Website);
 
-            Tap(Find<Button>(page));
+            Ui.Click(Ui.Find<Button>(page));
             Assert.Empty(Nav(app).Navigation.ModalStack);
         }
 
@@ -184,15 +166,15 @@ namespace QualaFen.Portable.Tests
         {
             Tap(app, ApplicationResources.NAV_HELP);
             var help = Assert.IsType<HelpPage>(Assert.Single(Nav(app).Navigation.ModalStack));
-            var mail = Find<Grid>(help, g => g.GestureRecognizers.Count > 0);
+            var mail = Ui.Find<Grid>(help, g => g.GestureRecognizers.Count > 0);
 
             Assert.Equal("open mailto:" + UrlResources.INFO_EMAIL_ADDRESS,
-                Output(() => ((TapGestureRecognizer)mail.GestureRecognizers[0]).SendTapped(mail)).Trim());
-            Tap(Find<Button>(help));
+                TestHost.ConsoleOutput(() => Ui.Tap(mail)).Trim());
+            Ui.Click(Ui.Find<Button>(help));
             Assert.Empty(Nav(app).Navigation.ModalStack);
 
-            Assert.Contains("open " + UrlResources.PRIVACY_POLICY_URL, Output(() => Tap(app, ApplicationResources.NAV_PRIVACY_POLICY)));
-            Assert.Contains("open " + UrlResources.IMPRINT_URL, Output(() => Tap(app, ApplicationResources.NAV_IMPRINT)));
+            Assert.Contains("open " + UrlResources.PRIVACY_POLICY_URL, TestHost.ConsoleOutput(() => Tap(app, ApplicationResources.NAV_PRIVACY_POLICY)));
+            Assert.Contains("open " + UrlResources.IMPRINT_URL, TestHost.ConsoleOutput(() => Tap(app, ApplicationResources.NAV_IMPRINT)));
         }
 
         [Fact]
@@ -215,7 +197,7 @@ namespace QualaFen.Portable.Tests
                 Assert.False(new SettingsPage().FindByName<RadCheckBox>("checkbox").IsChecked);
 
                 var row = settings.FindByName<StackLayout>("Pushnotifications");
-                ((TapGestureRecognizer)row.GestureRecognizers[0]).SendTapped(row);
+                Ui.Tap(row);
                 Assert.True(box.IsChecked);
                 Assert.True(UserSettings.PushEnabled);
                 Push.Receive("t", "m", null);

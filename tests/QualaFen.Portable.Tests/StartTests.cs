@@ -33,9 +33,6 @@ namespace QualaFen.Portable.Tests
     [Collection("server")]
     public class StartTests
     {
-        static IEnumerable<Element> Tree(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Tree));
-
         [Fact]
         public async Task DashboardInThePageTemplateWithServerData()
         {
@@ -46,13 +43,13 @@ namespace QualaFen.Portable.Tests
 
             // The page's content sits in the template's drawer, above the bottom bar.
             var drawer = Assert.IsType<RadSideDrawer>(Assert.Single(((IPageController)dashboard).InternalChildren));
-            Assert.Contains(dashboard.Content, Tree(drawer).OfType<ContentPresenter>().Select(p => p.Content));
-            Assert.Single(Tree(drawer).OfType<BottomNavigationBar>());
+            Assert.Contains(dashboard.Content, Ui.Tree(drawer).OfType<ContentPresenter>().Select(p => p.Content));
+            Assert.Single(Ui.Tree(drawer).OfType<BottomNavigationBar>());
 
             var slides = dashboard.FindByName<HighlightBarSlide>("highlights").FindByName<RadSlideView>("slideView");
             Assert.Equal(new[] { "Notebook C13 Convertible", "Daydeal" }, slides.ItemsSource.Cast<HighlightViewModel>().Select(h => h.Title));
 
-            var tiles = Tree(dashboard).OfType<DashboardItem>().ToList();
+            var tiles = Ui.Tree(dashboard).OfType<DashboardItem>().ToList();
             Assert.Equal(6, tiles.Count);
             var badge = tiles.Single(t => t.LabelText == ApplicationResources.PAGE_TAG_PROMOTIONS_AND_GARAGE_SALE).FindByName<Label>("badge");
             Assert.True(badge.IsVisible);
@@ -142,7 +139,7 @@ namespace QualaFen.Portable.Tests
             // The platform draws each list's rows from its item template.
             await work.Run(() =>
             {
-                foreach (var list in Tree(page).OfType<ListView>().ToList())
+                foreach (var list in Ui.Tree(page).OfType<ListView>().ToList())
                     Assert.All(list.TemplatedItems, Assert.NotNull);
                 return Task.CompletedTask;
             });

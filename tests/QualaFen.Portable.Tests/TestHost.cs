@@ -1,12 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading.Tasks;
+using Xamarin.Auth;
+using Xamarin.Auth.Presenters;
+using Xamarin.Forms;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace QualaFen.Portable.Tests
 {
-    /// <summary>Starts the host stand-in on a fresh data folder.</summary>
+    /// <summary>Starts the host stand-in on a fresh data folder; waits, reads the console and signs in as the tests need.</summary>
     static class TestHost
     {
         public static string Init()
@@ -29,5 +36,99 @@ namespace QualaFen.Portable.Tests
             ((Xamarin.Forms.IPageController)app.MainPage).SendAppearing();
             return app;
         }
+
+        /// <summary>Waits, looking every 25 ms for at most that many seconds, until done holds; fails the test if it never does.</summary>
+        public static async Task Until(Func<bool> done, int seconds = 5)
+        {
+            for (var i = 0; i < seconds * 40 && !done(); i++)
+                await Task.Delay(25);
+            Assert.True(done());
+        }
+
+        /// <summary>Waits as Until does until get gives a value, and returns that value.</summary>
+        public static async Task<T> Until<T>(Func<T> get, int seconds = 5) where T : class
+        {
+            T value = null;
+            await Until(() => (value = get()) != null, seconds);
+            return value;
+        }
+
+        /// <summary>What the action writes to the console (the host writes "open <uri>" there).</summary>
+        public static string ConsoleOutput(Action action)
+        {
+            var console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try { action(); }
+            finally { Console.SetOut(console); }
+            return output.ToString();
+        }
+
+        /// <summary>Signs in through the sign-in stand-in as LoginPage does, with an authenticator built as AuthenticatorFactory builds it.</summary>
+        public static Account SignIn(string user)
+        {
+            var before = Environment.GetEnvironmentVariable("QUALAFEN_LOGIN_USER");
+            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", user);
+            try
+            {
+                var authenticator = new OAuth2Authenticator("client", null, "openid profile email address",
+                    new Uri("http://127.0.0.1/oauth/authorize"), new Uri("app://oauth2redirect"), new Uri("http://127.0.0.1/oauth/token"), null, false);
+                Account account = null;
+                authenticator.Completed += (s, e) => account = e.Account;
+                new OAuthLoginPresenter().Login(authenticator);
+                return account;
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", before);
+            }
+        }
+    }
+
+    /// <summary>Finds and works the app's elements as the platform and a user do.</summary>
+    static class Ui
+    {
+        /// <summary>The element and all below it, depth first.</summary>
+        public static IEnumerable<Element> Tree(Element element) =>
+            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Tree));
+
+        /// <summary>The first element of that type in the tree (matching, if given).</summary>
+        public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
+            Tree(root).OfType<T>().First(e => match == null || match(e));
+
+        public static void Click(Button button) => ((IButtonController)button).SendClicked();
+
+        /// <summary>Clicks the one button with that text in the tree.</summary>
+        public static void Click(Element root, string text) => Click(Tree(root).OfType<Button>().Single(b => b.Text == text));
+
+        /// <summary>Taps the first view in the tree that has a gesture recognizer.</summary>
+        public static void Tap(Element element)
+        {
+            var view = Tree(element).OfType<View>().First(v => v.GestureRecognizers.Count > 0);
+            ((TapGestureRecognizer)view.GestureRecognizers[0]).SendTapped(view);
+        }
+
+        /// <summary>The view of a list's row as the list shows it.</summary>
+        public static View Row(ListView list, int index) => ((ViewCell)list.TemplatedItems[index]).View;
+
+        /// <summary>The view the list's item template makes for that item.</summary>
+        public static View TemplatedRow(ListView list, object item)
+        {
+            var cell = (ViewCell)list.ItemTemplate.CreateContent();
+            cell.BindingContext = item;
+            return cell.View;
+        }
+
+        /// <summary>Calls a private XAML event handler, as the platform does on a tap.</summary>
+        public static void Call(object target, string handler, EventArgs e = null) =>
+            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, e ?? EventArgs.Empty });
+
+        /// <summary>Calls a private XAML ItemTapped handler as a tap on the row of that item does.</summary>
+        public static void CallItemTapped(object target, string handler, object item, int index = 0) =>
+            Call(target, handler, new ItemTappedEventArgs(null, item, index));
+
+        /// <summary>Waits until a page of that type is on top of the modal stack.</summary>
+        public static Task<T> ModalShown<T>(INavigation navigation) where T : Page =>
+            TestHost.Until(() => navigation.ModalStack.LastOrDefault() as T);
     }
 }
