@@ -75,6 +75,10 @@ namespace QualaFen.Portable.Tests
             PlatformRows(page, "platformListViewDisplay").NotifyRowTapped(1, null);
             await Loaded(Top);
             Assert.Equal("Display D27", Assert.IsType<PlatformDetailsPage>(Top).Title);
+
+            // The bottom bar opens the solutions too.
+            Ui.Click(Ui.Tree(Top).OfType<BottomNavigationBar>().Single().FindByName<Button>("buttonHpSolutions"));
+            Assert.IsType<HpSolutionsPage>(await TestHost.Until(() => Top as HpSolutionsPage));
         }
 
         [Fact]
