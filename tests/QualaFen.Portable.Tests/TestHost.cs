@@ -37,12 +37,19 @@ namespace QualaFen.Portable.Tests
             return app;
         }
 
-        /// <summary>Waits, looking every 25 ms for at most that many seconds, until done holds; fails the test if it never does.</summary>
+        /// <summary>Waits, looking every 25 ms for at most that many seconds, until done holds; fails the test if it never does.
+        /// A look that meets the app still changing the page (its loads go on off the test's thread) counts as not yet.</summary>
         public static async Task Until(Func<bool> done, int seconds = 5)
         {
-            for (var i = 0; i < seconds * 40 && !done(); i++)
+            for (var i = 0; i < seconds * 40 && !Holds(done); i++)
                 await Task.Delay(25);
             Assert.True(done());
+        }
+
+        static bool Holds(Func<bool> done)
+        {
+            try { return done(); }
+            catch (InvalidOperationException) { return false; }
         }
 
         /// <summary>Waits as Until does until get gives a value, and returns that value.</summary>
