@@ -48,7 +48,8 @@ namespace QualaFen.Host
                     yield return "[" + button.Text + "]";
                     break;
             }
-            foreach (var child in ((IElementController)element).LogicalChildren)
+            // A copy: the app's loads may still be adding children while the page is read.
+            foreach (var child in ((IElementController)element).LogicalChildren.ToArray())
                 foreach (var text in Texts(child))
                     yield return text;
         }

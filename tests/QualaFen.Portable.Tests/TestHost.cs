@@ -97,7 +97,7 @@ namespace QualaFen.Portable.Tests
     {
         /// <summary>The element and all below it, depth first.</summary>
         public static IEnumerable<Element> Tree(Element element) =>
-            new[] { element }.Concat(((IElementController)element).LogicalChildren.SelectMany(Tree));
+            new[] { element }.Concat(((IElementController)element).LogicalChildren.ToArray().SelectMany(Tree));
 
         /// <summary>The first element of that type in the tree (matching, if given).</summary>
         public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
