@@ -13,6 +13,7 @@ using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using QualaFen.Portable;
 using QualaFen.Portable.MvvmApp.Localization;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -30,6 +31,16 @@ namespace QualaFen.Host
         /// <summary>The backend's base address (QUALAFEN_API).</summary>
         public static string ApiBase =>
             Environment.GetEnvironmentVariable("QUALAFEN_API") is string a && a.Length > 0 ? a : "http://127.0.0.1:5080/";
+
+        /// <summary>The platform's start: Init, the app, its start and its first page appearing.</summary>
+        public static App Start()
+        {
+            Init();
+            var app = new App();
+            app.SendStart();
+            ((IPageController)app.MainPage).SendAppearing();
+            return app;
+        }
 
         /// <summary>Does the platform's part; call before the App is created.</summary>
         public static void Init()

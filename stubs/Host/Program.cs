@@ -2,7 +2,6 @@
 // the Dashboard to load and writes the page on the screen as text.
 using System;
 using System.Linq;
-using QualaFen.Portable;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels;
 using QualaFen.Portable.MvvmApp.Misc.Views;
 using Xamarin.Forms;
@@ -13,12 +12,8 @@ namespace QualaFen.Host
     {
         public static int Main(string[] args)
         {
-            Platform.Init();
-            var app = new App();
-            app.SendStart();
-            var navigation = (NavigationPage)app.MainPage;
-            ((IPageController)navigation).SendAppearing();
-            var dashboard = (Dashboard)navigation.RootPage;
+            var app = Platform.Start();
+            var dashboard = (Dashboard)((NavigationPage)app.MainPage).RootPage;
             dashboard.Initializing.Wait();
             dashboard.InitializingHighlights.Wait();
 

@@ -24,17 +24,12 @@ namespace QualaFen.Portable.Tests
             return data;
         }
 
-        /// <summary>Starts the app as the host's start does: Init, new App, start, Dashboard appearing.</summary>
+        /// <summary>Starts the app through the host's start, on a fresh data folder or on the last one.</summary>
         public static App StartApp(bool freshData = true)
         {
             if (freshData)
                 Init();
-            else
-                QualaFen.Host.Platform.Init();
-            var app = new App();
-            app.SendStart();
-            ((Xamarin.Forms.IPageController)app.MainPage).SendAppearing();
-            return app;
+            return QualaFen.Host.Platform.Start();
         }
 
         /// <summary>Waits, looking every 25 ms for at most that many seconds, until done holds; fails the test if it never does.
