@@ -1,6 +1,7 @@
 // Stand-in for the phone platform (the host): it does the platform's part of Xamarin.Forms
 // (PlatformServices, Device.Info, the properties store, system resources, the device culture)
-// so that the shared app can run on this machine. No page is drawn.
+// so that the shared app can run on this machine. No page is drawn: the page on top is marked drawn
+// and appears, and alerts are written to the console.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,6 +16,7 @@ using System.Threading.Tasks;
 using Newtonsoft.Json;
 using QualaFen.Portable;
 using QualaFen.Portable.MvvmApp.Localization;
+using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -32,15 +34,17 @@ namespace QualaFen.Host
         public static string ApiBase =>
             Environment.GetEnvironmentVariable("QUALAFEN_API") is string a && a.Length > 0 ? a : "http://127.0.0.1:5080/";
 
-        /// <summary>The platform's start: Init, the app, its start and its first page appearing.</summary>
+        /// <summary>The platform's start: Init, the app, its start and its first page shown.</summary>
         public static App Start()
         {
             Init();
             var app = new App();
             app.SendStart();
-            ((IPageController)app.MainPage).SendAppearing();
+            new Display(app);
             return app;
         }
+
+        static readonly object alerts = new object();
 
         /// <summary>Does the platform's part; call before the App is created.</summary>
         public static void Init()
@@ -51,7 +55,69 @@ namespace QualaFen.Host
             DependencyService.Register<IDeserializer, PropertiesStore>();
             DependencyService.Register<ISystemResourcesProvider, SystemResources>();
             DependencyService.Register<ILocalize, Localize>();
+            // An alert is shown on the console and answered as a tap on its cancel button.
+            MessagingCenter.Unsubscribe<Page, AlertArguments>(alerts, Page.AlertSignalName);
+            MessagingCenter.Subscribe<Page, AlertArguments>(alerts, Page.AlertSignalName, (page, alert) =>
+            {
+                Console.WriteLine("alert " + alert.Title + ": " + alert.Message + " [" + alert.Cancel + "]");
+                alert.SetResult(false);
+            });
             QualaFen.Portable.Infrastructure.Services.Net.RestService.BaseAddress = ApiBase;
+        }
+    }
+
+    /// <summary>The screen: the page on top is drawn and appears, the one it hides disappears. A popup lies over
+    /// the page below it, which stays shown.</summary>
+    class Display
+    {
+        readonly Application app;
+        readonly HashSet<NavigationPage> followed = new HashSet<NavigationPage>();
+        Page shownTop, shown;
+
+        public Display(Application app)
+        {
+            this.app = app;
+            app.ModalPushed += (s, e) => Popup(e.Modal, true);
+            app.ModalPopped += (s, e) => Popup(e.Modal, false);
+            Update();
+        }
+
+        void Popup(Page page, bool pushed)
+        {
+            if (page is PopupPage)
+                Show(page, pushed);
+            Update();
+        }
+
+        static void Show(Page page, bool appearing)
+        {
+            page.IsPlatformEnabled = true;
+            if (appearing)
+                ((IPageController)page).SendAppearing();
+            else
+                ((IPageController)page).SendDisappearing();
+        }
+
+        void Update()
+        {
+            lock (followed)
+            {
+                var top = app.MainPage.Navigation.ModalStack.LastOrDefault(p => !(p is PopupPage)) ?? app.MainPage;
+                var page = (top as NavigationPage)?.CurrentPage ?? top;
+                if (page == shown)
+                    return;
+                if (top is NavigationPage navigation && followed.Add(navigation))
+                {
+                    navigation.Pushed += (s, e) => Update();
+                    navigation.Popped += (s, e) => Update();
+                    navigation.PoppedToRoot += (s, e) => Update();
+                }
+                if (shown != null)
+                    Show(shownTop != top ? shownTop : shown, false);
+                Show(top, true);
+                Show(page, true);
+                (shownTop, shown) = (top, page);
+            }
         }
     }
 

@@ -1,27 +1,34 @@
-// Stand-in for Microsoft.AppCenter.Push: keeps the enabled flag; there is no push service, so the
-// host (or a test) delivers a notification through Receive, which the platform would call.
+// Stand-in for Microsoft.AppCenter.Push: keeps the enabled flag as push-enabled in the data folder
+// (QUALAFEN_DATA), as the device keeps it across starts; there is no push service, so the host (or a
+// test) delivers a notification through Receive, which the platform would call.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading.Tasks;
 
 namespace Microsoft.AppCenter.Push
 {
     public static class Push
     {
-        static bool enabled = true;
+        static string FilePath => Path.Combine(
+            Environment.GetEnvironmentVariable("QUALAFEN_DATA") is string d && d.Length > 0
+                ? d
+                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QualaFen"),
+            "push-enabled");
 
         public static event EventHandler<PushNotificationReceivedEventArgs> PushNotificationReceived;
 
         public static Task SetEnabledAsync(bool enabled)
         {
-            Push.enabled = enabled;
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllText(FilePath, enabled.ToString());
             return Task.CompletedTask;
         }
 
         /// <summary>The platform's entry: hands a received notification to the app while push is enabled.</summary>
         public static void Receive(string title, string message, IDictionary<string, string> customData)
         {
-            if (enabled)
+            if (!File.Exists(FilePath) || bool.Parse(File.ReadAllText(FilePath)))
                 PushNotificationReceived?.Invoke(null, new PushNotificationReceivedEventArgs { Title = title, Message = message, CustomData = customData });
         }
     }

@@ -1,5 +1,9 @@
-// Stand-in for the settings plugin: key/value settings kept in memory for the process's lifetime.
+// Stand-in for the settings plugin: key/value settings kept as settings.json in the data folder
+// (QUALAFEN_DATA), as the device keeps them across starts.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using Newtonsoft.Json;
 using Plugin.Settings.Abstractions;
 
 namespace Plugin.Settings.Abstractions
@@ -17,21 +21,38 @@ namespace Plugin.Settings
 {
     public static class CrossSettings
     {
-        public static ISettings Current { get; } = new MemorySettings();
+        public static ISettings Current { get; } = new FileSettings();
     }
 
-    class MemorySettings : ISettings
+    class FileSettings : ISettings
     {
-        readonly Dictionary<string, object> values = new Dictionary<string, object>();
+        static string FilePath => Path.Combine(
+            Environment.GetEnvironmentVariable("QUALAFEN_DATA") is string d && d.Length > 0
+                ? d
+                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QualaFen"),
+            "settings.json");
+
+        static Dictionary<string, object> Read() =>
+            File.Exists(FilePath)
+                ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath))
+                : new Dictionary<string, object>();
+
+        static void Write(string key, object value)
+        {
+            var values = Read();
+            values[key] = value;
+            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(values));
+        }
 
         public bool GetValueOrDefault(string key, bool defaultValue) =>
-            values.TryGetValue(key, out var value) ? (bool)value : defaultValue;
+            Read().TryGetValue(key, out var value) ? (bool)value : defaultValue;
 
         public string GetValueOrDefault(string key, string defaultValue) =>
-            values.TryGetValue(key, out var value) ? (string)value : defaultValue;
+            Read().TryGetValue(key, out var value) ? (string)value : defaultValue;
 
-        public void AddOrUpdateValue(string key, bool value) => values[key] = value;
+        public void AddOrUpdateValue(string key, bool value) => Write(key, value);
 
-        public void AddOrUpdateValue(string key, string value) => values[key] = value;
+        public void AddOrUpdateValue(string key, string value) => Write(key, value);
     }
 }

@@ -53,9 +53,7 @@ namespace QualaFen.Portable.Tests
         CartPage OpenCart()
         {
             Ui.Call(Ui.Find<BottomNavigationBar>(Navigation.NavigationStack.Last()), "BasketButton_Clicked");
-            var page = (CartPage)Navigation.NavigationStack.Last();
-            ((IPageController)page).SendAppearing();
-            return page;
+            return (CartPage)Navigation.NavigationStack.Last();
         }
 
         /// <summary>Taps a cart page button signed out, signs in on the LoginPage that opens, and taps it again.</summary>

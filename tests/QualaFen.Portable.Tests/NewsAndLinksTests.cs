@@ -169,9 +169,7 @@ namespace QualaFen.Portable.Tests
             {
                 foreach (var text in new[] { "QR-4711", Base + "stores/1" })
                 {
-                    var scanner = Scanner();
-                    scanner.IsPlatformEnabled = true;   // a page the platform draws shows its alerts
-                    scanner.Scan(text);
+                    Scanner().Scan(text);
                     await TestHost.Until(() => Stack.Count == 2);
                     Assert.IsType<NewsDetailsPage>(Top);
                 }

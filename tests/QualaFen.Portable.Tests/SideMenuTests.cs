@@ -49,8 +49,6 @@ namespace QualaFen.Portable.Tests
         {
             Tap(app, ApplicationResources.NAV_LOGIN);
             var login = (LoginPage)Nav(app).CurrentPage;
-            // The platform draws the page it shows; a page not drawn keeps its alerts back.
-            login.IsPlatformEnabled = true;
             Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", user);
             Ui.Click(login.FindByName<Button>("loginButton"));
         }
@@ -106,22 +104,9 @@ namespace QualaFen.Portable.Tests
         [Fact]
         public void RefusedSignInShowsTheErrorAndBackLeavesTheUserSignedOut()
         {
-            var alerts = new List<AlertArguments>();
-            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) =>
-            {
-                alerts.Add(a);
-                a.SetResult(false); // the user taps OK
-            });
-            try
-            {
-                SignIn(app, null);
-            }
-            finally
-            {
-                MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
-            }
-
-            Assert.Equal(ApplicationResources.ALERTS_LOGIN_ERROR, Assert.Single(alerts).Title);
+            // The host shows the alert and answers it with its button.
+            Assert.Contains("alert " + ApplicationResources.ALERTS_LOGIN_ERROR + ": " + ApplicationResources.ALERTS_LOGIN_ERROR_MESSAGE + " [" + ApplicationResources.OK + "]",
+                TestHost.ConsoleOutput(() => SignIn(app, null)));
             Assert.False(app.LoginState.UserSignedIn);
             Assert.Null(AuthenticationState.Account);
 
@@ -178,7 +163,7 @@ namespace QualaFen.Portable.Tests
         }
 
         [Fact]
-        public void PushSwitchIsStoredAndTurnsPushOff()
+        public void PushSwitchIsKeptInTheDataFolderAndTurnsPushOff()
         {
             var received = 0;
             EventHandler<PushNotificationReceivedEventArgs> count = (s, e) => received++;
@@ -186,28 +171,27 @@ namespace QualaFen.Portable.Tests
             try
             {
                 Tap(app, ApplicationResources.NAV_SETTINGS);
-                var settings = Assert.IsType<SettingsPage>(Nav(app).CurrentPage);
-                var box = settings.FindByName<RadCheckBox>("checkbox");
+                var box = Assert.IsType<SettingsPage>(Nav(app).CurrentPage).FindByName<RadCheckBox>("checkbox");
                 Assert.True(box.IsChecked);
-
                 box.IsChecked = false;
-                Assert.False(UserSettings.PushEnabled);
+
+                // The next start reads the settings again from the data folder.
+                var next = TestHost.StartApp(freshData: false);
+                Tap(next, ApplicationResources.NAV_SETTINGS);
+                var settings = Assert.IsType<SettingsPage>(Nav(next).CurrentPage);
+                box = settings.FindByName<RadCheckBox>("checkbox");
+                Assert.False(box.IsChecked);
                 Push.Receive("t", "m", null);
                 Assert.Equal(0, received);
-                Assert.False(new SettingsPage().FindByName<RadCheckBox>("checkbox").IsChecked);
 
-                var row = settings.FindByName<StackLayout>("Pushnotifications");
-                Ui.Tap(row);
+                Ui.Tap(settings.FindByName<StackLayout>("Pushnotifications"));
                 Assert.True(box.IsChecked);
-                Assert.True(UserSettings.PushEnabled);
                 Push.Receive("t", "m", null);
                 Assert.Equal(1, received);
             }
             finally
             {
                 Push.PushNotificationReceived -= count;
-                UserSettings.PushEnabled = true;
-                Push.SetEnabledAsync(true);
             }
         }
     }

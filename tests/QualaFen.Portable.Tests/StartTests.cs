@@ -65,6 +65,23 @@ namespace QualaFen.Portable.Tests
             Assert.False(drawer.AreGesturesEnabled);
         }
 
+        [Fact]
+        public async Task BackOnTheDashboardItsHighlightsLoadAgain()
+        {
+            var app = TestHost.StartApp();
+            var dashboard = (Dashboard)((NavigationPage)app.MainPage).RootPage;
+            var first = dashboard.InitializingHighlights;
+            await first;
+
+            Ui.Tap((View)Ui.Tree(dashboard).OfType<DashboardItem>().Single(t => t.LabelText == ApplicationResources.PAGE_TAG_HP_SOLUTIONS).Content);
+            await TestHost.Until(() => app.MainPage.Navigation.NavigationStack.Count == 2);
+            Assert.Same(first, dashboard.InitializingHighlights);
+            await app.MainPage.Navigation.PopAsync();
+
+            Assert.NotSame(first, dashboard.InitializingHighlights);
+            await dashboard.InitializingHighlights;
+        }
+
         // Each page as its callers build it (grep "new XxxPage(").
         static readonly Dictionary<string, Func<Page>> Pages = new Dictionary<string, Func<Page>>
         {
