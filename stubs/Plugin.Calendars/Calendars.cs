@@ -15,9 +15,6 @@ namespace Plugin.Calendars.Abstractions
         public string Name { get; set; }
         public string Color { get; set; }
         public bool CanEditEvents { get; internal set; }
-
-        /// <summary>The events added to this calendar (for tests).</summary>
-        public IReadOnlyList<CalendarEvent> Events => events;
     }
 
     public class CalendarEvent
@@ -38,6 +35,7 @@ namespace Plugin.Calendars.Abstractions
     {
         Task<IList<Calendar>> GetCalendarsAsync();
         Task<Calendar> GetCalendarByIdAsync(string externalId);
+        Task<IList<CalendarEvent>> GetEventsAsync(Calendar calendar, DateTime start, DateTime end);
         Task AddOrUpdateEventAsync(Calendar calendar, CalendarEvent calendarEvent);
         Task AddOrUpdateCalendarAsync(Calendar calendar);
     }
@@ -57,6 +55,9 @@ namespace Plugin.Calendars
         public Task<IList<Calendar>> GetCalendarsAsync() => Task.FromResult<IList<Calendar>>(new List<Calendar>(calendars));
 
         public Task<Calendar> GetCalendarByIdAsync(string externalId) => Task.FromResult(calendars.Find(c => c.Id == externalId));
+
+        public Task<IList<CalendarEvent>> GetEventsAsync(Calendar calendar, DateTime start, DateTime end) =>
+            Task.FromResult<IList<CalendarEvent>>(calendar.events.FindAll(e => e.Start < end && e.End > start));
 
         public Task AddOrUpdateEventAsync(Calendar calendar, CalendarEvent calendarEvent)
         {

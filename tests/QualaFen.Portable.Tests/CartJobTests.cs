@@ -167,7 +167,10 @@ namespace QualaFen.Portable.Tests
                 Ui.CallItemTapped(popup, "ItemTapped", choose.Distributors[row], row);
             choose.SendToDistributorCommand.Execute(null);
 
-            await TestHost.Until(() => Navigation.ModalStack.Count == 0);
+            var alert = await Ui.ModalShown<AlertPopupPage>(Navigation);
+            Assert.Equal((ApplicationResources.REQUEST_WAS_SENT_HEADER, ApplicationResources.REQUEST_WAS_SENT_BODY),
+                (alert.FindByName<Label>("TitleLabel").Text, alert.FindByName<Label>("MessageLabel").Text));
+            Assert.Single(Navigation.ModalStack);
             Assert.Equal(new[] { "distributors/1/offer_requests", "distributors/3/offer_requests" }, NewPosts.Select(p => p.Path));
             Assert.True(Cart.CartIsEmpty);
         }

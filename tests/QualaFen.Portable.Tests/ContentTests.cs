@@ -50,7 +50,7 @@ namespace QualaFen.Portable.Tests
         {
             var notifications = new NotificationListViewModel();
             await notifications.RefreshItems();
-            Assert.Equal(new[] { "/news/1", "/events/1", null }, notifications.Items.Select(n => n.Link?.LinkUri.AbsolutePath));
+            Assert.Equal(new[] { "/news/1", "/events/1", null, "/stores/1" }, notifications.Items.Select(n => n.Link?.LinkUri.AbsolutePath));
 
             var highlights = new HighlightListViewModel();
             await highlights.RefreshItems();

@@ -52,7 +52,7 @@ namespace QualaFen.Portable.Tests
             Assert.Equal(new[] { "Notebook A14 is here", "Garage sale started" }, new[] { 0, 1 }.Select(i => Texts(Ui.Row(news, i))[0]));
             Assert.Equal(new[] { "Partner day", "12. März. 2027", "Conference Hall, Town A", "15.10.2026" }, Texts(Ui.Row(events, 0)));
             Assert.Equal(new[] { "02.11.2026 08:05", "New: Notebook A14", "Read all about it." }, Texts(Ui.Row(notifications, 0)));
-            Assert.Equal(3, notifications.TemplatedItems.Count);
+            Assert.Equal(4, notifications.TemplatedItems.Count);
 
             Ui.Tap(Ui.Row(news, 0));
             var details = Assert.IsType<NewsDetailsPage>(Top);
@@ -68,9 +68,13 @@ namespace QualaFen.Portable.Tests
             await Loaded(eventPage);
             Assert.Contains("Agenda | 12. März. 2027 | Conference Hall, Town A", Texts(eventPage));
             Assert.Contains("Keynote, workshops, drinks.", Texts(eventPage));
+            Press(eventPage, b => b.Text == "See the Desktop Tower T2");
+            Assert.Equal(4, ((PlatformDetailsViewModel)Assert.IsType<PlatformDetailsPage>(Top).BindingContext).Id);
+            await app.MainPage.Navigation.PopAsync();
             await app.MainPage.Navigation.PopAsync();
 
             notifications.NotifyRowTapped(2);   // no link
+            await Task.Run(() => notifications.NotifyRowTapped(3));   // a link to no page of the app; off the test's context, which would catch a crash
             Assert.IsType<NewsPage>(Top);
             notifications.NotifyRowTapped(0);
             await Loaded(Top);
@@ -93,9 +97,10 @@ namespace QualaFen.Portable.Tests
 
             Assert.Equal(PermissionStatus.Granted, await CrossPermissions.Current.CheckPermissionStatusAsync(Permission.Calendar));
             var calendar = Assert.Single(await CrossCalendars.Current.GetCalendarsAsync());
-            Assert.Equal("IXVEVO GO Calendar", calendar.Name);
-            Assert.Equal(2, calendar.Events.Count);
-            var added = calendar.Events[0];
+            Assert.Equal("my IXVEVO Calendar", calendar.Name);
+            var events = await CrossCalendars.Current.GetEventsAsync(calendar, DateTime.MinValue, DateTime.MaxValue);
+            Assert.Equal(2, events.Count);
+            var added = events[0];
             Assert.Equal(("Partner day 2027", new DateTime(2027, 3, 12, 9, 0, 0), new DateTime(2027, 3, 12, 17, 0, 0), "Conference Hall, Town A", "Lunch included."),
                 (added.Name, added.Start, added.End, added.Location, added.Description));
 
@@ -113,7 +118,9 @@ namespace QualaFen.Portable.Tests
             var model = (NewsDetailsViewModel)page.BindingContext;
 
             Press(page, b => b.Text == "To the garage sale");
-            Assert.IsType<PromotionPage>(Top);
+            var promotions = Assert.IsType<PromotionPage>(Top);
+            await promotions.Initializing;
+            Assert.Equal(new[] { false, true }, Ui.Tree(promotions).OfType<QualaFen.Portable.Views.Components.PromotionListView>().Select(l => l.IsVisible));
             await app.MainPage.Navigation.PopAsync();
 
             model.DeepLink = new DeepLink(new Uri("https://shop.example/offers"));

@@ -216,6 +216,8 @@ namespace QualaFen.Portable.Tests
 
             await nav.PopAsync();
             await nav.PopAsync();
+            // A part number with a '#' is sent whole.
+            Assert.Equal("KM-W#UUZ / Wireless keyboard and mouse set, Swiss layout", Assert.Single(Rows(await Listed(page, 1, "KM-W#UUZ"))));
             Ui.CallItemTapped(page, "SearchResultList_ItemTapped", Row(await Listed(page, 2, "bag"), 1));
             var details = await Shown<AccessoryDetailsPage>();
             Assert.Equal("BAG-15", (await TestHost.Until(() => details.ViewModel.SkuItem)).ProductNumber);

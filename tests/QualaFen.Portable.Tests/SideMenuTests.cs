@@ -147,6 +147,26 @@ namespace QualaFen.Portable.Tests
         }
 
         [Fact]
+        public async Task WithTheBackendUnreachableTheDistributorsListStaysEmpty()
+        {
+            var address = RestService.BaseAddress;
+            try
+            {
+                RestService.BaseAddress = "http://127.0.0.1:1/";
+                // Off the test's context, which would catch an exception that escapes the load: on the
+                // phone such an exception ends the app, here the test run.
+                await Task.Run(() => Tap(app, ApplicationResources.NAV_DISTRIBUTORS));
+                var page = Assert.IsType<DistributorsListPage>(Assert.Single(Nav(app).Navigation.ModalStack));
+                await Task.Delay(500);
+                Assert.Empty(((DistributorListViewModel)page.BindingContext).DistributorItems);
+            }
+            finally
+            {
+                RestService.BaseAddress = address;
+            }
+        }
+
+        [Fact]
         public void HelpMailAndTheLinksOpenThroughThePlatform()
         {
             Tap(app, ApplicationResources.NAV_HELP);

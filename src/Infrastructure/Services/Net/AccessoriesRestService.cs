@@ -19,8 +19,7 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
 
         public async Task<List<SearchResultItem>> Search(string searchTerm)
         {            
-            // The search term is appended as is, without URL encoding.
-            SearchResultItemCollection items = await GetResultsAsync<SearchResultItemCollection>("accessories/search?q=" + searchTerm);
+            SearchResultItemCollection items = await GetResultsAsync<SearchResultItemCollection>("accessories/search?q=" + Uri.EscapeDataString(searchTerm ?? ""));
             // A null response makes this line throw rather than return an empty list.
             return items.Items;
         }

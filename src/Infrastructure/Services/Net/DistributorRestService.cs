@@ -33,15 +33,11 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
 
         /// <summary>
         /// Returns the full service entities, unlike GetDistributorsAsync, which keeps only ID and
-        /// name.
+        /// name; null when the distributors cannot be read.
         /// </summary>
         public async Task<ResultList<Distributor>> GetDistributorsDetailsAsync()
         {
             ResultList<Distributor> distributordevices = await GetResultsAsync<ResultList<Distributor>>("distributors");
-            if (distributordevices == null)
-            {
-                throw new NoDistributorAccessableException();
-            }           
             return distributordevices;
         }
 

@@ -10,15 +10,14 @@ namespace QualaFen.Portable.MvvmApp.Core.Builders
         public RouteParser Parser { get; }
         public PromotionsPageBuilder()
         {
-            // The type segment is matched, but Build ignores it, so every promotions link opens
-            // the same page.
+            // The type segment names the tab the page opens on.
             MatchPath = DeepLink.UriBase + "/promotions/{type}";
             Parser = new RouteParser(MatchPath, '{', '}');
         }
 
         public Page Build(Uri uri)
         {
-            return new PromotionPage();
+            return new PromotionPage((PromotionTab)Enum.Parse(typeof(PromotionTab), Parser.ParseRouteInstance(uri.ToString())["type"], true));
         }
     }
 }

@@ -247,10 +247,10 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
 
         if (!permissionResults.ContainsKey(Permission.Calendar) || permissionResults[Permission.Calendar] != PermissionStatus.Granted) {
           // On Android, the rationale flag being true means the user declined without choosing
-          // "don't ask again". This path still returns true, so the add is attempted anyway.
+          // "don't ask again"; the add is not attempted then either.
           if (Device.RuntimePlatform == Device.Android) {
             if (await CrossPermissions.Current.ShouldShowRequestPermissionRationaleAsync(Permission.Calendar)) {
-              return true;
+              return false;
             }
           }
 
@@ -297,9 +297,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
 
       var newCalendar = new Calendar();
       newCalendar.Color = "#7635EB";
-      // The new calendar's name differs from the one searched for in AddEventToCalendarAsync, so
-      // later calls do not find it by name.
-      newCalendar.Name = "IXVEVO GO Calendar";
+      newCalendar.Name = calendarName;
 
       try {
         await CrossCalendars.Current.AddOrUpdateCalendarAsync(newCalendar);

@@ -22,7 +22,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
         /// Records the page view once per page instance, before the XAML is loaded, so it is
         /// counted even when loading fails.
         /// </summary>
-        public PromotionPage()
+        public PromotionPage(PromotionTab tab = PromotionTab.Daydeals)
         {
             Analytics.TrackEvent("Open Page", new Dictionary<string, string> { { "page", "PromotionPage" } });
 
@@ -30,14 +30,16 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
 
             // The task is kept so callers can await or observe the setup; the constructor itself
             // cannot await it.
-            Initializing = SetupPage();
+            Initializing = SetupPage(tab);
         }
 
-        private async Task SetupPage()
+        private async Task SetupPage(PromotionTab tab)
         {
             // The tab fields exist only after InitializeComponent, so this must run after it.
             this.promotionTab.HeaderText = ApplicationResources.PAGE_TAG_PROMOTIONS;
             this.garageSalesTab.HeaderText = ApplicationResources.PAGE_TAG_GARAGE_SALE;
+            // The tab that a link names is shown.
+            this.garageSalesTab.IsSelected = tab == PromotionTab.GarageSales;
 
             PromotionViewModel currentPromotionViewModel = new PromotionViewModel();
             // Code after this await runs later, so the first tab may show briefly before the

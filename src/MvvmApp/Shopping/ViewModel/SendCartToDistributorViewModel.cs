@@ -3,6 +3,8 @@ using QualaFen.Portable.ApplicationLogic.UseCases.CartProcess.SendCartToDistribu
 using QualaFen.Portable.ApplicationLogic.UseCases.Shopping.EmptyCartUseCase;
 using QualaFen.Portable.Domain.Distributor;
 using QualaFen.Portable.MvvmApp.Core.ViewModels;
+using QualaFen.Portable.MvvmApp.Core.Views;
+using QualaFen.Portable.MvvmApp.Localization;
 using Rg.Plugins.Popup.Services;
 using System;
 using System.Collections.ObjectModel;
@@ -62,8 +64,9 @@ namespace QualaFen.Portable.MvvmApp.Shopping.ViewModel
         }
 
         /// <summary>
-        /// Sends the cart to the ticked distributors, empties it and closes the popup. If sending
-        /// fails, the cart is kept and the connection error is shown.
+        /// Sends the cart to the ticked distributors, empties it, closes the popup and tells the
+        /// user the request was sent. If sending fails, the cart is kept and the connection error
+        /// is shown.
         /// </summary>
         private async void SendToDistributor()
         {
@@ -90,6 +93,7 @@ namespace QualaFen.Portable.MvvmApp.Shopping.ViewModel
             }
 
             await PopupNavigation.Instance.PopAsync();
+            await PopupNavigation.Instance.PushAsync(new AlertPopupPage(ApplicationResources.REQUEST_WAS_SENT_HEADER, ApplicationResources.REQUEST_WAS_SENT_BODY));
         }
     }
 }

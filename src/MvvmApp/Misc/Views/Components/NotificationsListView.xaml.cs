@@ -36,10 +36,10 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
 
         private async void NotificationsList_ItemTapped(object sender, ItemTappedEventArgs e)
         {
-            // Only internal links open a page; taps on items without a link or with external links
-            // do nothing.
-            if (e.Item is NotificationViewModel item && item.Link != null && !item.Link.IsExternal)
-                await Navigation.PushAsync(item.Link.GetPage());
+            // Only internal links to a page the app knows open it; taps on items without a link,
+            // with external links or with unknown ones do nothing.
+            if (e.Item is NotificationViewModel item && item.Link != null && !item.Link.IsExternal && item.Link.GetPage() is Page page)
+                await Navigation.PushAsync(page);
         }
     }
 }
