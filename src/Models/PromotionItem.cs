@@ -1,6 +1,7 @@
 using QualaFen.Portable.MvvmApp.Misc.Models;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels;
 using QualaFen.Portable.MvvmApp.Core.ViewModels;
+using Xamarin.Auth;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 

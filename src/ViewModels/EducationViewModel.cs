@@ -5,6 +5,7 @@ using QualaFen.Portable.MvvmApp.Localization;
 using QualaFen.Portable.MvvmApp.Core.ViewModels;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels;
 using QualaFen.Portable.ViewModels;
+using Xamarin.Auth;
 using System.Collections.ObjectModel;
 
 using QualaFen.Portable.Services.Net;

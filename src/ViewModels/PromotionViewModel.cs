@@ -7,6 +7,7 @@ using QualaFen.Portable.MvvmApp.Misc.ViewModels;
 using QualaFen.Portable.ViewModels;
 using System.Globalization;
 using System.Collections.ObjectModel;
+using Xamarin.Auth;
 
 
 namespace QualaFen.Portable.ViewModels

@@ -7,6 +7,8 @@ using QualaFen.Portable.Infrastructure.Services.Net;
 using QualaFen.Portable.MvvmApp.Core.ViewModels;
 using QualaFen.Portable.MvvmApp.Localization;
 using QualaFen.Portable.Services.Net;
+using Plugin.Settings;
+using Plugin.Settings.Abstractions;
 using QualaFen.Portable.Infrastructure.Services;
 
 namespace QualaFen.Portable.MvvmApp.Misc.ViewModels

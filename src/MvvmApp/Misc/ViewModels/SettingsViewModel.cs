@@ -2,8 +2,11 @@ using System.Threading.Tasks;
 using QualaFen.Portable.Infrastructure.Services;
 using QualaFen.Portable.MvvmApp.Core.ViewModels;
 using QualaFen.Portable.MvvmApp.Localization;
+using Microsoft.AppCenter;
 using Microsoft.AppCenter.Push;
+using Plugin.Settings;
 using System.Runtime.CompilerServices;
+using Microsoft.AppCenter.Crashes;
 
 namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
 {

@@ -3,6 +3,7 @@ using System.Net.Http;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories;
 using QualaFen.Portable.Infrastructure.Services;
 using QualaFen.Portable.Infrastructure.Services.Net;
+using Telerik.XamarinForms.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Microsoft.AppCenter.Analytics;

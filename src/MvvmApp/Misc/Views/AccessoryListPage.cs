@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
+using FFImageLoading.Forms;
+using FFImageLoading.Transformations;
 using QualaFen.Portable.Infrastructure.Services.Net;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories;
 using Microsoft.AppCenter.Analytics;

@@ -9,6 +9,8 @@ using QualaFen.Portable.MvvmApp.Shopping.Views;
 using Telerik.XamarinForms.Input;
 using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
+using ZXing;
+using ZXing.Mobile;
 using ZXing.Net.Mobile.Forms;
 
 namespace QualaFen.Portable.MvvmApp.Misc.Views

@@ -1,5 +1,6 @@
 using QualaFen.Portable.Infrastructure.Services.Net;
 using Microsoft.AppCenter.Analytics;
+using Plugin.Settings;
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;

@@ -1,6 +1,7 @@
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Telerik.XamarinForms.Primitives;
 using System.Threading.Tasks;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels;
 

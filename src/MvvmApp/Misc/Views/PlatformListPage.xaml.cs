@@ -26,7 +26,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
             });
             InitializeComponent ();
             this.BindingContext = listViewModel;
-            // Runs after BindingContext is set so Busy and Items changes reach the bindings while
+            // Runs after BindingContext is set so IsBusy and Items changes reach the bindings while
             // loading.
             this.Initializing = listViewModel.RefreshItems();
         }

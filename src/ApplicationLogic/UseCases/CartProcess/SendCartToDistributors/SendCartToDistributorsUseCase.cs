@@ -42,7 +42,7 @@ namespace QualaFen.Portable.ApplicationLogic.UseCases.CartProcess.SendCartToDist
 
             var distributors = new DistributorCollectionOutput(distributorCollection);
 
-            // Unlike sending to oneself, gateway failures are not caught here and reach the
+            // As when sending to oneself, gateway failures are not caught here and reach the
             // caller.
             await _distributorGateway.SendToDistributorsAsync(distributors, cartItemOutputList);
         }

@@ -2,7 +2,6 @@ using QualaFen.Portable.ApplicationLogic.Gateway;
 using QualaFen.Portable.ApplicationLogic.Repositories;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using System;
 
 namespace QualaFen.Portable.ApplicationLogic.UseCases.CartProcess.SendCartToMe
 {

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
+using Telerik.XamarinForms.DataControls;
 using QualaFen.Portable.MvvmApp.Misc.ViewModels;
 using QualaFen.Portable.MvvmApp.Misc.Models.PlatformDetails;
 using System.Collections;

@@ -4,6 +4,7 @@ using QualaFen.Portable.MvvmApp.Catalog.SearchForproductsAndOtherItems.ViewModel
 using QualaFen.Portable.MvvmApp.Misc.Views;
 using Microsoft.AppCenter.Analytics;
 using System.Collections.Generic;
+using Telerik.XamarinForms.DataControls.ListView;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
