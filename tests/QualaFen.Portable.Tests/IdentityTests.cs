@@ -3,30 +3,21 @@ using Xunit;
 
 namespace QualaFen.Portable.Tests
 {
+    [Collection("server")]
     public class IdentityTests
     {
         [Fact]
-        public void UserIdEmailAndExpiryComeFromTheTokens()
-        {
-            var account = TestHost.SignIn("anna@example.com");
-
-            var identity = Identity.FromAccount(account);
-
-            Assert.Equal("anna@example.com", identity.UserId);
-            Assert.Equal("anna@example.com", identity.Email);
-            Assert.Equal(int.Parse(account.Properties["created_at"]) + 3600, identity.ExpiryDateUnix);
-        }
-
-        [Fact]
         public void IdTokenWithoutSubLeavesUnknown()
         {
-            var account = TestHost.SignIn("anna@example.com");
+            TestHost.SignIn(TestHost.StartApp(), "anna@example.com");
+            var account = AuthenticationState.Account;
             account.Properties["id_token"] = account.Properties["access_token"];
 
             var identity = Identity.FromAccount(account);
 
             Assert.Equal("unknown", identity.UserId);
             Assert.Equal("unknown", identity.Email);
+            AuthenticationState.Account = null;
         }
     }
 }

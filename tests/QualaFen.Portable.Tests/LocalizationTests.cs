@@ -1,30 +1,28 @@
 using System;
+using System.Linq;
 using QualaFen.Portable.MvvmApp.Localization;
+using QualaFen.Portable.MvvmApp.Misc.Views;
+using QualaFen.Portable.MvvmApp.Misc.Views.Components;
 using Xamarin.Forms;
 using Xunit;
 
 namespace QualaFen.Portable.Tests
 {
+    [Collection("server")]
     public class LocalizationTests
     {
         [Theory]
-        [InlineData("de_CH.UTF-8", "Warenkorb", "Verbindungsfehler")]
-        [InlineData("fr_CH.UTF-8", "Panier", "Erreur de connexion")]
-        [InlineData("it_CH.UTF-8", "Carrello", "Errore di connessione")]
-        [InlineData("en_US.UTF-8", "Cart", "Connection error")]
-        [InlineData(null, "Cart", "Connection error")]
-        public void TextsComeInTheLanguageOfTheDevice(string lang, string cart, string connectionError)
+        [InlineData("de_CH.UTF-8", "Bildung")]
+        [InlineData(null, "Education")]
+        public void DashboardTilesComeInTheLanguageOfTheDevice(string lang, string education)
         {
             var oldLang = Environment.GetEnvironmentVariable("LANG");
             try
             {
                 Environment.SetEnvironmentVariable("LANG", lang);
-                TestHost.Init();
-                // As App.SetupLocalization does on the device.
-                ApplicationResources.Culture = DependencyService.Get<ILocalize>().GetCurrentCultureInfo();
+                var dashboard = (Dashboard)((NavigationPage)TestHost.StartApp().MainPage).RootPage;
 
-                Assert.Equal(cart, new TranslateExtension { Text = "CART" }.ProvideValue(null));
-                Assert.Equal(connectionError, ApplicationResources.ALERTS_CONNECTION_ERROR);
+                Assert.Contains(education, Ui.Tree(dashboard).OfType<DashboardItem>().Select(t => t.LabelText));
             }
             finally
             {

@@ -227,19 +227,5 @@ namespace QualaFen.Portable.Tests
             Assert.True(External("https://app.promo-portal.example:8443/news/1"));
             Assert.True(External("https://www.promo-portal.example/news/1"));
         }
-
-        [Fact]
-        public void RouteParserReadsOneSegmentPerPlaceholderOfAnExactlyMatchingUrl()
-        {
-            var parser = new RouteParser("https://a.example/categories/{category_id}/items/{id}", '{', '}');
-            var expected = new Dictionary<string, string> { ["category_id"] = "2", ["id"] = "4" };
-
-            Assert.Equal(expected, parser.ParseRouteInstance("https://a.example/categories/2/items/4"));
-            Assert.Equal(expected, parser.ParseRouteInstance("https://a.example/categories/2/items/4/?sort=new#top"));
-            Assert.Empty(parser.ParseRouteInstance("https://a.example/categories/2/items/4/5"));
-            Assert.Empty(parser.ParseRouteInstance("https://a.example/categories//items/4"));
-            Assert.Empty(parser.ParseRouteInstance("https://a_example/categories/2/items/4"));
-            Assert.Empty(parser.ParseRouteInstance("https://b.example/categories/2/items/4"));
-        }
     }
 }

@@ -302,7 +302,7 @@ namespace QualaFen.Portable.Tests
         public async Task SendFilesPrefillsTheUserAndRefusesBadAddressesAndFailedSends()
         {
             UserSettings.PreferedEmail = "bob@example.org";
-            AuthenticationState.Account = TestHost.SignIn("anna@example.com");
+            TestHost.SignIn((App)Application.Current, "anna@example.com");
 
             Ui.Call(bar, "SendFiles_Clicked");
             var popup = nav.Navigation.ModalStack.Single();

@@ -45,14 +45,6 @@ namespace QualaFen.Portable.Tests
         /// <summary>Taps the menu entry with that text, as a user would.</summary>
         static void Tap(App app, string text) => Ui.Click(Menu(app).Single(b => b.Text == text));
 
-        static void SignIn(App app, string user)
-        {
-            Tap(app, ApplicationResources.NAV_LOGIN);
-            var login = (LoginPage)Nav(app).CurrentPage;
-            Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", user);
-            Ui.Click(login.FindByName<Button>("loginButton"));
-        }
-
         [Fact]
         public void BurgerOpensAndClosesTheDrawer()
         {
@@ -85,7 +77,7 @@ namespace QualaFen.Portable.Tests
         {
             Assert.Equal(ApplicationResources.NAV_LOGIN, Menu(app)[0].Text);
 
-            SignIn(app, "anna@example.com");
+            TestHost.SignIn(app, "anna@example.com");
 
             Assert.True(app.LoginState.UserSignedIn);
             Assert.Equal("anna@example.com", AuthenticationState.Identity.UserId);
@@ -106,7 +98,7 @@ namespace QualaFen.Portable.Tests
         {
             // The host shows the alert and answers it with its button.
             Assert.Contains("alert " + ApplicationResources.ALERTS_LOGIN_ERROR + ": " + ApplicationResources.ALERTS_LOGIN_ERROR_MESSAGE + " [" + ApplicationResources.OK + "]",
-                TestHost.ConsoleOutput(() => SignIn(app, null)));
+                TestHost.ConsoleOutput(() => TestHost.SignIn(app, null)));
             Assert.False(app.LoginState.UserSignedIn);
             Assert.Null(AuthenticationState.Account);
 
@@ -118,7 +110,7 @@ namespace QualaFen.Portable.Tests
         [Fact]
         public void SignOutForgetsTheAccountAndShowsTheLoginPage()
         {
-            SignIn(app, "anna@example.com");
+            TestHost.SignIn(app, "anna@example.com");
 
             Tap(app, ApplicationResources.NAV_LOGOUT);
 

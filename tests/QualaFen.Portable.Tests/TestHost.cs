@@ -4,8 +4,8 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Threading.Tasks;
-using Xamarin.Auth;
-using Xamarin.Auth.Presenters;
+using QualaFen.Portable.MvvmApp.Localization;
+using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
 using Xunit;
 
@@ -66,19 +66,18 @@ namespace QualaFen.Portable.Tests
             return output.ToString();
         }
 
-        /// <summary>Signs in through the sign-in stand-in as LoginPage does, with an authenticator built as AuthenticatorFactory builds it.</summary>
-        public static Account SignIn(string user)
+        /// <summary>Signs in as a user does: the side menu's login entry, then the login page's button, with
+        /// that user for the sign-in stand-in (null: the sign-in is refused).</summary>
+        public static void SignIn(App app, string user)
         {
+            var navigation = (NavigationPage)app.MainPage;
+            var drawer = ((IPageController)navigation.RootPage).InternalChildren.OfType<RadSideDrawer>().Single();
+            Ui.Click(((Layout<View>)drawer.DrawerContent).Children.OfType<Button>().Single(b => b.IsVisible && b.Text == ApplicationResources.NAV_LOGIN));
             var before = Environment.GetEnvironmentVariable("QUALAFEN_LOGIN_USER");
             Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", user);
             try
             {
-                var authenticator = new OAuth2Authenticator("client", null, "openid profile email address",
-                    new Uri("http://127.0.0.1/oauth/authorize"), new Uri("app://oauth2redirect"), new Uri("http://127.0.0.1/oauth/token"), null, false);
-                Account account = null;
-                authenticator.Completed += (s, e) => account = e.Account;
-                new OAuthLoginPresenter().Login(authenticator);
-                return account;
+                Ui.Click(navigation.CurrentPage.FindByName<Button>("loginButton"));
             }
             finally
             {
