@@ -35,22 +35,15 @@ namespace QualaFen.Portable.Tests
 
         static NavigationPage Nav(App app) => (NavigationPage)app.MainPage;
 
-        static RadSideDrawer Drawer(App app) =>
-            ((IPageController)Nav(app).RootPage).InternalChildren.OfType<RadSideDrawer>().Single();
-
-        /// <summary>The side-menu entries shown now (the drawer's visible buttons).</summary>
-        static List<Button> Menu(App app) =>
-            ((Layout<View>)Drawer(app).DrawerContent).Children.OfType<Button>().Where(b => b.IsVisible).ToList();
-
         /// <summary>Taps the menu entry with that text, as a user would.</summary>
-        static void Tap(App app, string text) => Ui.Click(Menu(app).Single(b => b.Text == text));
+        static void Tap(App app, string text) => Ui.Click(Ui.Menu(app).Single(b => b.Text == text));
 
         [Fact]
         public void BurgerOpensAndClosesTheDrawer()
         {
             var dashboard = (Dashboard)Nav(app).RootPage;
             var burger = (IMenuItemController)dashboard.ToolbarItems.Single();
-            var drawer = Drawer(app);
+            var drawer = Ui.Drawer(app);
 
             burger.Activate();
             Assert.True(drawer.IsOpen);
@@ -75,7 +68,7 @@ namespace QualaFen.Portable.Tests
         [Fact]
         public void SignInFromTheMenuIsKeptForTheNextStart()
         {
-            Assert.Equal(ApplicationResources.NAV_LOGIN, Menu(app)[0].Text);
+            Assert.Equal(ApplicationResources.NAV_LOGIN, Ui.Menu(app)[0].Text);
 
             TestHost.SignIn(app, "anna@example.com");
 
@@ -83,14 +76,14 @@ namespace QualaFen.Portable.Tests
             Assert.Equal("anna@example.com", AuthenticationState.Identity.UserId);
             Assert.Equal("anna@example.com", AuthenticationState.Identity.Email);
             Assert.IsType<Dashboard>(Assert.Single(Nav(app).Navigation.NavigationStack));
-            Assert.Equal(ApplicationResources.NAV_LOGOUT, Menu(app)[0].Text);
+            Assert.Equal(ApplicationResources.NAV_LOGOUT, Ui.Menu(app)[0].Text);
 
             AuthenticationState.Account = null;
             var next = TestHost.StartApp(freshData: false);
 
             Assert.True(next.LoginState.UserSignedIn);
             Assert.Equal("anna@example.com", AuthenticationState.Identity.Email);
-            Assert.Equal(ApplicationResources.NAV_LOGOUT, Menu(next)[0].Text);
+            Assert.Equal(ApplicationResources.NAV_LOGOUT, Ui.Menu(next)[0].Text);
         }
 
         [Fact]
@@ -104,7 +97,7 @@ namespace QualaFen.Portable.Tests
 
             Ui.Click(Nav(app).CurrentPage.FindByName<Button>("backToDashboardButton"));
             Assert.IsType<Dashboard>(Assert.Single(Nav(app).Navigation.NavigationStack));
-            Assert.Equal(ApplicationResources.NAV_LOGIN, Menu(app)[0].Text);
+            Assert.Equal(ApplicationResources.NAV_LOGIN, Ui.Menu(app)[0].Text);
         }
 
         [Fact]

@@ -70,14 +70,12 @@ namespace QualaFen.Portable.Tests
         /// that user for the sign-in stand-in (null: the sign-in is refused).</summary>
         public static void SignIn(App app, string user)
         {
-            var navigation = (NavigationPage)app.MainPage;
-            var drawer = ((IPageController)navigation.RootPage).InternalChildren.OfType<RadSideDrawer>().Single();
-            Ui.Click(((Layout<View>)drawer.DrawerContent).Children.OfType<Button>().Single(b => b.IsVisible && b.Text == ApplicationResources.NAV_LOGIN));
+            Ui.Click(Ui.Menu(app).Single(b => b.Text == ApplicationResources.NAV_LOGIN));
             var before = Environment.GetEnvironmentVariable("QUALAFEN_LOGIN_USER");
             Environment.SetEnvironmentVariable("QUALAFEN_LOGIN_USER", user);
             try
             {
-                Ui.Click(navigation.CurrentPage.FindByName<Button>("loginButton"));
+                Ui.Click(((NavigationPage)app.MainPage).CurrentPage.FindByName<Button>("loginButton"));
             }
             finally
             {
@@ -96,6 +94,14 @@ namespace QualaFen.Portable.Tests
         /// <summary>The first element of that type in the tree (matching, if given).</summary>
         public static T Find<T>(Element root, Func<T, bool> match = null) where T : Element =>
             Tree(root).OfType<T>().First(e => match == null || match(e));
+
+        /// <summary>The side menu in the Dashboard's page template.</summary>
+        public static RadSideDrawer Drawer(App app) =>
+            ((IPageController)((NavigationPage)app.MainPage).RootPage).InternalChildren.OfType<RadSideDrawer>().Single();
+
+        /// <summary>The side-menu entries shown now (the drawer's visible buttons).</summary>
+        public static List<Button> Menu(App app) =>
+            ((Layout<View>)Drawer(app).DrawerContent).Children.OfType<Button>().Where(b => b.IsVisible).ToList();
 
         public static void Click(Button button) => ((IButtonController)button).SendClicked();
 
