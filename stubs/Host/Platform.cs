@@ -25,10 +25,7 @@ namespace QualaFen.Host
     public static class Platform
     {
         /// <summary>The data folder (QUALAFEN_DATA): application properties and stored accounts live here.</summary>
-        public static string DataFolder =>
-            Environment.GetEnvironmentVariable("QUALAFEN_DATA") is string d && d.Length > 0
-                ? d
-                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QualaFen");
+        public static string DataFolder => QualaFen.Stubs.DataFolder.Path;
 
         /// <summary>The backend's base address (QUALAFEN_API).</summary>
         public static string ApiBase =>

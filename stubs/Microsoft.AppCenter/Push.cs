@@ -5,16 +5,13 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading.Tasks;
+using QualaFen.Stubs;
 
 namespace Microsoft.AppCenter.Push
 {
     public static class Push
     {
-        static string FilePath => Path.Combine(
-            Environment.GetEnvironmentVariable("QUALAFEN_DATA") is string d && d.Length > 0
-                ? d
-                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QualaFen"),
-            "push-enabled");
+        static string FilePath => Path.Combine(DataFolder.Path, "push-enabled");
 
         public static event EventHandler<PushNotificationReceivedEventArgs> PushNotificationReceived;
 

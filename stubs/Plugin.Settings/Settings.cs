@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
 using Plugin.Settings.Abstractions;
+using QualaFen.Stubs;
 
 namespace Plugin.Settings.Abstractions
 {
@@ -26,11 +27,7 @@ namespace Plugin.Settings
 
     class FileSettings : ISettings
     {
-        static string FilePath => Path.Combine(
-            Environment.GetEnvironmentVariable("QUALAFEN_DATA") is string d && d.Length > 0
-                ? d
-                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QualaFen"),
-            "settings.json");
+        static string FilePath => Path.Combine(DataFolder.Path, "settings.json");
 
         static Dictionary<string, object> Read() =>
             File.Exists(FilePath)

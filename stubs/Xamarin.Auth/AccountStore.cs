@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json;
+using QualaFen.Stubs;
 
 namespace Xamarin.Auth
 {
@@ -23,11 +24,7 @@ namespace Xamarin.Auth
 
     class FileAccountStore : AccountStore
     {
-        static string FilePath => Path.Combine(
-            Environment.GetEnvironmentVariable("QUALAFEN_DATA") is string d && d.Length > 0
-                ? d
-                : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "QualaFen"),
-            "accounts.json");
+        static string FilePath => Path.Combine(DataFolder.Path, "accounts.json");
 
         // service id -> the properties of each stored account
         static Dictionary<string, List<Dictionary<string, string>>> Read() =>
