@@ -13,9 +13,9 @@ using System.Security.Cryptography;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
-using Newtonsoft.Json;
 using QualaFen.Portable;
 using QualaFen.Portable.MvvmApp.Localization;
+using QualaFen.Stubs;
 using Rg.Plugins.Popup.Pages;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
@@ -24,9 +24,6 @@ namespace QualaFen.Host
 {
     public static class Platform
     {
-        /// <summary>The data folder (QUALAFEN_DATA): application properties and stored accounts live here.</summary>
-        public static string DataFolder => QualaFen.Stubs.DataFolder.Path;
-
         /// <summary>The backend's base address (QUALAFEN_API).</summary>
         public static string ApiBase =>
             Environment.GetEnvironmentVariable("QUALAFEN_API") is string a && a.Length > 0 ? a : "http://127.0.0.1:5080/";
@@ -46,7 +43,6 @@ namespace QualaFen.Host
         /// <summary>Does the platform's part; call before the App is created.</summary>
         public static void Init()
         {
-            Directory.CreateDirectory(DataFolder);
             Device.PlatformServices = new PlatformServices();
             Device.Info = new HostDeviceInfo();
             DependencyService.Register<IDeserializer, PropertiesStore>();
@@ -182,7 +178,7 @@ namespace QualaFen.Host
     /// <summary>The app's file store (Xamarin.Forms' image cache), a folder in the data folder.</summary>
     class UserStore : IIsolatedStorageFile
     {
-        static string Full(string path) => Path.Combine(Platform.DataFolder, "store", path);
+        static string Full(string path) => Path.Combine(DataFolder.Path, "store", path);
 
         public Task CreateDirectoryAsync(string path) => Task.FromResult(Directory.CreateDirectory(Full(path)));
 
@@ -224,19 +220,12 @@ namespace QualaFen.Host
     /// <summary>Application.Properties, kept as a JSON file in the data folder.</summary>
     class PropertiesStore : IDeserializer
     {
-        static string FilePath => Path.Combine(Platform.DataFolder, "properties.json");
-
-        public Task<IDictionary<string, object>> DeserializePropertiesAsync()
-        {
-            IDictionary<string, object> properties = File.Exists(FilePath)
-                ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath))
-                : new Dictionary<string, object>();
-            return Task.FromResult(properties);
-        }
+        public Task<IDictionary<string, object>> DeserializePropertiesAsync() =>
+            Task.FromResult<IDictionary<string, object>>(DataFolder.Read("properties.json", new Dictionary<string, object>()));
 
         public Task SerializePropertiesAsync(IDictionary<string, object> properties)
         {
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(properties));
+            DataFolder.Write("properties.json", properties);
             return Task.CompletedTask;
         }
     }

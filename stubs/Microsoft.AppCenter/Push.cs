@@ -3,7 +3,6 @@
 // test) delivers a notification through Receive, which the platform would call.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Threading.Tasks;
 using QualaFen.Stubs;
 
@@ -11,21 +10,18 @@ namespace Microsoft.AppCenter.Push
 {
     public static class Push
     {
-        static string FilePath => Path.Combine(DataFolder.Path, "push-enabled");
-
         public static event EventHandler<PushNotificationReceivedEventArgs> PushNotificationReceived;
 
         public static Task SetEnabledAsync(bool enabled)
         {
-            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-            File.WriteAllText(FilePath, enabled.ToString());
+            DataFolder.Write("push-enabled", enabled);
             return Task.CompletedTask;
         }
 
         /// <summary>The platform's entry: hands a received notification to the app while push is enabled.</summary>
         public static void Receive(string title, string message, IDictionary<string, string> customData)
         {
-            if (!File.Exists(FilePath) || bool.Parse(File.ReadAllText(FilePath)))
+            if (DataFolder.Read("push-enabled", true))
                 PushNotificationReceived?.Invoke(null, new PushNotificationReceivedEventArgs { Title = title, Message = message, CustomData = customData });
         }
     }

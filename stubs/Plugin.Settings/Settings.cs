@@ -2,8 +2,6 @@
 // (QUALAFEN_DATA), as the device keeps them across starts.
 using System;
 using System.Collections.Generic;
-using System.IO;
-using Newtonsoft.Json;
 using Plugin.Settings.Abstractions;
 using QualaFen.Stubs;
 
@@ -27,19 +25,13 @@ namespace Plugin.Settings
 
     class FileSettings : ISettings
     {
-        static string FilePath => Path.Combine(DataFolder.Path, "settings.json");
-
-        static Dictionary<string, object> Read() =>
-            File.Exists(FilePath)
-                ? JsonConvert.DeserializeObject<Dictionary<string, object>>(File.ReadAllText(FilePath))
-                : new Dictionary<string, object>();
+        static Dictionary<string, object> Read() => DataFolder.Read("settings.json", new Dictionary<string, object>());
 
         static void Write(string key, object value)
         {
             var values = Read();
             values[key] = value;
-            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(values));
+            DataFolder.Write("settings.json", values);
         }
 
         public bool GetValueOrDefault(string key, bool defaultValue) =>

@@ -2,10 +2,8 @@
 // accounts.json in the data folder (QUALAFEN_DATA), so a sign-in outlives a restart.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
-using Newtonsoft.Json;
 using QualaFen.Stubs;
 
 namespace Xamarin.Auth
@@ -24,19 +22,11 @@ namespace Xamarin.Auth
 
     class FileAccountStore : AccountStore
     {
-        static string FilePath => Path.Combine(DataFolder.Path, "accounts.json");
-
         // service id -> the properties of each stored account
         static Dictionary<string, List<Dictionary<string, string>>> Read() =>
-            File.Exists(FilePath)
-                ? JsonConvert.DeserializeObject<Dictionary<string, List<Dictionary<string, string>>>>(File.ReadAllText(FilePath))
-                : new Dictionary<string, List<Dictionary<string, string>>>();
+            DataFolder.Read("accounts.json", new Dictionary<string, List<Dictionary<string, string>>>());
 
-        static void Write(Dictionary<string, List<Dictionary<string, string>>> services)
-        {
-            Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(services));
-        }
+        static void Write(Dictionary<string, List<Dictionary<string, string>>> services) => DataFolder.Write("accounts.json", services);
 
         static bool Same(Account account, Dictionary<string, string> stored) =>
             stored.Count == account.Properties.Count && !stored.Except(account.Properties).Any();
