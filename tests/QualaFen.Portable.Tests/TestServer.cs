@@ -1,13 +1,12 @@
 using System;
 using System.Linq;
 using Microsoft.AspNetCore.Builder;
-using QualaFen.Portable.Infrastructure.Services.Net;
 using QualaFen.Server;
 using Xunit;
 
 namespace QualaFen.Portable.Tests
 {
-    /// <summary>Starts stubs/Server once on a free loopback port and points RestService at it.</summary>
+    /// <summary>Starts stubs/Server once on a free loopback port and points the host at it (QUALAFEN_API).</summary>
     public sealed class TestServer : IDisposable
     {
         readonly WebApplication app;
@@ -17,9 +16,8 @@ namespace QualaFen.Portable.Tests
             app = ServerApp.Build("http://127.0.0.1:0");
             app.StartAsync().GetAwaiter().GetResult();
             var address = app.Urls.First() + "/";
-            // The host's Init reads QUALAFEN_API, so the address holds for tests that call it too.
+            // Every test starts through the host's Init, which points RestService at QUALAFEN_API.
             Environment.SetEnvironmentVariable("QUALAFEN_API", address);
-            RestService.BaseAddress = address;
         }
 
         public void Dispose() => app.StopAsync().GetAwaiter().GetResult();
