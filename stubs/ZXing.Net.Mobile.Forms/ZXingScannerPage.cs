@@ -1,5 +1,6 @@
 // Stand-in for ZXing.Net.Mobile.Forms' scanner page. There is no camera: the host (or a test)
-// delivers a scanned text through Scan, which raises OnScanResult as a read QR code would.
+// delivers a scanned text through Scan, which raises OnScanResult as a read QR code would while
+// the page is scanning.
 using ZXing.Mobile;
 using Xamarin.Forms;
 
@@ -11,6 +12,9 @@ namespace ZXing.Net.Mobile.Forms
     {
         public event ScanResultDelegate OnScanResult;
 
+        /// <summary>While true, a scanned code is reported; the page scans from the start.</summary>
+        public bool IsScanning { get; set; } = true;
+
         public ZXingScannerPage(MobileBarcodeScanningOptions options, View customOverlay)
         {
             Content = customOverlay;
@@ -19,7 +23,8 @@ namespace ZXing.Net.Mobile.Forms
         /// <summary>The camera's part: reports <paramref name="text"/> as a scanned QR code.</summary>
         public void Scan(string text)
         {
-            OnScanResult?.Invoke(new Result(text, null, null, BarcodeFormat.QR_CODE));
+            if (IsScanning)
+                OnScanResult?.Invoke(new Result(text, null, null, BarcodeFormat.QR_CODE));
         }
     }
 }

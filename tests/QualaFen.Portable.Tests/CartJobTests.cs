@@ -89,6 +89,8 @@ namespace QualaFen.Portable.Tests
         [Fact]
         public async Task CartPageChangesLinesAndIsKeptAcrossARestart()
         {
+            // The cart shares the app's property bag with other saved properties.
+            app.Properties["last_page"] = "Dashboard";
             await AddFromSkuList(0, 1);
             var cart = (CartViewModel)OpenCart().BindingContext;
             await TestHost.Until(() => cart.GetCartContent.Count == 2);
@@ -108,6 +110,7 @@ namespace QualaFen.Portable.Tests
             Cart.EmptyCartCommand.Execute(null);
             await TestHost.Until(() => Cart.CartIsEmpty);
             Assert.Equal("CHF -", Cart.TotalCartCostFormatted);
+            Assert.Equal("Dashboard", Application.Current.Properties["last_page"]);
         }
 
         [Fact]

@@ -17,6 +17,7 @@ using QualaFen.Portable.MvvmApp.Misc.Views.Components;
 using QualaFen.Portable.ViewModels;
 using QualaFen.Portable.Views.Components;
 using Xamarin.Forms;
+using Xamarin.Forms.Internals;
 using Xunit;
 using SkuSpecs = QualaFen.Portable.MvvmApp.Misc.ViewModels.SkuDetailsViewModel;
 
@@ -128,6 +129,16 @@ namespace QualaFen.Portable.Tests
             Ui.Click(page, ApplicationResources.COMMAND_RECOMMENDED_ACCESSORIES);
             await Loaded(Top);
             Assert.Equal(new[] { "Bags", "Docks", "Mice and keyboards" }, Assert.IsType<AccessoryCategoriesPage>(Top).ViewModel.Items.Select(c => c.Name));
+
+            // Details without a quick-spec address turn the button off.
+            var quickSpecs = Ui.Tree(page).OfType<Button>().Single(b => b.Text == ApplicationResources.COMMAND_DOWNLOAD_QUICKSPECS);
+            Assert.True(quickSpecs.IsEnabled);
+            ((PlatformDetailsViewModel)page.BindingContext).UpdateFromModel(new PlatformDetails { Id = 1, Name = "Notebook A14" });
+            Assert.False(quickSpecs.IsEnabled);
+
+            // A picture without a full address shows nothing.
+            media[0].MediaFile = new MediaFile { ContentType = "image", Url = "media/notebook-a14.jpg" };
+            Assert.Empty(media[0].FindByName<Grid>("MediaContainer").Children);
         }
 
         [Fact]
@@ -187,6 +198,24 @@ namespace QualaFen.Portable.Tests
             await Loaded(products);
             Assert.Equal(ApplicationResources.PAGE_TAG_PRODUCTS_WITH + " Low Blue Light", products.Title);
             Assert.Equal(new[] { "Notebook B15", "Display D24" }, Names(((PlatformListViewModel)products.BindingContext).Items));
+
+            // Without the backend the categories stay empty and the connection error is shown.
+            var alerts = new List<string>();
+            MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => alerts.Add(a.Title));
+            var api = RestService.BaseAddress;
+            RestService.BaseAddress = "http://127.0.0.1:1/";
+            try
+            {
+                var failed = new TechnologyPage().FindByName<StackLayout>("techCategoryListView");
+                await Loaded(failed);
+                Assert.Empty(((TechCategoryListViewModel)failed.BindingContext).Items);
+                Assert.Equal(new[] { ApplicationResources.ALERTS_CONNECTION_ERROR }, alerts);
+            }
+            finally
+            {
+                RestService.BaseAddress = api;
+                MessagingCenter.Unsubscribe<Page, AlertArguments>(this, Page.AlertSignalName);
+            }
         }
 
         [Fact]

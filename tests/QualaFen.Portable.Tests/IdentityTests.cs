@@ -7,7 +7,7 @@ namespace QualaFen.Portable.Tests
     public class IdentityTests
     {
         [Fact]
-        public void IdTokenWithoutSubLeavesUnknown()
+        public void IdTokenWithoutSubOrMissingLeavesUnknown()
         {
             TestHost.SignIn(TestHost.StartApp(), "anna@example.com");
             var account = AuthenticationState.Account;
@@ -17,6 +17,9 @@ namespace QualaFen.Portable.Tests
 
             Assert.Equal("unknown", identity.UserId);
             Assert.Equal("unknown", identity.Email);
+
+            account.Properties.Remove("id_token");
+            Assert.Equal("unknown", Identity.FromAccount(account).UserId);
             AuthenticationState.Account = null;
         }
     }

@@ -53,11 +53,15 @@ namespace QualaFen.Portable.Tests
             Assert.Equal(new[] { "Partner day", "12. März. 2027", "Conference Hall, Town A", "15.10.2026" }, Texts(Ui.Row(events, 0)));
             Assert.Equal(new[] { "02.11.2026 08:05", "New: Notebook A14", "Read all about it." }, Texts(Ui.Row(notifications, 0)));
             Assert.Equal(4, notifications.TemplatedItems.Count);
+            Assert.False(((NewsListViewModel)news.BindingContext).NewsListIsEmpty);
+            Assert.False(((EventListViewModel)events.BindingContext).EventListIsEmpty);
 
             Ui.Tap(Ui.Row(news, 0));
             var details = Assert.IsType<NewsDetailsPage>(Top);
             await Loaded(details);
             Assert.Equal(new[] { "Notebook A14 is here", "02.11.2026", "Our lightest notebook yet.", "Light", "It weighs 1.3 kg.", "Secure" }, Texts(details).Take(6));
+            // A view given a model that is already loaded shows its sections at once.
+            Assert.Contains("Light", Texts(new NewsDetailsView { NewsDetailsModel = (NewsDetailsViewModel)details.BindingContext }));
             Press(details, b => b.Text == "See the Notebook A14");
             Assert.Equal(1, ((PlatformDetailsViewModel)Assert.IsType<PlatformDetailsPage>(Top).BindingContext).Id);
             await app.MainPage.Navigation.PopAsync();
@@ -68,6 +72,7 @@ namespace QualaFen.Portable.Tests
             await Loaded(eventPage);
             Assert.Contains("Agenda | 12. März. 2027 | Conference Hall, Town A", Texts(eventPage));
             Assert.Contains("Keynote, workshops, drinks.", Texts(eventPage));
+            Assert.Contains("Keynote, workshops, drinks.", Texts(new EventDetailsView { EventDetailsModel = (EventDetailsViewModel)eventPage.BindingContext }));
             Press(eventPage, b => b.Text == "See the Desktop Tower T2");
             Assert.Equal(4, ((PlatformDetailsViewModel)Assert.IsType<PlatformDetailsPage>(Top).BindingContext).Id);
             await app.MainPage.Navigation.PopAsync();
@@ -166,9 +171,13 @@ namespace QualaFen.Portable.Tests
                 return Assert.IsType<ZXingScannerPage>(Top);
             }
 
-            Scanner().Scan(Base + "news/1");
-            await TestHost.Until(() => Stack.Count == 2);
-            Assert.IsType<NewsDetailsPage>(Top);
+            var scanner = Scanner();
+            scanner.Scan(Base + "news/1");
+            await TestHost.Until(() => Stack.Count == 2 && Top is NewsDetailsPage);
+            var news = Top;
+            scanner.Scan(Base + "news/1");   // the camera reads the code once more
+            await Task.Delay(100);
+            Assert.Equal(new[] { news }, Stack.Skip(1));
 
             var alerts = new List<AlertArguments>();
             MessagingCenter.Subscribe<Page, AlertArguments>(this, Page.AlertSignalName, (p, a) => alerts.Add(a));

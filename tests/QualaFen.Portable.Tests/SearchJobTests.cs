@@ -122,6 +122,10 @@ namespace QualaFen.Portable.Tests
             var page = await Shown<SearchPage>();
             var list = await Listed(page, 4, "a14");
             await Listed(page, 0, "a1");
+            await Listed(page, 4, "a14");
+            RestService.BaseAddress = Down;
+            await Listed(page, 0, "a14g");
+            RestService.BaseAddress = api;
 
             await Listed(page, 4, "a14");
             Ui.CallItemTapped(page, "SearchResultList_ItemTapped", Row(list, 1));
@@ -233,6 +237,9 @@ namespace QualaFen.Portable.Tests
             Ui.Call(bar, "SearchAccessory_Clicked");
             var page = await Shown<AccessoriesWizardPage>();
             await Listed(page, 2, "bag");
+            // A failed search empties the list.
+            RestService.BaseAddress = Down;
+            await Listed(page, 0, "bags");
             Ui.Call(page, "ClearSearchInput_Clicked");
             Assert.Empty(page.FindByName<ListView>("SearchResultList").ItemsSource);
             Assert.True(page.FindByName<View>("AccessoryWizardTopDescription").IsVisible);

@@ -3,6 +3,7 @@ using QualaFen.Portable.Domain.Cart;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading.Tasks;
 using Xamarin.Forms;
 
@@ -51,7 +52,9 @@ namespace QualaFen.Portable.Infrastructure.AppPropertiesDataAccess.Repositories
 
         public async Task ClearRepository()
         {
-            _context.CartItems.Clear();
+            // The store is the app's whole property bag: only the cart's entries, keyed by Guid, go.
+            foreach (var key in _context.CartItems.Keys.Where(key => Guid.TryParse(key, out _)).ToList())
+                _context.CartItems.Remove(key);
             await Application.Current.SavePropertiesAsync();
         }
 
@@ -59,12 +62,13 @@ namespace QualaFen.Portable.Infrastructure.AppPropertiesDataAccess.Repositories
         {
             var list = new List<CartItem>();
 
-            // Each key must be a Guid string for Guid.Parse, and each value a string for the cast,
-            // or the whole read throws. An empty store gives an empty list.
+            // Only entries with a Guid key and a string value are cart items; the app's other
+            // properties in the same store are skipped. An empty store gives an empty list.
             foreach (KeyValuePair<string, object> item in _context.CartItems)
             {
+                if (!Guid.TryParse(item.Key, out var cartItemId) || !(item.Value is string))
+                    continue;
                 var entityCartItem = JsonConvert.DeserializeObject<Entities.Shopping.CartItem>((string)item.Value);
-                var cartItemId = Guid.Parse(item.Key);
 
                 var cartItemSku = new Sku
                 {

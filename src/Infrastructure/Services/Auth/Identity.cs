@@ -34,9 +34,9 @@ namespace QualaFen.Portable.Infrastructure.Services.Auth
             // before any token is read.
             var expiryDate = int.Parse(createdAt) + int.Parse(expiresIn);
             // Both tokens are only decoded here, not validated, and a malformed token throws out
-            // of this method.
+            // of this method. A missing id token stays null, so both fields below stay "unknown".
             var accessTokenJwt = Parse(accessToken);
-            var idTokenJwt = Parse(idToken);
+            var idTokenJwt = idToken == null ? null : Parse(idToken);
 
             // These placeholders stay if the claims cannot be read, so sign-in still yields an
             // identity.

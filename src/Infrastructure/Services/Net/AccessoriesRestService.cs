@@ -20,8 +20,8 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
         public async Task<List<SearchResultItem>> Search(string searchTerm)
         {            
             SearchResultItemCollection items = await GetResultsAsync<SearchResultItemCollection>("accessories/search?q=" + Uri.EscapeDataString(searchTerm ?? ""));
-            // A null response makes this line throw rather than return an empty list.
-            return items.Items;
+            // A failed request (null) gives an empty list.
+            return items?.Items ?? new List<SearchResultItem>();
         }
     }
 }

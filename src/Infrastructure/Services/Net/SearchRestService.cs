@@ -14,8 +14,8 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
         public async Task<List<SearchResultItem>> Search(string searchTerm)
         {
             SearchResultItemCollection items = await GetResultsAsync<SearchResultItemCollection>("search?q=" + Uri.EscapeDataString(searchTerm ?? ""));
-            // A null response gives null, which the caller's list cannot be built from.
-            return items?.Items;
+            // A failed request (null) gives an empty list.
+            return items?.Items ?? new List<SearchResultItem>();
         }
     }
 }

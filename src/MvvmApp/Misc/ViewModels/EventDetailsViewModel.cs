@@ -27,6 +27,8 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
     private string publishedAt;
     private string leadImageUrl;
     private string deepLinkText;
+    private string eventLocation;
+    private string eventDate;
     private DeepLink deepLink;
     private bool showEventAddedToCalendarInfo;
     public Command AddEventToCalendar { get; }
@@ -97,11 +99,19 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
     }
 
     public string EventLocation {
-      get; set;
+      get => eventLocation;
+      set {
+        eventLocation = value;
+        OnPropertyChanged("EventLocation");
+      }
     }
 
     public string EventDate {
-      get; set;
+      get => eventDate;
+      set {
+        eventDate = value;
+        OnPropertyChanged("EventDate");
+      }
     }
 
     /// <summary>
@@ -222,7 +232,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
 
     /// <summary>
     /// Shows the "added" notice for 3000 ms. The timer fires on a thread-pool thread, so the hiding
-    /// change is raised off the UI thread.
+    /// change is passed to the UI thread.
     /// </summary>
     private void NotifyAboutAddingEventToCalendar() {
       Timer t = new Timer();
@@ -232,7 +242,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
 
       t.Start();
       t.Elapsed += (object sender, ElapsedEventArgs args) => {
-        ShowEventAddedToCalendarInfo = false;
+        Device.BeginInvokeOnMainThread(() => ShowEventAddedToCalendarInfo = false);
         t.Stop();
       };
     }

@@ -14,10 +14,11 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
     public ObservableCollection<EventViewModel> EventList { get; set; }
 
     /// <summary>
-    /// Also checks IsBusy, so the empty state stays hidden while a load is in progress.
+    /// Also checks IsBusy, so the empty state stays hidden while a load is in progress. The loaded
+    /// events are in Items.
     /// </summary>
     public bool EventListIsEmpty {
-      get => !IsBusy && EventList.Count == 0;
+      get => !IsBusy && Items.Count == 0;
     }
 
     EventRestService eventRestService = new EventRestService();
@@ -40,7 +41,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
           items.Add(new EventViewModel(item));
         });
 
-        // Raised only on success, since the emptiness depends on both IsBusy and EventList.
+        // Raised only on success, since the emptiness depends on both IsBusy and Items.
         OnPropertyChanged("EventListIsEmpty");
 
       } else {

@@ -15,9 +15,9 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
 
         /// <summary>
         /// True only once loading has finished and the list stayed empty, so the empty message does
-        /// not flash while busy.
+        /// not flash while busy. The loaded news are in Items.
         /// </summary>
-        public bool NewsListIsEmpty => !IsBusy && NewsList.Count == 0;
+        public bool NewsListIsEmpty => !IsBusy && Items.Count == 0;
 
         private readonly NewsRestService newsRestService = new NewsRestService();
 
@@ -40,8 +40,8 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
             if (resultList != null)
             {
                 resultList.Items.ForEach(item => items.Add(new NewsViewModel(item)));
-                // Raised here because the empty state depends on both IsBusy and NewsList, and
-                // neither setter raises NewsListIsEmpty itself.
+                // Raised here because the empty state depends on both IsBusy and Items, and
+                // neither raises NewsListIsEmpty itself.
                 OnPropertyChanged("NewsListIsEmpty");
             }
             else

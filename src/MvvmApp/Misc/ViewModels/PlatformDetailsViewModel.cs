@@ -34,7 +34,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
             OpenAccessoriesCommand = new Command(OpenAccessories);
             OpenSkusCommand = new Command(OpenSkus);
             // The can-execute check is only re-read when ChangeCanExecute is called, which happens
-            // after a successful Uri parse.
+            // after each quick-spec address is read, valid or not.
             DownloadQuickspecsCommand = new Command(DownloadQuickspecs, () => QuickSpecsUrl != null);
             FilterContext = new PlatformFilter();
 
@@ -190,6 +190,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
             catch (Exception)
             {
                 QuickSpecsUrl = null;
+                DownloadQuickspecsCommand.ChangeCanExecute();
             }
         }
 

@@ -62,8 +62,13 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
         {
             var apiResult = await this.techStore.GetCategoriesAsync();
 			var items = new List<TechCategoryListItemViewModel>();
-            // No null check here: a null result or a null Items list throws instead of showing a
-            // connection error.
+            // A null result means the request failed: the list stays empty and the connection
+            // error is shown.
+            if (apiResult == null)
+            {
+                await DisplayConnectionError();
+                return items;
+            }
             apiResult.Items.ForEach(item =>
             {
                 items.Add(new TechCategoryListItemViewModel(item));

@@ -12,7 +12,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
     {
         public AccessoryCategoriesPage(CategoriesViewModel viewModel)
         {
-            Analytics.TrackEvent("Open Page", new System.Collections.Generic.Dictionary<string, string> { { "page", "AccessoriesWizardPage" } });
+            Analytics.TrackEvent("Open Page", new System.Collections.Generic.Dictionary<string, string> { { "page", "AccessoryCategoriesPage" } });
             Analytics.TrackEvent("Show Accessories for Platform", new System.Collections.Generic.Dictionary<string, string> { { "platform name", viewModel.PlatformName } });
 
             // The context is set first so the XAML bindings resolve against the view model when

@@ -349,8 +349,11 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
 
             Navigation.PushAsync(scanPage);
             // The handler is attached after the push starts. ZXing reports results off the UI
-            // thread, so all navigation below is marshalled to the main thread.
+            // thread, so all navigation below is marshalled to the main thread. Scanning stops at
+            // the first result, so one code opens one page.
             scanPage.OnScanResult += (result) =>
+            {
+                scanPage.IsScanning = false;
                 // Scanning QR gets executed on Background thread, we have to push navigational stuff on the UI Thread
                 Device.BeginInvokeOnMainThread(async () =>
                 {
@@ -379,6 +382,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
                         await Navigation.PopAsync();
                     }
                 });
+            };
         }
 
         private ZXingScannerPage getQrCodeReader()

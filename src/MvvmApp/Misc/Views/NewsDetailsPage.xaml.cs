@@ -16,7 +16,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
         public NewsDetailsPage()
         {
             Analytics.TrackEvent("Open Page", new Dictionary <string, string> {
-                { "page", "NewsPage" }
+                { "page", "NewsDetailsPage" }
             });
 
             InitializeComponent();

@@ -28,6 +28,15 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
             InitializeComponent();
         }
 
+        protected override void OnPropertyChanging(string propertyName = null)
+        {
+            base.OnPropertyChanging(propertyName);
+
+            // The model being replaced no longer rebuilds this view.
+            if (propertyName == EventDetailsModelProperty.PropertyName && EventDetailsModel != null)
+                EventDetailsModel.NewsSections.CollectionChanged -= EventSections_CollectionChanged;
+        }
+
         protected override void OnPropertyChanged(string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
@@ -40,12 +49,13 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
                     return;
                 }
 
-                // Sections are built only when this collection raises CollectionChanged, so the
-                // list is rendered from this handler and from nowhere else.
+                // Sections are built from the model's collection now and again each time it
+                // raises CollectionChanged.
                 EventDetailsModel.NewsSections.CollectionChanged += EventSections_CollectionChanged;
                 // Makes the XAML bindings (Title, LeadText, AddEventToCalendar) resolve against
                 // the model.
                 BindingContext = EventDetailsModel;
+                SetupSections();
             }
         }
 

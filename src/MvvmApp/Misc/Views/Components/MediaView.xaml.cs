@@ -66,10 +66,13 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
             // The height is the page width divided by 1.6, so a page 360 wide gives 225.
             double myHeight = Application.Current.MainPage.Width / 1.6;
 
-            // A null or relative Url makes the Uri constructor throw.
+            // A null or relative Url shows no picture.
+            if (!System.Uri.TryCreate(MediaFile.Url, System.UriKind.Absolute, out var url))
+                return;
+
             var imageView = new CachedImage
             {
-                Source = ImageSource.FromUri(new System.Uri(MediaFile.Url)),
+                Source = ImageSource.FromUri(url),
                 Aspect = Aspect.AspectFit,
                 DownsampleToViewSize = true,
                 HeightRequest = myHeight

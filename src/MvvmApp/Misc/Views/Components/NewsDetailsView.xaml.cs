@@ -29,6 +29,14 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
             InitializeComponent();
         }
 
+        protected override void OnPropertyChanging(string propertyName = null)
+        {
+            base.OnPropertyChanging(propertyName);
+            // The model being replaced no longer rebuilds this view.
+            if (propertyName == NewsDetailsModelProperty.PropertyName && NewsDetailsModel != null)
+                NewsDetailsModel.NewsSections.CollectionChanged -= NewsSections_CollectionChanged;
+        }
+
         protected override void OnPropertyChanged(string propertyName = null)
         {
             base.OnPropertyChanged(propertyName);
@@ -38,11 +46,11 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
             {
                 // A null model leaves the previous BindingContext and sections in place.
                 if (NewsDetailsModel == null) return;
-                // Sections are built only when this collection raises CollectionChanged, so items
-                // already in it when the model is assigned stay unshown until the collection next
-                // changes.
+                // Sections are built from the items already in this collection and again each
+                // time it raises CollectionChanged.
                 NewsDetailsModel.NewsSections.CollectionChanged += NewsSections_CollectionChanged;
                 BindingContext = NewsDetailsModel;
+                SetupSections();
             }
         }
 
