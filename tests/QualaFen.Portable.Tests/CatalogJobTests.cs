@@ -55,8 +55,7 @@ namespace QualaFen.Portable.Tests
                 .FirstOrDefault(m => m.Name.TrimStart('_').ToLower() == "initializing");
             if (member != null)
                 await (Task)(member is FieldInfo f ? f.GetValue(page) : ((PropertyInfo)member).GetValue(page));
-            for (int i = 0; i < 400 && page.BindingContext is MvvmApp.Core.ViewModels.BaseViewModel vm && vm.IsBusy; i++)
-                await Task.Delay(10);
+            await TestHost.Until(() => !(page.BindingContext is MvvmApp.Core.ViewModels.BaseViewModel vm && vm.IsBusy));
         }
 
         static List<StackLayout> Cards(Element element) => Ui.Tree(element).OfType<StackLayout>().Where(s => s.GestureRecognizers.Count > 0).ToList();
@@ -326,8 +325,7 @@ namespace QualaFen.Portable.Tests
         {
             var replaced = new MvvmApp.Catalog.SearchForproductsAndOtherItems.ViewModels.SkuDetailsViewModel(102);
             var latest = new MvvmApp.Catalog.SearchForproductsAndOtherItems.ViewModels.SkuDetailsViewModel(103);
-            for (int i = 0; i < 400 && (replaced.SkuListItemSuccessor == null || latest.SkuListItem == null); i++)
-                await Task.Delay(10);
+            await TestHost.Until(() => replaced.SkuListItemSuccessor != null && latest.SkuListItem != null);
 
             Assert.True(replaced.HasSuccessor);
             Assert.Equal("A14G2-16-512", replaced.SkuListItemSuccessor.ProductNumber);
