@@ -5,7 +5,7 @@ namespace QualaFen.Portable.Domain.Cart
     /// </summary>
     public class Sku
     {
-        public string AmbiguousAssociationField { get; set; }
+        public string Category { get; set; }
         
         public int? Discount { get; set; }
         

@@ -97,7 +97,7 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
 
             foreach (var accessory in accessoriesCollection.Items)
             {
-                // The accessory Category is carried in AmbiguousAssociationField; Pn becomes
+                // Category is kept as it is; Pn becomes
                 // ProductNumber and StreetPrice becomes Price.
                 var sku = new Sku
                 {
@@ -105,7 +105,7 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
                     LongDescription = accessory.LongDescription,
                     ProductNumber = accessory.Pn,
                     Price = accessory.StreetPrice,
-                    AmbiguousAssociationField = accessory.Category,
+                    Category = accessory.Category,
                     Discount = accessory.Discount
                 };
 

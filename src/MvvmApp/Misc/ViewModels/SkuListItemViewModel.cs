@@ -255,7 +255,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
             var parsedSku = new Sku
             {
                 Id = skuListItem.Id,
-                AmbiguousAssociationField = skuListItem.PlatformName,
+                Category = skuListItem.PlatformName,
                 Discount = ParseDiscount(skuListItem.Discount),
                 LongDescription = skuListItem.LongDescription,
                 PlatformId = skuListItem.PlatformId,

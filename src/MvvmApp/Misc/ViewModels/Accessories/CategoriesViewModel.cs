@@ -11,7 +11,7 @@ using QualaFen.Portable.MvvmApp.Misc.Models.Accessories;
 namespace QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories
 {
     /// <summary>
-    /// Groups a platform's accessories into categories keyed by AmbiguousAssociationField.
+    /// Groups a platform's accessories into categories keyed by Category.
     /// Categories are ordered by name.
     /// </summary>
     public class CategoriesViewModel : BaseListViewModel<AccessoryCategory>
@@ -91,11 +91,11 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories
             while (accessories.Count != 0)
             {
                 Sku firstAccessory = accessories[0];
-                List<Sku> accessoriesForCategory = accessories.Where(item => item.AmbiguousAssociationField == firstAccessory.AmbiguousAssociationField).ToList();
-                accessories = accessories.Where(item => item.AmbiguousAssociationField != firstAccessory.AmbiguousAssociationField).ToList();
+                List<Sku> accessoriesForCategory = accessories.Where(item => item.Category == firstAccessory.Category).ToList();
+                accessories = accessories.Where(item => item.Category != firstAccessory.Category).ToList();
 
                 // The grouping key serves as both the category name and each item's PlatformName.
-                AccessoryCategory categoryObj = new AccessoryCategory { Name = firstAccessory.AmbiguousAssociationField };
+                AccessoryCategory categoryObj = new AccessoryCategory { Name = firstAccessory.Category };
                 foreach (Sku accessory in accessoriesForCategory)
                 {
                     AccessoryListItem accessoryObj = new AccessoryListItem
@@ -104,7 +104,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels.Accessories
                         Pn = accessory.ProductNumber,
                         LongDescription = accessory.LongDescription,
                         StreetPrice = accessory.Price,
-                        PlatformName = accessory.AmbiguousAssociationField
+                        PlatformName = accessory.Category
                     };
                     categoryObj.Accessories.Add(accessoryObj);
                 }
