@@ -153,13 +153,13 @@ namespace QualaFen.Portable
         async void LogoutButton_ClickedAsync(object sender, EventArgs e)
         {
             AccountStore accountStore = AccountStoreFactory.Create();
-            var serializedTokenInformation = accountStore.FindAccountsForService(AccountServiceId).FirstOrDefault();
+            var storedAccount = accountStore.FindAccountsForService(AccountServiceId).FirstOrDefault();
             // In-memory state is cleared before the stored account is deleted, so the app counts
             // as signed out even while the deletion is pending.
             AuthenticationState.Account = null;
             LoginState.UserSignedIn = false;
-            if (serializedTokenInformation != null)
-                await accountStore.DeleteAsync(serializedTokenInformation, AccountServiceId);
+            if (storedAccount != null)
+                await accountStore.DeleteAsync(storedAccount, AccountServiceId);
             ShowLoginPage();
         }
 
@@ -171,9 +171,9 @@ namespace QualaFen.Portable
         async void ShowLoginPage()
         {
             // Throws if MainPage is not a NavigationPage or its root page is not a Dashboard.
-            INavigation b = (MainPage as NavigationPage).Navigation;
-            (b.NavigationStack.First() as Dashboard).CloseBurgerMenu();
-            await b.PushAsync(new LoginPage());
+            INavigation navigation = (MainPage as NavigationPage).Navigation;
+            (navigation.NavigationStack.First() as Dashboard).CloseBurgerMenu();
+            await navigation.PushAsync(new LoginPage());
         }
 
         void SetupLocalization()
@@ -215,17 +215,16 @@ namespace QualaFen.Portable
                     {
                         try
                         {
-                            var value = string.Empty;
                             // A missing or malformed link makes the Uri constructor throw, which
                             // the catch below logs.
-                            e.CustomData.TryGetValue("deep_link_url", out value);
+                            e.CustomData.TryGetValue("deep_link_url", out var deepLinkUrl);
                             var deepLink = new DeepLink
                             {
-                                LinkUri = new Uri(value)
+                                LinkUri = new Uri(deepLinkUrl)
                             };
                             // Reading the top page's title throws on an empty stack, and the catch
                             // below handles it.
-                            Console.WriteLine("Navigation -  Try navigate from: " + MainPage.Navigation.NavigationStack.Last().Title + " to deeplink "+value);
+                            Console.WriteLine("Navigation -  Try navigate from: " + MainPage.Navigation.NavigationStack.Last().Title + " to deeplink "+deepLinkUrl);
                             // PushAsync is not awaited, so only exceptions thrown before it
                             // returns reach this catch.
                             MainPage.Navigation.PushAsync(deepLink.GetPage());

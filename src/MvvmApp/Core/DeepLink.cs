@@ -67,18 +67,18 @@ namespace QualaFen.Portable.MvvmApp.Core
                 return null;
             }
 
-            IPageBuilder pageType = null;
+            IPageBuilder pageBuilder = null;
 
             // There is no break, so when several patterns match, the last one enumerated wins.
-            foreach (var pageTypes in PageTypes)
+            foreach (var route in PageTypes)
             {
-                if (MatchesgSegments(pageTypes.Key, uri.AbsolutePath))
+                if (MatchesgSegments(route.Key, uri.AbsolutePath))
                 {
-                    pageType = pageTypes.Value;
+                    pageBuilder = route.Value;
                 }
             }
 
-            return pageType;
+            return pageBuilder;
         }
 
         private bool MatchesgSegments(string path, string givenPath)

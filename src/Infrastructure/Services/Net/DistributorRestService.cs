@@ -19,14 +19,14 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
         {       
             // The service entities are mapped to domain distributors so callers do not depend on
             // the wire format.
-            QualaFen.Portable.Infrastructure.Services.Entities.Distributor.DistributorCollection distributordevices = await GetResultsAsync<QualaFen.Portable.Infrastructure.Services.Entities.Distributor.DistributorCollection>("distributors");
-            if (distributordevices == null)
+            QualaFen.Portable.Infrastructure.Services.Entities.Distributor.DistributorCollection distributorCollection = await GetResultsAsync<QualaFen.Portable.Infrastructure.Services.Entities.Distributor.DistributorCollection>("distributors");
+            if (distributorCollection == null)
             {
                 // A failed or empty response is reported as an exception, not an empty collection.
                 throw new NoDistributorAccessableException();
             }
             QualaFen.Portable.Domain.Distributor.DistributorCollection result = new QualaFen.Portable.Domain.Distributor.DistributorCollection();
-            distributordevices.Items.ForEach(distributor =>
+            distributorCollection.Items.ForEach(distributor =>
                 AddNewDistributorTo(distributor, result));
             return result;
         }
@@ -37,8 +37,7 @@ namespace QualaFen.Portable.Infrastructure.Services.Net
         /// </summary>
         public async Task<ResultList<Distributor>> GetDistributorsDetailsAsync()
         {
-            ResultList<Distributor> distributordevices = await GetResultsAsync<ResultList<Distributor>>("distributors");
-            return distributordevices;
+            return await GetResultsAsync<ResultList<Distributor>>("distributors");
         }
 
         public async Task SendToDistributorsAsync(DistributorCollectionOutput distributors, List<CartItemOutput> cartOutputList)

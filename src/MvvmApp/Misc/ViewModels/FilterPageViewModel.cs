@@ -21,7 +21,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
     private string selectedFamily;
     private List<FilterGroupViewModel> filters;
     private List<string> families;
-    private bool hasError;
+    private bool hasMessage;
     private string message = ApplicationResources.SKU_FILTER_PAGE_MESSAGE;
 
     public Command SelectFamilyCommand { get; }
@@ -179,13 +179,10 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
       }
     }
 
-    /// <summary>
-    /// Backed by hasError, which is also used for the normal hint and not only for errors.
-    /// </summary>
     public bool HasMessage {
-      get => hasError;
+      get => hasMessage;
       set {
-        hasError = value;
+        hasMessage = value;
         OnPropertyChanged("HasMessage");
       }
     }

@@ -24,7 +24,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
         private HtmlWebViewSource _Description;
         private List<string> _Features;
         private int _Id;
-        private ObservableCollection<MediaFile> _MediaFile;
+        private ObservableCollection<MediaFile> _MediaFiles;
         private string _Name;
         private PlatformRestService _PlatformStore;
         private Uri _QuickSpecsUrl;
@@ -40,7 +40,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
 
             _PlatformStore = new PlatformRestService();
             _Model = new PlatformDetails();
-            _MediaFile = new ObservableCollection<MediaFile>();
+            _MediaFiles = new ObservableCollection<MediaFile>();
             _Name = "";
         }
 
@@ -101,10 +101,10 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
 
         public ObservableCollection<MediaFile> MediaFiles
         {
-            get => _MediaFile;
+            get => _MediaFiles;
             set
             {
-                _MediaFile = value;
+                _MediaFiles = value;
                 OnPropertyChanged("MediaFiles");
             }
         }

@@ -173,13 +173,13 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
             }
         }
 
-        string name;
+        string productNumber;
         public string ProductNumber
         {
-            get => name;
+            get => productNumber;
             set
             {
-                name = value;
+                productNumber = value;
                 OnPropertyChanged("ProductNumber");
             }
         }

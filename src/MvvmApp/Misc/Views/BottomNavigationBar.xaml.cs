@@ -48,8 +48,8 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
             // The buttons are disabled while navigation is awaited so repeated taps cannot push
             // several pages. They come back only after the push completes.
             EnableAllButtons(false);
-            var shoppingCarButton = new CartPage(App.CartViewModel);
-            await NavigateToPage(shoppingCarButton);
+            var cartPage = new CartPage(App.CartViewModel);
+            await NavigateToPage(cartPage);
 
             EnableAllButtons(true);
         }
@@ -203,7 +203,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
 
             // The toolbar starts collapsed (height 0) and shifted 200 units down, which matches
             // the hidden state set by HideSearchActions.
-            var searchs = new RadBorder
+            return new RadBorder
             {
                 BackgroundColor = Color.White,
                 BorderColor = (Color)Application.Current.Resources["borderColor"],
@@ -227,8 +227,6 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
                     VerticalOptions = LayoutOptions.StartAndExpand
                 }
             };
-
-            return searchs;
         }
 
         private async void HelpMeFind_Button_Clicked(object sender, EventArgs e)
@@ -251,11 +249,11 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
         {
             EnableAllButtons(false);
 
-            var shoppingCarButton = new HpSolutionsPage
+            var hpSolutionsPage = new HpSolutionsPage
             {
                 Title = ApplicationResources.PAGE_TAG_HP_SOLUTIONS
             };
-            await NavigateToPage(shoppingCarButton);
+            await NavigateToPage(hpSolutionsPage);
             EnableAllButtons(true);
         }
 
@@ -387,7 +385,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
 
         private ZXingScannerPage getQrCodeReader()
         {
-            var scanner = new ZXingDefaultOverlay
+            var overlay = new ZXingDefaultOverlay
             {
                 TopText = ApplicationResources.SEARCH_PAGE_HOLD_QR_CODE_READER,
                 BottomText = ApplicationResources.SEARCH_PAGE_SCANNING_STARTS_AUTOMATICALLY
@@ -395,12 +393,12 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
 
             // First requires the default overlay to hold a child with a red background and throws
             // InvalidOperationException if there is none.
-            var removableChild = scanner.Children.First(x => x.BackgroundColor == Color.Red);
-            scanner.Children.Remove(removableChild);
+            var removableChild = overlay.Children.First(x => x.BackgroundColor == Color.Red);
+            overlay.Children.Remove(removableChild);
 
             // Passing null for the options makes the scanner use its default settings, together
             // with the customised overlay.
-            return new ZXingScannerPage(null, scanner);
+            return new ZXingScannerPage(null, overlay);
         }
 
         private async void displayResultNotFoundAlert()

@@ -16,10 +16,10 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
         {
             InitializeComponent();
             // Must follow InitializeComponent, which assigns slideView.
-            SetupPageAsync();
+            SetupPage();
         }
 
-        private void SetupPageAsync()
+        private void SetupPage()
         {
             BindingContext = ViewModel;
             // Each slide's tap command reads OpenDetailsCommand from slideView's BindingContext,

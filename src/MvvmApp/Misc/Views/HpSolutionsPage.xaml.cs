@@ -43,12 +43,12 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
         {
         }
 
-        private async void PlatformListView_OpenDetailsClicked(Models.PlatformDetails.PlatformListItem obj)
+        private async void PlatformListView_OpenDetailsClicked(Models.PlatformDetails.PlatformListItem item)
         {
             // A null item is ignored and no page is opened.
-            if (obj != null)
+            if (item != null)
             {
-                Views.PlatformDetailsPage platformDetailsPage = new PlatformDetailsPage(new ViewModels.PlatformDetailsViewModel(obj));
+                Views.PlatformDetailsPage platformDetailsPage = new PlatformDetailsPage(new ViewModels.PlatformDetailsViewModel(item));
 
                 await this.Navigation.PushAsync(platformDetailsPage);
             }

@@ -34,12 +34,12 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
         /// <summary>
         /// Wired from XAML; async void, so a navigation exception is not caught by any caller.
         /// </summary>
-        async void PlatformListViewMobile_OpenDetailsClicked(PlatformListItem obj)
+        async void PlatformListViewMobile_OpenDetailsClicked(PlatformListItem item)
         {
             // Null selection is ignored and no page is pushed.
-            if (obj != null)
+            if (item != null)
             {
-                var newPage = new PlatformDetailsPage(new PlatformDetailsViewModel(obj));
+                var newPage = new PlatformDetailsPage(new PlatformDetailsViewModel(item));
                 await Navigation.PushAsync(newPage);
             }
         }

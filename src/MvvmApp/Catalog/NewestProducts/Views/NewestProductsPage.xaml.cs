@@ -43,13 +43,13 @@ namespace QualaFen.Portable.MvvmApp.Catalog.NewestProducts.Views
         /// <summary>
         /// All three tabs share this handler; a null item opens nothing.
         /// </summary>
-        private async void NewProductsListView_OpenDetailsClicked(PlatformListItem obj)
+        private async void NewProductsListView_OpenDetailsClicked(PlatformListItem item)
         {
-            if (obj != null)
+            if (item != null)
             {
 
 
-                var detailsPage = new PlatformDetailsPage(new PlatformDetailsViewModel(obj));
+                var detailsPage = new PlatformDetailsPage(new PlatformDetailsViewModel(item));
                 await Navigation.PushAsync(detailsPage);
 
             }

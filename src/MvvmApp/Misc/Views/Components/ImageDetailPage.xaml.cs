@@ -13,11 +13,11 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
         /// </summary>
         TapGestureRecognizer _tapper;
 
-        public ImageDetailPage(CachedImage sender)
+        public ImageDetailPage(CachedImage originImage)
         {
             InitializeComponent();
             InitializeTapper();
-            Content = GenerateContent(sender);
+            Content = GenerateContent(originImage);
         }
 
         void InitializeTapper()
@@ -32,17 +32,17 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
         {
             Grid grid = new Grid();
 
-            CachedImage focus = GettingDetailedImage(originImage);
-            Image clos = GetClosImage();
+            CachedImage detailedImage = GettingDetailedImage(originImage);
+            Image closeImage = GetCloseImage();
 
             if (IsImageWide(originImage))
             {
-                RotateAndScaleImage(focus);
-                clos.VerticalOptions = LayoutOptions.End;
+                RotateAndScaleImage(detailedImage);
+                closeImage.VerticalOptions = LayoutOptions.End;
             }
 
-            grid.Children.Add(focus);
-            grid.Children.Add(clos);
+            grid.Children.Add(detailedImage);
+            grid.Children.Add(closeImage);
 
             return grid;
         }
@@ -57,7 +57,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
             return height/width < 1;
         }
 
-        Image GetClosImage()
+        Image GetCloseImage()
         {
             Image image = new Image { Source = ImageSource.FromFile("ToolClearBlue.png") };
             image.HorizontalOptions = LayoutOptions.End;

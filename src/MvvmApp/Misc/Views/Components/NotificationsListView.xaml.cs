@@ -15,10 +15,10 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views.Components
         public NotificationsListView()
         {
             InitializeComponent();
-            LoadNewsToContext();
+            LoadNotificationsToContext();
         }
 
-        private void LoadNewsToContext()
+        private void LoadNotificationsToContext()
         {
             // BindingContext must be set before refreshing so Items and IsBusy changes reach the
             // list.
