@@ -116,8 +116,7 @@ namespace QualaFen.Portable.ViewModels
 				var dateTimeFormat = culture.DateTimeFormat;
 				// DateTime.Parse uses the device's current culture to read the raw string, so the
 				// service format must parse under it.
-				string dateString = DateTime.Parse(item.ValidUntil).ToString("d", dateTimeFormat);
-				PromotionValidUntil = dateString;
+				PromotionValidUntil = DateTime.Parse(item.ValidUntil).ToString("d", dateTimeFormat);
 			}
 		}
 

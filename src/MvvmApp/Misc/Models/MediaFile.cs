@@ -10,17 +10,15 @@ namespace QualaFen.Portable.MvvmApp.Misc.Models
 
         /// <summary>
         /// Orders by ContentType, then Url, using culture-sensitive string.Compare, so null strings
-        /// sort first. obj must be non-null. ("image/png", "a") sorts before ("image/png", "b").
+        /// sort first. other must be non-null. ("image/png", "a") sorts before ("image/png", "b").
         /// </summary>
-        public int CompareTo(MediaFile obj)
+        public int CompareTo(MediaFile other)
         {
-            MediaFile mf1 = this;
-            MediaFile mf2 = obj;
-            if (string.Compare(mf1.ContentType, mf2.ContentType) == 0 && string.Compare(mf1.Url, mf2.Url) == 0)
+            if (string.Compare(ContentType, other.ContentType) == 0 && string.Compare(Url, other.Url) == 0)
             {
                 return 0;
             }
-            if (string.Compare(mf1.ContentType, mf2.ContentType) < 0 || (string.Compare(mf1.ContentType, mf2.ContentType) == 0 && string.Compare(mf1.Url, mf2.Url) < 0))
+            if (string.Compare(ContentType, other.ContentType) < 0 || (string.Compare(ContentType, other.ContentType) == 0 && string.Compare(Url, other.Url) < 0))
             {
                 return -1;
             }

@@ -148,8 +148,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
     /// that DateTime.Parse cannot read throws out of this method.
     /// </summary>
     public async Task LoadEventDetails(int eventId) {
-      EventDetails eventDetails = null;
-      eventDetails = await eventRestService.GetEventDetails(eventId);
+      EventDetails eventDetails = await eventRestService.GetEventDetails(eventId);
       if (eventDetails != null) {
         Id = eventDetails.Id;
         Title = eventDetails.Title;
@@ -160,8 +159,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
         // always render in de-CH form, for example 05.03.2024.
         CultureInfo ci = new CultureInfo("de-CH", false);
         DateTimeFormatInfo dtfi = ci.DateTimeFormat;
-        string publishedAt = DateTime.Parse(eventDetails.PublishedAt).ToString("d", dtfi);
-        PublishedAt = publishedAt;
+        PublishedAt = DateTime.Parse(eventDetails.PublishedAt).ToString("d", dtfi);
 
         EventTitle = eventDetails.EventTitle;
         EventStartDateTime = DateTime.Parse(eventDetails.EventStartDateTime);

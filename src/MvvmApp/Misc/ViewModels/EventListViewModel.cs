@@ -28,11 +28,9 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
     }
 
     protected override async Task<List<EventViewModel>> LoadItemsAsync() {
-      ResultList<Event> eventResultList = null;
-
       // A null result means the request failed; an empty list is a successful answer with no
       // events.
-      eventResultList = await eventRestService.GetEventList();
+      ResultList<Event> eventResultList = await eventRestService.GetEventList();
 
       List<EventViewModel> items = new List<EventViewModel>();
 

@@ -95,10 +95,8 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
     }
 
     public async Task LoadNewsDetails(int newsId) {
-      NewsDetails newsDetails = null;
-
       // When the service returns null, every property keeps its previous value.
-      newsDetails = await newsRestService.GetNewsDetails(newsId);
+      NewsDetails newsDetails = await newsRestService.GetNewsDetails(newsId);
 
       if (newsDetails != null) {
         Id = newsDetails.Id;
@@ -110,8 +108,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels {
         // form, for example 05.03.2024.
         CultureInfo ci = new CultureInfo("de-CH", false);
         DateTimeFormatInfo dtfi = ci.DateTimeFormat;
-        string publishedAt = DateTime.Parse(newsDetails.PublishedAt).ToString("d", dtfi);
-        PublishedAt = publishedAt;
+        PublishedAt = DateTime.Parse(newsDetails.PublishedAt).ToString("d", dtfi);
 
         // Cleared before refilling so that repeated loads do not stack up sections.
         NewsSections.Clear();

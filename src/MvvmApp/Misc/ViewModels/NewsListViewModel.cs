@@ -32,8 +32,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
         /// </summary>
         protected override async Task<List<NewsViewModel>> LoadItemsAsync()
         {
-            ResultList<News> resultList = null;
-            resultList = await newsRestService.GetNewsList();
+            ResultList<News> resultList = await newsRestService.GetNewsList();
 
             List<NewsViewModel> items = new List<NewsViewModel>();
 

@@ -22,9 +22,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
         /// </summary>
         protected override async Task<List<NotificationViewModel>> LoadItemsAsync()
         {
-            ResultList<Notification> resultList = null;
-
-            resultList = await notificationsRest.GetLatestNotifications();
+            ResultList<Notification> resultList = await notificationsRest.GetLatestNotifications();
             List<NotificationViewModel> items = new List<NotificationViewModel>();
 
             if (resultList != null)

@@ -252,7 +252,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
         /// </summary>
         private static Sku ParseToSku(SkuListItemViewModel skuListItem)
         {
-            var parsedSku = new Sku
+            return new Sku
             {
                 Id = skuListItem.Id,
                 Category = skuListItem.PlatformName,
@@ -263,8 +263,6 @@ namespace QualaFen.Portable.MvvmApp.Misc.ViewModels
                 Price = skuListItem.PriceNumericRepresentation,
                 ProductNumber = skuListItem.ProductNumber
             };
-
-            return parsedSku;
         }
     }
 }

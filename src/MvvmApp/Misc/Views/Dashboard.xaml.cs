@@ -33,10 +33,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
         {
             // The open event is sent once per construction, before the view is built, so it counts
             // page creations rather than each time the page reappears.
-            var event_name = "Open Page";
-            var event_properties = new Dictionary<string, string>() { { "page", "Dashboard" } };
-
-            Analytics.TrackEvent(event_name, event_properties);
+            Analytics.TrackEvent("Open Page", new Dictionary<string, string>() { { "page", "Dashboard" } });
 
             InitializeComponent();
             SetupBurgerMenu();

@@ -42,8 +42,7 @@ namespace QualaFen.Portable.MvvmApp.Misc.Views
       await model.RefreshItems();
       // Each row template requests a height of 77, so the list is sized to fit every item, e.g. 10
       // items give a height of 770; change both values together.
-      int allItemsHeight = (model.Items.Count) * 77;
-      techListView.HeightRequest = allItemsHeight;
+      techListView.HeightRequest = model.Items.Count * 77;
     }
 
     void TechListView_ItemTapped(object sender, ItemTappedEventArgs element)
